@@ -1,0 +1,24 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+
+public partial class info : System.Web.UI.Page
+{
+    protected inc_top top;
+    protected inc_foot foot;
+
+    public string sWebName = "";
+    public string sWebDomain = "";
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        webinfo info = new webinfo();
+        sWebName = info.name;
+        sWebDomain = info.domain;
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.IO;
+
+public partial class admin_inc_upFile : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        actionUpLoad.Attributes.Add("onclick", "showDiv('startUp')");
+    }
+
+    //上传图片
+    protected void actionUpLoad_Click(object sender, EventArgs e)
+    {
+        if (imageFileUpLoad.FileName.ToString() != "")
+        {
+            int BYS = imageFileUpLoad.FileBytes.Length;
+            if (BYS > 2000000)
+            {
+                uploadps.InnerHtml = "图片要小于1M";
+                return;
+            }
+
+            string FN = imageFileUpLoad.FileName.ToString();
+            string AE = FN.Substring(FN.Length - 3).ToLower();
+
+            if (AE == "jpg" || AE == "gif")
+            {
+
+                string YY = DateTime.Now.Year.ToString();
+                string MM = DateTime.Now.Month.ToString();
+
+                string filePath = "/upload/" + YY + "/" + MM + "/" + DateTime.Now.Day.ToString() + "/";
+                if (!Directory.Exists(Server.MapPath(filePath)))
+                {
+                    Directory.CreateDirectory(Server.MapPath(filePath));
+                }
+
+                System.Random ran = new Random();
+                string fileName = DateTime.Now.ToString("yyyyMMdd") + ran.Next(10000) + DateTime.Now.ToString("ss") + "." + AE;
+
+                imageFileUpLoad.SaveAs(Server.MapPath(filePath + fileName));
+
+                string filesPath = filePath + fileName;
+                filesPath = filesPath.Substring(1, filesPath.Length - 1);
+
+                string tn = tools.requestDate("tn");
+                string fn = tools.requestDate("fn");
+                string js = Request.QueryString["js"].ToString();
+
+                //图片上传成功
+                uploadps.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">\n"
+                    + "top.document." + fn + "." + tn + ".value='" + filesPath + "'\n"
+                    + "parent." + js + "</script>";
+            }
+            else
+            {
+                uploadps.InnerHtml = "上传图片的格式必须是.jpg或.gif";
+                return;
+            }
+        }
+        else
+        {
+            uploadps.InnerHtml = "请选择文件";
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Data;
+using System.Configuration;
+using System.Linq;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Data.SqlClient;
+
+public partial class acad_biz_chanpin : System.Web.UI.Page
+{
+    public int iPageIndex = 1;
+    public int iPageSize = 20;
+    public string a = "";
+    public string k = "";
+    public int iRecordCount, iPageCount, iTp, iNp;
+
+    public string sList = "";
+
+  
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        admin.valiAdmin("../login.aspx");/////判断是否为管理员,否则跳转到登录页面
+        a = tools.requestDate("a");
+        k = tools.requestDate("k");
+        string s3 = "order by id desc";
+        string s4 = "";
+        if (k != "")
+        {
+            s4 = "where title like @k or content like @k ";
+        }
+
+        switch (a)
+        {
+            case "0":
+                s3 = "order by id desc";
+                break;
+            case "1":
+                s3 = "order by sort1 desc,id desc";
+                break;
+        }
+        SqlConnection Conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connstr"].ToString());
+        SqlDataAdapter objAdapter = new SqlDataAdapter("select * from zenravel_commodity " + s4 + s3 + "", Conn);
+        if (k != "")
+        {
+            objAdapter.SelectCommand.Parameters.AddWithValue("@k", "%" + k + "%");
+        }
+        DataSet objDataSet = new DataSet();
+        objAdapter.Fill(objDataSet, "keywords");
+        iRecordCount = objDataSet.Tables["keywords"].Rows.Count;
+        iPageCount = iRecordCount / iPageSize;
+        if (iRecordCount % iPageSize != 0)
+        {
+            iPageCount = iPageCount + 1;
+        }
+        int.TryParse(tools.requestDate("p"), out iPageIndex);
+        if (iPageIndex < 1)
+        {
+            iPageIndex = 1;
+        }
+        iTp = iPageIndex - 1;       //上一页编号
+        iNp = iPageIndex + 1;       //下一页编号
+        if (iTp < 1)
+        {
+            iTp = 1;
+        }
+        if (iNp > iPageCount)
+        {
+            iNp = iPageCount;
+        }
+        int n = (iPageIndex - 1) * iPageSize;
+        for (int i = 0; i < iPageSize; i++)
+        {
+            if (n >= iRecordCount)
+            {
+                return;
+            }
+            DataRow dr = objDataSet.Tables["keywords"].Rows[n];
+
+
+            string strBgColor = "";
+            string strUser = "";
+            if (i % 2 == 1)
+            {
+                strBgColor = " class=\"bg01\"";
+            }
+            else
+            {
+                strBgColor = "";
+            }
+
+            if (dr["sort1"].ToString() == "1")
+            {
+                strUser = "<strong class=\"color1\">&times;</strong>";
+            }
+            else
+            {
+                strUser = "<strong class=\"color2\">&radic;</strong>";
+            }
+            sList += "<tr" + strBgColor + ">"
+                    + "<td><input name=\"id\" type=\"checkbox\" value=\"" + dr["id"].ToString() + "\" />" + dr["id"].ToString() + "</td>" +
+                    "<td>" + strUser + "</td>" +
+                    "<td><a href=\"editUser.aspx?id=" + HttpUtility.UrlEncode(dr["uid"].ToString()) + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(dr["uid"].ToString()) + "</a></td>" +
+                    "<td>" + HttpUtility.HtmlEncode(dr["sort"].ToString()) + " - " + HttpUtility.HtmlEncode(dr["title"].ToString()) + "</td>" +
+                    "<td class=\"datetime\">" + HttpUtility.HtmlEncode(dr["ms_date"].ToString()) + "</td>" +
+                    "<td class=\"datetime\">" + HttpUtility.HtmlEncode(dr["ip"].ToString()) + "</td>" +
+                    "<td><a href=\"chanpinxiugai.aspx?id=" + dr["id"].ToString() + "\" target=\"_blank\">修改</a></td>" +
+                    "</tr>";
+            n = n + 1;
+        }
+    }
+}
