@@ -10,7 +10,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
-public partial class acad_keywords : System.Web.UI.Page
+public partial class acad_biz_liuyan : System.Web.UI.Page
 {
     public int iPageIndex = 1;
     public int iPageSize = 20;

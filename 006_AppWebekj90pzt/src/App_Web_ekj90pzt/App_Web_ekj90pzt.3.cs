@@ -1,4 +1,4 @@
-public class acad_city : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+public class acad_sort : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
     protected acad_inc_adminTop AdminTop1;
     public string sSortList = "";
     public string sSelect = "";

@@ -1,4 +1,4 @@
-public class acad_index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+public class acad_link1 : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
     protected acad_inc_adminTop AdminTop1;
     public string sJs = "";
     public string linkTableStr = "";

@@ -1,4 +1,4 @@
-public class acad_biz_chanpin : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+public class acad_comments : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
     protected acad_inc_adminTop AdminTop1;
     #region
     protected System.Web.Profile.DefaultProfile Profile {

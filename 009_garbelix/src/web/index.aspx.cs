@@ -2,7 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.Configuration;
 
-public class index : System.Web.UI.Page
+public partial class index : System.Web.UI.Page
 {
     protected inc_top top;
     protected System.Web.UI.HtmlControls.HtmlGenericControl iblist;
@@ -39,6 +39,7 @@ public class index : System.Web.UI.Page
     }
     protected void Page_Load(object sender, EventArgs e)
     {
+        tools.indexDomainJump();
 
         webinfo md = new webinfo();
         sWebTitle = md.title;

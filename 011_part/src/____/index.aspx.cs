@@ -13,7 +13,7 @@ using System.Data.SqlClient;
 
 
 
-public class acad_index : System.Web.UI.Page, IRequiresSessionState
+public class acad_config : System.Web.UI.Page, IRequiresSessionState
 {
     protected acad_inc_adminTop AdminTop1;
     protected HtmlInputText name;

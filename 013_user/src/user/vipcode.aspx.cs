@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
-public partial class user_liuyan : System.Web.UI.Page
+public partial class user_vipcode : System.Web.UI.Page
 {
     public int pageSize = 10;
     public string sWebName = "";

@@ -10,7 +10,7 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Microsoft.Win32;
 
-public partial class index : System.Web.UI.Page
+public partial class list : System.Web.UI.Page
 {
     public string sWebTitle = "";
     public string sWebName = "", sWebDomain = "", sWebCity = "", sReUrl = "";

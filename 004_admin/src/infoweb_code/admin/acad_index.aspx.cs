@@ -10,7 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
 
-public partial class acad_index : System.Web.UI.Page
+public partial class acad_password : System.Web.UI.Page
 {
     public String sJs = "";
 

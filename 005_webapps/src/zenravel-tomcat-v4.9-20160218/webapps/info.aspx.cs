@@ -11,14 +11,4 @@ public partial class info : System.Web.UI.Page
 {
     protected inc_top top;
     protected inc_foot foot;
-
-    public string sWebName = "";
-    public string sWebDomain = "";
-
-    protected void Page_Load(object sender, EventArgs e)
-    {
-        webinfo info = new webinfo();
-        sWebName = info.name;
-        sWebDomain = info.domain;
-    }
 }

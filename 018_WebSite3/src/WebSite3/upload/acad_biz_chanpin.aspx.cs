@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
-public partial class acad_biz_chanpin : System.Web.UI.Page
+public partial class acad_mess : System.Web.UI.Page
 {
     public int iPageIndex = 1;  //当前页码
     public int iRecordCount;     //记录总条数

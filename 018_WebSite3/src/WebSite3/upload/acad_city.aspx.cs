@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
-public partial class acad_city : System.Web.UI.Page
+public partial class acad_bizsort : System.Web.UI.Page
 {
     public string sSortList = "";
     public string sSelect = "";

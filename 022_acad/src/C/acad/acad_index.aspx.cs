@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-public partial class acad_index : System.Web.UI.Page
+public partial class acad_ad : System.Web.UI.Page
 {
     public string sJs = "";
     protected void Page_Load(object sender, EventArgs e)

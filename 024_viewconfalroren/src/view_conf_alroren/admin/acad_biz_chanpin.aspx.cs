@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 
-public partial class acad_biz_chanpin : System.Web.UI.Page
+public partial class acad_biz_user : System.Web.UI.Page
 {
     public int iPageIndex = 1;
     public int iRecordCount;

@@ -1,4 +1,4 @@
-public class acad_index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
+public class acad_link : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     public string sJs = "";
     public string linkTableStr = "";

@@ -143,7 +143,7 @@ public class tool
         conn.Close();
         conn.Dispose();
     }
-    public static string idToName(string id, out int sortid)
+    public static string idToName(string id, ref int sortid)
     {
         string sName = "";
         sortid = 0;

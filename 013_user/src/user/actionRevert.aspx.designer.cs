@@ -1,0 +1,23 @@
+/// <summary>
+/// user_actionRevert 的部分类。
+/// </summary>
+public partial class user_actionRevert {
+    
+    /// <summary>
+    /// reviewContent 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl reviewContent;
+    
+    /// <summary>
+    /// reviewRevert 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox reviewRevert;
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// acad_keywords 的部分类。
+/// </summary>
+public partial class acad_keywords {
+    
+    /// <summary>
+    /// divKList 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl divKList;
+}

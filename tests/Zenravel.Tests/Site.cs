@@ -1,0 +1,104 @@
+// 测试夹具：按 README 的启动命令在独立的回环地址和全新数据库上启动整站，测试结束后停止。
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class Site : IDisposable
+{
+    public const string Addr = "127.0.0.2";
+    public const int DbPort = 1434;
+    public static readonly string Root = FindRoot();
+    public static readonly string State = Path.Combine(Path.GetTempPath(), "zenravel-test");
+    public static string SiteDir => Path.Combine(State, "site");
+    public static readonly Encoding Gb = GetGb();
+
+    public Site() { Run("stop"); Run("start"); }
+    public void Dispose() => Run("stop");
+
+    static Encoding GetGb() { Encoding.RegisterProvider(CodePagesEncodingProvider.Instance); return Encoding.GetEncoding("GB2312"); }
+
+    static string FindRoot()
+    {
+        var d = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(d.FullName, "run.sh"))) d = d.Parent;
+        return d.FullName;
+    }
+
+    static void Run(string cmd)
+    {
+        var psi = new ProcessStartInfo("bash", $"run.sh {cmd}") { WorkingDirectory = Root, RedirectStandardOutput = true, RedirectStandardError = true };
+        psi.Environment["ZR_ADDR"] = Addr; psi.Environment["ZR_DBPORT"] = DbPort.ToString();
+        psi.Environment["ZR_STATE"] = State; psi.Environment["ZR_COPY"] = "1";
+        var p = Process.Start(psi);
+        string err = p.StandardError.ReadToEndAsync().Result + p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        if (p.ExitCode != 0 && cmd == "start") throw new Exception("run.sh start failed: " + err);
+    }
+
+    // 直接访问数据库（经 SQL Server 替身）
+    public static SqlConnection Db()
+    {
+        var c = new SqlConnection($"Data Source=127.0.0.1,{DbPort};Initial Catalog=zenravel;User ID=sa;Password=x;Pooling=false");
+        c.Open(); return c;
+    }
+    public static object Scalar(string sql, params object[] args)
+    {
+        using var c = Db(); using var cmd = new SqlCommand(sql, c);
+        for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, args[i]);
+        return cmd.ExecuteScalar();
+    }
+    public static int Exec(string sql, params object[] args)
+    {
+        using var c = Db(); using var cmd = new SqlCommand(sql, c);
+        for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, args[i]);
+        return cmd.ExecuteNonQuery();
+    }
+}
+
+[CollectionDefinition("site")]
+public class SiteCollection : ICollectionFixture<Site> { }
+
+// 一个浏览器：保存 Cookie，GB2312 表单提交并带 Referer，支持 WebForms 回发
+public class Client
+{
+    public readonly CookieContainer Cookies = new CookieContainer();
+    readonly HttpClient http;
+    public HttpResponseMessage Last;
+    public Client()
+    {
+        http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = true }) { BaseAddress = new Uri($"http://{Site.Addr}/") };
+    }
+
+    public string Get(string url) => Read(http.GetAsync(url).Result);
+
+    public string Post(string url, params (string, string)[] fields) => Post(url, (IEnumerable<(string, string)>)fields);
+    public string Post(string url, IEnumerable<(string, string)> fields)
+    {
+        var body = string.Join("&", fields.Select(f => Enc(f.Item1) + "=" + Enc(f.Item2)));
+        var req = new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(body, Encoding.ASCII, "application/x-www-form-urlencoded") };
+        req.Headers.Referrer = new Uri(http.BaseAddress, url);
+        return Read(http.SendAsync(req).Result);
+    }
+
+    // 取页面，带上隐藏字段（__VIEWSTATE 等）回发
+    public string PostBack(string url, params (string, string)[] fields)
+    {
+        string page = Get(url);
+        var all = Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*>").Select(m => m.Value)
+            .Select(i => (Attr(i, "name"), WebUtility.HtmlDecode(Attr(i, "value") ?? ""))).Where(f => f.Item1 != null && !fields.Any(x => x.Item1 == f.Item1)).ToList();
+        all.AddRange(fields);
+        return Post(url, all);
+    }
+
+    static string Attr(string tag, string name) { var m = Regex.Match(tag, name + "=\"([^\"]*)\""); return m.Success ? m.Groups[1].Value : null; }
+    static string Enc(string s) => string.Concat(Site.Gb.GetBytes(s ?? "").Select(b => (b >= '0' && b <= '9') || (b >= 'a' && b <= 'z') || (b >= 'A' && b <= 'Z') ? ((char)b).ToString() : "%" + b.ToString("X2")));
+    string Read(HttpResponseMessage r) { Last = r; return Site.Gb.GetString(r.Content.ReadAsByteArrayAsync().Result); }
+}
