@@ -98,6 +98,24 @@ public class Client
         return Post(url, all);
     }
 
+    // 像用户一样读出验证码图片（BMP，3x5 点阵数字）
+    static readonly string[] Digits = { "111101101101111", "010110010010111", "111001111100111", "111001111001111", "101101111001001",
+                                        "111100111001111", "111100111101111", "111001001001001", "111101111101111", "111101111001111" };
+    public string Captcha()
+    {
+        byte[] b = http.GetByteArrayAsync("inc/validate.aspx").Result;
+        int off = BitConverter.ToInt32(b, 10), w = BitConverter.ToInt32(b, 18), h = BitConverter.ToInt32(b, 22), bpp = BitConverter.ToInt16(b, 28) / 8;
+        int stride = (w * bpp + 3) / 4 * 4;
+        bool Dark(int x, int y) => b[off + (h - 1 - y) * stride + x * bpp + 2] < 200;
+        string code = "";
+        for (int i = 0; i < 4; i++)
+        {
+            string f = string.Concat(Enumerable.Range(0, 15).Select(k => Dark(4 + i * 16 + k % 3 * 4 + 2, 4 + k / 3 * 4 + 2) ? '1' : '0'));
+            code += Array.IndexOf(Digits, f);
+        }
+        return code;
+    }
+
     static string Attr(string tag, string name) { var m = Regex.Match(tag, name + "=\"([^\"]*)\""); return m.Success ? m.Groups[1].Value : null; }
     static string Enc(string s) => string.Concat(Site.Gb.GetBytes(s ?? "").Select(b => (b >= '0' && b <= '9') || (b >= 'a' && b <= 'z') || (b >= 'A' && b <= 'Z') ? ((char)b).ToString() : "%" + b.ToString("X2")));
     string Read(HttpResponseMessage r) { Last = r; return Site.Gb.GetString(r.Content.ReadAsByteArrayAsync().Result); }

@@ -159,7 +159,7 @@ public class tools
             }
             else
             {
-                mycmd = new SqlCommand("update zenravel_user_list set zenravel_today_Point=todayPoint+1,point=point+1 where id=@id", myconn);
+                mycmd = new SqlCommand("update zenravel_user_list set zenravel_today_Point=zenravel_today_Point+1,point=point+1 where id=@id", myconn);
             }
             mycmd.Parameters.AddWithValue("@id", id);
             mycmd.ExecuteNonQuery();

@@ -27,7 +27,7 @@ public partial class acad_action : System.Web.UI.Page
             if (path == "delTopMess")
             {
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("select * from qth8_mess where topstate=1",conn);
+                SqlCommand cmd = new SqlCommand("select * from zenravel_mess where topstate=1",conn);
                 conn.Open();
                 SqlDataReader rs = cmd.ExecuteReader();
                 while (rs.Read())
@@ -53,12 +53,12 @@ public partial class acad_action : System.Web.UI.Page
                 //删除
                 if (a == "1")
                 {
-                    sql = "delete qth8_keysword where id in (" + safeIds(id) + ")";
+                    sql = "delete zenravel_keysword where id in (" + safeIds(id) + ")";
                 }
                 //启用
                 else
                 {
-                    sql = "update qth8_keysword set qth8_u=1 where id in (" + safeIds(id) + ")";
+                    sql = "update zenravel_keysword set zenravel_u=1 where id in (" + safeIds(id) + ")";
                 }
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                 SqlCommand cmd = new SqlCommand(sql, conn);
@@ -79,16 +79,16 @@ public partial class acad_action : System.Web.UI.Page
                 //删除
                 if (a == "0")
                 {
-                    SqlCommand cmd = new SqlCommand("delete qth8_mess where id in (" + id + ")", conn);
+                    SqlCommand cmd = new SqlCommand("delete zenravel_mess where id in (" + id + ")", conn);
                     cmd.ExecuteNonQuery();
-                    cmd = new SqlCommand("delete qth8_review where mid in (" + id + ")", conn);
+                    cmd = new SqlCommand("delete zenravel_review where mid in (" + id + ")", conn);
                     cmd.ExecuteNonQuery();
                 }
 
                 //审核
                 if (a == "1")
                 {
-                    SqlCommand cmd = new SqlCommand("update qth8_mess set power=1 where id in (" + id + ")", conn);
+                    SqlCommand cmd = new SqlCommand("update zenravel_mess set power=1 where id in (" + id + ")", conn);
                     cmd.ExecuteNonQuery();
                 }
 
@@ -97,14 +97,14 @@ public partial class acad_action : System.Web.UI.Page
                 {
                     int day = 7;
                     int.TryParse(tools.requestForm("day"), out day);
-                    SqlCommand cmd = new SqlCommand("update qth8_mess set topstate=1,topoverdate='" + DateTime.Now.AddDays(day) + "' where id in (" + id + ")", conn);
+                    SqlCommand cmd = new SqlCommand("update zenravel_mess set topstate=1,topoverdate='" + DateTime.Now.AddDays(day) + "' where id in (" + id + ")", conn);
                     cmd.ExecuteNonQuery();
 
                 }
                 //取消置顶
                 if (a == "3")
                 {
-                    SqlCommand cmd = new SqlCommand("update qth8_mess set topstate=0 where id in (" + id + ")", conn);
+                    SqlCommand cmd = new SqlCommand("update zenravel_mess set topstate=0 where id in (" + id + ")", conn);
                     cmd.ExecuteNonQuery();
                 }
 
@@ -122,7 +122,7 @@ public partial class acad_action : System.Web.UI.Page
                 if (a == "0")
                 {
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                    SqlCommand cmd = new SqlCommand("update qth8_review set power=1 where id in (" + id + ")", conn);
+                    SqlCommand cmd = new SqlCommand("update zenravel_review set power=1 where id in (" + id + ")", conn);
                     conn.Open();
                     cmd.ExecuteNonQuery();
                     conn.Close();
@@ -132,7 +132,7 @@ public partial class acad_action : System.Web.UI.Page
                 if (a == "1")
                 {
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                    SqlCommand cmd = new SqlCommand("delete qth8_review where id in (" + id + ")", conn);
+                    SqlCommand cmd = new SqlCommand("delete zenravel_review where id in (" + id + ")", conn);
                     conn.Open();
                     cmd.ExecuteNonQuery();
                     conn.Close();
@@ -147,7 +147,7 @@ public partial class acad_action : System.Web.UI.Page
                 string id = tools.requestForm("id");
                 string name = tools.requestForm("name");
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("update qth8_city set qth8name=@name where id =@id", conn);
+                SqlCommand cmd = new SqlCommand("update zenravel_city set qth8name=@name where id =@id", conn);
                 cmd.Parameters.AddWithValue("@name", name ?? "");
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 conn.Open();
@@ -162,10 +162,10 @@ public partial class acad_action : System.Web.UI.Page
                 string id = tools.requestDate("id");
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                 conn.Open();
-                SqlCommand cmd = new SqlCommand("delete qth8_city where id =@id", conn);
+                SqlCommand cmd = new SqlCommand("delete zenravel_city where id =@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 cmd.ExecuteNonQuery();
-                cmd = new SqlCommand("delete qth8_city where qth8topid =@id", conn);
+                cmd = new SqlCommand("delete zenravel_city where qth8topid =@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 cmd.ExecuteNonQuery();
                 conn.Close();
@@ -183,7 +183,7 @@ public partial class acad_action : System.Web.UI.Page
 
 
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("select top 1 * from qth8_city where id=@id", conn);
+                SqlCommand cmd = new SqlCommand("select top 1 * from zenravel_city where id=@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 conn.Open();
                 SqlDataReader rs = cmd.ExecuteReader();
@@ -194,7 +194,7 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["qth8TopId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from qth8_city where qth8order>" + forder + " and qth8Topid=" + bf + " order by qth8order", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_city where qth8order>" + forder + " and qth8Topid=" + bf + " order by qth8order", conn);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -205,9 +205,9 @@ public partial class acad_action : System.Web.UI.Page
 
                 if (fid != "" && nfid != "" && forder != "" && nforder != "" & bf != "")
                 {
-                    cmd = new SqlCommand("update qth8_city set qth8order=" + nforder + " where id=" + fid, conn);
+                    cmd = new SqlCommand("update zenravel_city set qth8order=" + nforder + " where id=" + fid, conn);
                     cmd.ExecuteNonQuery();
-                    cmd = new SqlCommand("update qth8_city set qth8order=" + forder + " where id=" + nfid, conn);
+                    cmd = new SqlCommand("update zenravel_city set qth8order=" + forder + " where id=" + nfid, conn);
                     cmd.ExecuteNonQuery();
                 }
 
@@ -226,7 +226,7 @@ public partial class acad_action : System.Web.UI.Page
 
 
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("select top 1 * from qth8_city where id=@id", conn);
+                SqlCommand cmd = new SqlCommand("select top 1 * from zenravel_city where id=@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 conn.Open();
                 SqlDataReader rs = cmd.ExecuteReader();
@@ -237,7 +237,7 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["qth8TopId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from qth8_city where qth8order<" + forder + " and qth8Topid=" + bf + " order by qth8order desc", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_city where qth8order<" + forder + " and qth8Topid=" + bf + " order by qth8order desc", conn);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -248,9 +248,9 @@ public partial class acad_action : System.Web.UI.Page
 
                 if (fid != "" && nfid != "" && forder != "" && nforder != "" & bf != "")
                 {
-                    cmd = new SqlCommand("update qth8_city set qth8order=" + nforder + " where id=" + fid, conn);
+                    cmd = new SqlCommand("update zenravel_city set qth8order=" + nforder + " where id=" + fid, conn);
                     cmd.ExecuteNonQuery();
-                    cmd = new SqlCommand("update qth8_city set qth8order=" + forder + " where id=" + nfid, conn);
+                    cmd = new SqlCommand("update zenravel_city set qth8order=" + forder + " where id=" + nfid, conn);
                     cmd.ExecuteNonQuery();
                 }
                 conn.Close();
@@ -265,11 +265,11 @@ public partial class acad_action : System.Web.UI.Page
                 string Name = tools.requestForm("name");
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                 conn.Open();
-                SqlCommand cmd = new SqlCommand("insert qth8_city(qth8topid,qth8Name) values(@topid,@name)", conn);
+                SqlCommand cmd = new SqlCommand("insert zenravel_city(qth8topid,qth8Name) values(@topid,@name)", conn);
                 cmd.Parameters.AddWithValue("@topid", Topid ?? "");
                 cmd.Parameters.AddWithValue("@name", Name ?? "");
                 cmd.ExecuteNonQuery();
-                cmd = new SqlCommand("update qth8_city set qth8order=id where qth8Order is null or qth8Order=0", conn);
+                cmd = new SqlCommand("update zenravel_city set qth8order=id where qth8Order is null or qth8Order=0", conn);
                 cmd.ExecuteNonQuery();
                 conn.Close();
                 conn.Dispose();
@@ -282,7 +282,7 @@ public partial class acad_action : System.Web.UI.Page
                 string id = tools.requestForm("id");
                 string name = tools.requestForm("name");
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("update qth8_sort set sortname=@name where id =@id", conn);
+                SqlCommand cmd = new SqlCommand("update zenravel_sort set sortname=@name where id =@id", conn);
                 cmd.Parameters.AddWithValue("@name", name ?? "");
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 conn.Open();
@@ -297,10 +297,10 @@ public partial class acad_action : System.Web.UI.Page
                 string id = tools.requestDate("id");
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                 conn.Open();
-                SqlCommand cmd = new SqlCommand("delete qth8_sort where id =@id", conn);
+                SqlCommand cmd = new SqlCommand("delete zenravel_sort where id =@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 cmd.ExecuteNonQuery();
-                cmd = new SqlCommand("delete qth8_sort where sortid =@id", conn);
+                cmd = new SqlCommand("delete zenravel_sort where sortid =@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 cmd.ExecuteNonQuery();
                 conn.Close();
@@ -318,7 +318,7 @@ public partial class acad_action : System.Web.UI.Page
 
 
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("select top 1 * from qth8_sort where id=@id", conn);
+                SqlCommand cmd = new SqlCommand("select top 1 * from zenravel_sort where id=@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 conn.Open();
                 SqlDataReader rs = cmd.ExecuteReader();
@@ -329,7 +329,7 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["sortId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from qth8_sort where sortorder>" + forder + " and sortid=" + bf + " order by sortorder", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_sort where sortorder>" + forder + " and sortid=" + bf + " order by sortorder", conn);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -340,9 +340,9 @@ public partial class acad_action : System.Web.UI.Page
 
                 if (fid != "" && nfid != "" && forder != "" && nforder != "" & bf != "")
                 {
-                    cmd = new SqlCommand("update qth8_sort set sortorder=" + nforder + " where id=" + fid, conn);
+                    cmd = new SqlCommand("update zenravel_sort set sortorder=" + nforder + " where id=" + fid, conn);
                     cmd.ExecuteNonQuery();
-                    cmd = new SqlCommand("update qth8_sort set sortorder=" + forder + " where id=" + nfid, conn);
+                    cmd = new SqlCommand("update zenravel_sort set sortorder=" + forder + " where id=" + nfid, conn);
                     cmd.ExecuteNonQuery();
                 }
 
@@ -361,7 +361,7 @@ public partial class acad_action : System.Web.UI.Page
 
 
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("select top 1 * from qth8_sort where id=@id", conn);
+                SqlCommand cmd = new SqlCommand("select top 1 * from zenravel_sort where id=@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 conn.Open();
                 SqlDataReader rs = cmd.ExecuteReader();
@@ -372,7 +372,7 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["sortId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from qth8_sort where sortorder<" + forder + " and sortid=" + bf + " order by sortorder desc", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_sort where sortorder<" + forder + " and sortid=" + bf + " order by sortorder desc", conn);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -383,9 +383,9 @@ public partial class acad_action : System.Web.UI.Page
 
                 if (fid != "" && nfid != "" && forder != "" && nforder != "" & bf != "")
                 {
-                    cmd = new SqlCommand("update qth8_sort set sortorder=" + nforder + " where id=" + fid, conn);
+                    cmd = new SqlCommand("update zenravel_sort set sortorder=" + nforder + " where id=" + fid, conn);
                     cmd.ExecuteNonQuery();
-                    cmd = new SqlCommand("update qth8_sort set sortorder=" + forder + " where id=" + nfid, conn);
+                    cmd = new SqlCommand("update zenravel_sort set sortorder=" + forder + " where id=" + nfid, conn);
                     cmd.ExecuteNonQuery();
                 }
                 conn.Close();
@@ -400,11 +400,11 @@ public partial class acad_action : System.Web.UI.Page
                 string Name = tools.requestForm("name");
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                 conn.Open();
-                SqlCommand cmd = new SqlCommand("insert qth8_sort(sortid,sortName) values(@topid,@name)", conn);
+                SqlCommand cmd = new SqlCommand("insert zenravel_sort(sortid,sortName) values(@topid,@name)", conn);
                 cmd.Parameters.AddWithValue("@topid", Topid ?? "");
                 cmd.Parameters.AddWithValue("@name", Name ?? "");
                 cmd.ExecuteNonQuery();
-                cmd = new SqlCommand("update qth8_sort set sortorder=id where sortOrder is null or sortOrder=0", conn);
+                cmd = new SqlCommand("update zenravel_sort set sortorder=id where sortOrder is null or sortOrder=0", conn);
                 cmd.ExecuteNonQuery();
                 conn.Close();
                 conn.Dispose();
@@ -417,7 +417,7 @@ public partial class acad_action : System.Web.UI.Page
                 string id = tools.requestForm("id");
                 string name = tools.requestForm("name");
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("update qth8_bizsort set sortname=@name where id =@id", conn);
+                SqlCommand cmd = new SqlCommand("update zenravel_bizsort set sortname=@name where id =@id", conn);
                 cmd.Parameters.AddWithValue("@name", name ?? "");
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 conn.Open();
@@ -432,10 +432,10 @@ public partial class acad_action : System.Web.UI.Page
                 string id = tools.requestDate("id");
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                 conn.Open();
-                SqlCommand cmd = new SqlCommand("delete qth8_bizsort where id =@id", conn);
+                SqlCommand cmd = new SqlCommand("delete zenravel_bizsort where id =@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 cmd.ExecuteNonQuery();
-                cmd = new SqlCommand("delete qth8_bizsort where sortid =@id", conn);
+                cmd = new SqlCommand("delete zenravel_bizsort where sortid =@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 cmd.ExecuteNonQuery();
                 conn.Close();
@@ -453,7 +453,7 @@ public partial class acad_action : System.Web.UI.Page
 
 
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("select top 1 * from qth8_bizsort where id=@id", conn);
+                SqlCommand cmd = new SqlCommand("select top 1 * from zenravel_bizsort where id=@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 conn.Open();
                 SqlDataReader rs = cmd.ExecuteReader();
@@ -464,7 +464,7 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["sortId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from qth8_bizsort where sortorder>" + forder + " and sortid=" + bf + " order by sortorder", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_bizsort where sortorder>" + forder + " and sortid=" + bf + " order by sortorder", conn);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -475,9 +475,9 @@ public partial class acad_action : System.Web.UI.Page
 
                 if (fid != "" && nfid != "" && forder != "" && nforder != "" & bf != "")
                 {
-                    cmd = new SqlCommand("update qth8_bizsort set sortorder=" + nforder + " where id=" + fid, conn);
+                    cmd = new SqlCommand("update zenravel_bizsort set sortorder=" + nforder + " where id=" + fid, conn);
                     cmd.ExecuteNonQuery();
-                    cmd = new SqlCommand("update qth8_bizsort set sortorder=" + forder + " where id=" + nfid, conn);
+                    cmd = new SqlCommand("update zenravel_bizsort set sortorder=" + forder + " where id=" + nfid, conn);
                     cmd.ExecuteNonQuery();
                 }
 
@@ -496,7 +496,7 @@ public partial class acad_action : System.Web.UI.Page
 
 
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                SqlCommand cmd = new SqlCommand("select top 1 * from qth8_bizsort where id=@id", conn);
+                SqlCommand cmd = new SqlCommand("select top 1 * from zenravel_bizsort where id=@id", conn);
                 cmd.Parameters.AddWithValue("@id", id ?? "");
                 conn.Open();
                 SqlDataReader rs = cmd.ExecuteReader();
@@ -507,7 +507,7 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["sortId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from qth8_bizsort where sortorder<" + forder + " and sortid=" + bf + " order by sortorder desc", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_bizsort where sortorder<" + forder + " and sortid=" + bf + " order by sortorder desc", conn);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -518,9 +518,9 @@ public partial class acad_action : System.Web.UI.Page
 
                 if (fid != "" && nfid != "" && forder != "" && nforder != "" & bf != "")
                 {
-                    cmd = new SqlCommand("update qth8_bizsort set sortorder=" + nforder + " where id=" + fid, conn);
+                    cmd = new SqlCommand("update zenravel_bizsort set sortorder=" + nforder + " where id=" + fid, conn);
                     cmd.ExecuteNonQuery();
-                    cmd = new SqlCommand("update qth8_bizsort set sortorder=" + forder + " where id=" + nfid, conn);
+                    cmd = new SqlCommand("update zenravel_bizsort set sortorder=" + forder + " where id=" + nfid, conn);
                     cmd.ExecuteNonQuery();
                 }
                 conn.Close();
@@ -536,11 +536,11 @@ public partial class acad_action : System.Web.UI.Page
                 string Name = tools.requestForm("name");
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                 conn.Open();
-                SqlCommand cmd = new SqlCommand("insert qth8_bizsort(sortid,sortName) values(@topid,@name)", conn);
+                SqlCommand cmd = new SqlCommand("insert zenravel_bizsort(sortid,sortName) values(@topid,@name)", conn);
                 cmd.Parameters.AddWithValue("@topid", Topid ?? "");
                 cmd.Parameters.AddWithValue("@name", Name ?? "");
                 cmd.ExecuteNonQuery();
-                cmd = new SqlCommand("update qth8_bizsort set sortorder=id where sortOrder is null or sortOrder=0", conn);
+                cmd = new SqlCommand("update zenravel_bizsort set sortorder=id where sortOrder is null or sortOrder=0", conn);
                 cmd.ExecuteNonQuery();
                 conn.Close();
                 conn.Dispose();
@@ -557,9 +557,9 @@ public partial class acad_action : System.Web.UI.Page
                     string strLink = "<li><a href=\"" + linkUrl + "\" target=\"_blank\">" + linkName + "</a></li>";
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                     conn.Open();
-                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link from qth8_webconfig", conn);
+                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link from zenravel_webconfig", conn);
                     strLink = cmd.ExecuteScalar() + strLink;
-                    cmd = new SqlCommand("update qth8_webconfig set qth8Link=@link", conn);
+                    cmd = new SqlCommand("update zenravel_webconfig set qth8Link=@link", conn);
                     cmd.Parameters.AddWithValue("@link", strLink);
                     cmd.ExecuteNonQuery();
                     cmd.Dispose();
@@ -580,7 +580,7 @@ public partial class acad_action : System.Web.UI.Page
                 {
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                     conn.Open();
-                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link from qth8_webconfig", conn);
+                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link from zenravel_webconfig", conn);
                     string content = cmd.ExecuteScalar().ToString();
                     string[] links = content.Split(new string[] { "</li>" }, StringSplitOptions.None);
                     for (int i = 0; i < links.Length - 1; i++)
@@ -605,7 +605,7 @@ public partial class acad_action : System.Web.UI.Page
                     {
                         content = content + "<li><a href=\"" + url[i] + "\" target=\"_blank\">" + name[i] + "</a></li>";
                     }
-                    cmd = new SqlCommand("update qth8_webconfig set qth8Link=@link", conn);
+                    cmd = new SqlCommand("update zenravel_webconfig set qth8Link=@link", conn);
                     cmd.Parameters.AddWithValue("@link", content);
                     cmd.ExecuteNonQuery();
                     cmd.Dispose();
@@ -626,7 +626,7 @@ public partial class acad_action : System.Web.UI.Page
                 {
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                     conn.Open();
-                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link from qth8_webconfig", conn);
+                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link from zenravel_webconfig", conn);
                     string content = cmd.ExecuteScalar().ToString();
                     string[] links = content.Split(new string[] { "</li>" }, StringSplitOptions.None);
                     for (int i = 0; i < links.Length - 1; i++)
@@ -652,7 +652,7 @@ public partial class acad_action : System.Web.UI.Page
                     {
                         content = content + "<li><a href=\"" + url[i] + "\" target=\"_blank\">" + name[i] + "</a></li>";
                     }
-                    cmd = new SqlCommand("update qth8_webconfig set qth8Link=@link", conn);
+                    cmd = new SqlCommand("update zenravel_webconfig set qth8Link=@link", conn);
                     cmd.Parameters.AddWithValue("@link", content);
                     cmd.ExecuteNonQuery();
                     cmd.Dispose();
@@ -673,7 +673,7 @@ public partial class acad_action : System.Web.UI.Page
                 {
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                     conn.Open();
-                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link from qth8_webconfig", conn);
+                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link from zenravel_webconfig", conn);
                     string content = cmd.ExecuteScalar().ToString();
                     string[] links = content.Split(new string[] { "</li>" }, StringSplitOptions.None);
                     for (int i = 0; i < links.Length - 1; i++)
@@ -694,7 +694,7 @@ public partial class acad_action : System.Web.UI.Page
                     {
                         content = content + "<li><a href=\"" + url[i] + "\" target=\"_blank\">" + name[i] + "</a></li>";
                     }
-                    cmd = new SqlCommand("update qth8_webconfig set qth8Link=@link", conn);
+                    cmd = new SqlCommand("update zenravel_webconfig set qth8Link=@link", conn);
                     cmd.Parameters.AddWithValue("@link", content);
                     cmd.ExecuteNonQuery();
                     cmd.Dispose();
@@ -715,9 +715,9 @@ public partial class acad_action : System.Web.UI.Page
                     string strLink = "<li><a href=\"" + linkUrl + "\" target=\"_blank\">" + linkName + "</a></li>";
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                     conn.Open();
-                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link1 from qth8_webconfig", conn);
+                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link1 from zenravel_webconfig", conn);
                     strLink = cmd.ExecuteScalar() + strLink;
-                    cmd = new SqlCommand("update qth8_webconfig set qth8Link1=@link", conn);
+                    cmd = new SqlCommand("update zenravel_webconfig set qth8Link1=@link", conn);
                     cmd.Parameters.AddWithValue("@link", strLink);
                     cmd.ExecuteNonQuery();
                     cmd.Dispose();
@@ -738,7 +738,7 @@ public partial class acad_action : System.Web.UI.Page
                 {
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                     conn.Open();
-                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link1 from qth8_webconfig", conn);
+                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link1 from zenravel_webconfig", conn);
                     string content = cmd.ExecuteScalar().ToString();
                     string[] links = content.Split(new string[] { "</li>" }, StringSplitOptions.None);
                     for (int i = 0; i < links.Length - 1; i++)
@@ -763,7 +763,7 @@ public partial class acad_action : System.Web.UI.Page
                     {
                         content = content + "<li><a href=\"" + url[i] + "\" target=\"_blank\">" + name[i] + "</a></li>";
                     }
-                    cmd = new SqlCommand("update qth8_webconfig set qth8Link1=@link", conn);
+                    cmd = new SqlCommand("update zenravel_webconfig set qth8Link1=@link", conn);
                     cmd.Parameters.AddWithValue("@link", content);
                     cmd.ExecuteNonQuery();
                     cmd.Dispose();
@@ -784,7 +784,7 @@ public partial class acad_action : System.Web.UI.Page
                 {
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                     conn.Open();
-                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link1 from qth8_webconfig", conn);
+                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link1 from zenravel_webconfig", conn);
                     string content = cmd.ExecuteScalar().ToString();
                     string[] links = content.Split(new string[] { "</li>" }, StringSplitOptions.None);
                     for (int i = 0; i < links.Length - 1; i++)
@@ -809,7 +809,7 @@ public partial class acad_action : System.Web.UI.Page
                     {
                         content = content + "<li><a href=\"" + url[i] + "\" target=\"_blank\">" + name[i] + "</a></li>";
                     }
-                    cmd = new SqlCommand("update qth8_webconfig set qth8Link1=@link", conn);
+                    cmd = new SqlCommand("update zenravel_webconfig set qth8Link1=@link", conn);
                     cmd.Parameters.AddWithValue("@link", content);
                     cmd.ExecuteNonQuery();
                     cmd.Dispose();
@@ -830,7 +830,7 @@ public partial class acad_action : System.Web.UI.Page
                 {
                     SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                     conn.Open();
-                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link1 from qth8_webconfig", conn);
+                    SqlCommand cmd = new SqlCommand("select top 1 qth8Link1 from zenravel_webconfig", conn);
                     string content = cmd.ExecuteScalar().ToString();
                     string[] links = content.Split(new string[] { "</li>" }, StringSplitOptions.None);
                     for (int i = 0; i < links.Length - 1; i++)
@@ -848,7 +848,7 @@ public partial class acad_action : System.Web.UI.Page
                     {
                         content = content + "<li><a href=\"" + url[i] + "\" target=\"_blank\">" + name[i] + "</a></li>";
                     }
-                    cmd = new SqlCommand("update qth8_webconfig set qth8Link1=@link", conn);
+                    cmd = new SqlCommand("update zenravel_webconfig set qth8Link1=@link", conn);
                     cmd.Parameters.AddWithValue("@link", content);
                     cmd.ExecuteNonQuery();
                     cmd.Dispose();
@@ -866,21 +866,21 @@ public partial class acad_action : System.Web.UI.Page
                 string cityName = w.city;
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                 conn.Open();
-                SqlCommand cmd = new SqlCommand("select * from qth8_sort where sortid=0 order by sortorder desc,id desc",conn);
+                SqlCommand cmd = new SqlCommand("select * from zenravel_sort where sortid=0 order by sortorder desc,id desc",conn);
                 SqlDataReader rs = cmd.ExecuteReader();
                 while (rs.Read())
                 {
                     html = html + "<h2 class=\"ist\"><a href=\"/s" + rs["id"].ToString() + "_a0_m0_p1.html\">" + cityName + rs["sortname"].ToString() + "</a></h2>\n<ul>";
 
                     SqlConnection conn2 = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-                    SqlCommand cmd2 = new SqlCommand("select * from qth8_sort where sortid=" + rs["id"].ToString() + " order by sortorder desc,id desc", conn2);
+                    SqlCommand cmd2 = new SqlCommand("select * from zenravel_sort where sortid=" + rs["id"].ToString() + " order by sortorder desc,id desc", conn2);
                     conn2.Open();
                     SqlDataReader rs2 = cmd2.ExecuteReader();
                     while (rs2.Read())
                     {
                         SqlConnection conn3 = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
                         conn3.Open();
-                        SqlCommand cmd3 = new SqlCommand("select count(*) from qth8_mess where sort1=" + rs2["id"].ToString(), conn3);
+                        SqlCommand cmd3 = new SqlCommand("select count(*) from zenravel_mess where sort1=" + rs2["id"].ToString(), conn3);
                         string allCount = cmd3.ExecuteScalar().ToString();
                         conn3.Close();
                         conn3.Dispose();
@@ -909,12 +909,12 @@ public partial class acad_action : System.Web.UI.Page
                 
                 string html = "热门搜索：";
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connstr"].ToString());
-                SqlCommand cmd = new SqlCommand("select top 5 * from qth8_keysword where qth8_u=1 order by qth8_num desc", conn);
+                SqlCommand cmd = new SqlCommand("select top 5 * from zenravel_keysword where zenravel_u=1 order by zenravel_num desc", conn);
                 conn.Open();
                 SqlDataReader rs = cmd.ExecuteReader();
                 while (rs.Read())
                 {
-                    html = html + @"<a href=""/search/index.aspx?w=" + Server.UrlEncode(rs["qth8_keysword"].ToString()) + @""">" + rs["qth8_keysword"].ToString() + "</a>&nbsp;";
+                    html = html + @"<a href=""/search/index.aspx?w=" + Server.UrlEncode(rs["zenravel_keysword"].ToString()) + @""">" + rs["zenravel_keysword"].ToString() + "</a>&nbsp;";
                 }
                 rs.Close();
                 conn.Close();

@@ -26,7 +26,7 @@ public class acad_link : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
         admin.valiAdmin("login.aspx");
         string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ToString();
         System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(connStr);
-        System.Data.SqlClient.SqlCommand Comm = new System.Data.SqlClient.SqlCommand("select top 1 qth8Link from qth8_webconfig", conn);
+        System.Data.SqlClient.SqlCommand Comm = new System.Data.SqlClient.SqlCommand("select top 1 qth8Link from zenravel_webconfig", conn);
         conn.Open();
         string linkArr = Comm.ExecuteScalar().ToString();
         string[] aa = new string[] {

@@ -59,12 +59,12 @@ public class tool
         string str = "<select name=\"" + sortname + "\">\r\n" + "<option value=\"\">请选择&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;</option>\r\n";
         SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
         DataSet ds = new DataSet();
-        SqlDataAdapter thisAdapter = new SqlDataAdapter("select * from qth8_sort where sortid=0 order by sortorder desc", conn);
+        SqlDataAdapter thisAdapter = new SqlDataAdapter("select * from zenravel_sort where sortid=0 order by sortorder desc", conn);
         thisAdapter.Fill(ds, "mainSort");
         DataTable dt = ds.Tables["mainSort"];
         for (int i = 0; i < dt.Rows.Count; i++)
         {
-            thisAdapter = new SqlDataAdapter("select * from qth8_sort where sortid=" + dt.Rows[i]["id"].ToString() + " order by sortorder desc", conn);
+            thisAdapter = new SqlDataAdapter("select * from zenravel_sort where sortid=" + dt.Rows[i]["id"].ToString() + " order by sortorder desc", conn);
             thisAdapter.Fill(ds, "tempSort");
             DataTable dt2 = ds.Tables["tempSort"];
             for (int j = 0; j < dt2.Rows.Count; j++)
@@ -123,7 +123,7 @@ public class tool
     public static void checkTop(string id)
     {
         SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
-        SqlCommand command = new SqlCommand("select * from qth8_mess where id=@id", conn);
+        SqlCommand command = new SqlCommand("select * from zenravel_mess where id=@id", conn);
         command.Parameters.AddWithValue("@id", (object)id ?? DBNull.Value);
         conn.Open();
         SqlDataReader dr = command.ExecuteReader();
@@ -135,7 +135,7 @@ public class tool
         dr.Close();
         if (needtg)
         {
-            command = new SqlCommand("update qth8_mess set topstate=0 where id=@id", conn);
+            command = new SqlCommand("update zenravel_mess set topstate=0 where id=@id", conn);
             command.Parameters.AddWithValue("@id", (object)id ?? DBNull.Value);
             command.ExecuteNonQuery();
         }
@@ -148,7 +148,7 @@ public class tool
         string sName = "";
         sortid = 0;
         SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
-        SqlCommand command = new SqlCommand("select * from qth8_sort where id=@id", conn);
+        SqlCommand command = new SqlCommand("select * from zenravel_sort where id=@id", conn);
         command.Parameters.AddWithValue("@id", (object)id ?? DBNull.Value);
         conn.Open();
         SqlDataReader dr = command.ExecuteReader();
@@ -167,7 +167,7 @@ public class tool
     {
         string id = "";
         SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
-        SqlCommand command = new SqlCommand("select top 1 * from qth8_sort where sortname=@sortname and sortid=@sortid", conn);
+        SqlCommand command = new SqlCommand("select top 1 * from zenravel_sort where sortname=@sortname and sortid=@sortid", conn);
         command.Parameters.AddWithValue("@sortname", (object)sName ?? DBNull.Value);
         command.Parameters.AddWithValue("@sortid", (object)sSortId ?? DBNull.Value);
         conn.Open();
@@ -186,7 +186,7 @@ public class tool
     {
         string sName = "";
         SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
-        SqlCommand command = new SqlCommand("select * from qth8_bizsort where id=@id", conn);
+        SqlCommand command = new SqlCommand("select * from zenravel_bizsort where id=@id", conn);
         command.Parameters.AddWithValue("@id", (object)id ?? DBNull.Value);
         conn.Open();
         SqlDataReader dr = command.ExecuteReader();
@@ -214,11 +214,11 @@ public class tool
             webinfo webEnity = new webinfo();
             int.TryParse(webEnity.s2, out topCount);
             SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
-            SqlCommand command = new SqlCommand("update qth8_mess set tpoint=tpoint+1 where id=" + messid, conn);
+            SqlCommand command = new SqlCommand("update zenravel_mess set tpoint=tpoint+1 where id=" + messid, conn);
             conn.Open();
             command.ExecuteNonQuery();
             command.Dispose();
-            command = new SqlCommand("select top 1 tpoint,title from qth8_mess where id=" + messid, conn);
+            command = new SqlCommand("select top 1 tpoint,title from zenravel_mess where id=" + messid, conn);
             SqlDataReader dr = command.ExecuteReader();
             if (dr.Read())
             {
@@ -229,7 +229,7 @@ public class tool
                     {
                         SqlConnection conn2 = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
                         conn2.Open();
-                        SqlCommand command2 = new SqlCommand("update qth8_mess set topstate=1,topoverdate='" + DateTime.Now.AddDays(7) + "' where id=" + messid, conn2);
+                        SqlCommand command2 = new SqlCommand("update zenravel_mess set topstate=1,topoverdate='" + DateTime.Now.AddDays(7) + "' where id=" + messid, conn2);
                         command2.ExecuteNonQuery();
                         command2.Dispose();
                         conn2.Close();

@@ -525,7 +525,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                     
                     string piclink = fi[i].Name;
                     
-                    Cmd = new System.Data.SqlClient.SqlCommand("select top 1 tai_pic,tai_top_pic,tai_bg_pic,pic_path,pic_path1,pic_path2,pic_path3 from tai_user_list left join mess on tai_user_list.id=mess.uid where tai_pic like @pic or tai_top_pic like @pic or tai_bg_pic like @pic or pic_path like @pic or pic_path1 like @pic or pic_path2 like @pic or pic_path3 like @pic ", Conn);
+                    Cmd = new System.Data.SqlClient.SqlCommand("select top 1 zenravel_pic,zenravel_top_pic,zenravel_bg_pic,pic_path,pic_path1,pic_path2,pic_path3 from zenravel_user_list left join zenravel_commodity on zenravel_user_list.id=zenravel_commodity.uid where zenravel_pic like @pic or zenravel_top_pic like @pic or zenravel_bg_pic like @pic or pic_path like @pic or pic_path1 like @pic or pic_path2 like @pic or pic_path3 like @pic ", Conn);
                     AddParameter(Cmd, "@pic", "%" + piclink + "%");
                     
                     Rs = Cmd.ExecuteReader();

@@ -62,7 +62,7 @@ public partial class info : System.Web.UI.Page
         }
 
         SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
-        SqlCommand sc = new SqlCommand("select * from qth8_mess where id=@id", conn);
+        SqlCommand sc = new SqlCommand("select * from zenravel_mess where id=@id", conn);
         sc.Parameters.AddWithValue("@id", id);
         conn.Open();
         SqlDataReader sdr = sc.ExecuteReader();
@@ -117,7 +117,7 @@ public partial class info : System.Web.UI.Page
         string str = " where mid=@mid";
         if (s5 == "0") str = str + " and power=1";
 
-        sc = new SqlCommand("select top 100 * from qth8_review" + str + " order by id desc", conn);
+        sc = new SqlCommand("select top 100 * from zenravel_review" + str + " order by id desc", conn);
         sc.Parameters.AddWithValue("@mid", id);
         sdr = sc.ExecuteReader();
         int cou = 0;
@@ -139,7 +139,7 @@ public partial class info : System.Web.UI.Page
 
 
         //相关信息
-        sc = new SqlCommand("select top 20 * from qth8_mess where sort1=@sort1 order by comment desc", conn);
+        sc = new SqlCommand("select top 20 * from zenravel_mess where sort1=@sort1 order by comment desc", conn);
         sc.Parameters.AddWithValue("@sort1", sort2);
         sdr = sc.ExecuteReader();
         while (sdr.Read())
@@ -152,7 +152,7 @@ public partial class info : System.Web.UI.Page
         //添加当前站的首页链接
         int sortid = 0;
         int.TryParse(sort, out sortid);
-        sc = new SqlCommand("select * from qth8_sort where sortid=@sortid order by sortorder desc", conn);
+        sc = new SqlCommand("select * from zenravel_sort where sortid=@sortid order by sortorder desc", conn);
         sc.Parameters.AddWithValue("@sortid", sortid);
         sdr = sc.ExecuteReader();
         sQlink = sQlink + "<li><a href=\"http://" + sWebDomain + "\">" + sWebName + "</a></li>";

@@ -60,7 +60,7 @@ public class biz_show_index : System.Web.UI.Page
             string s7 = info.s7;
 
             SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-            SqlCommand cm = new SqlCommand("select top 1 * from qth8_user_list where id=@id", cn);
+            SqlCommand cm = new SqlCommand("select top 1 * from zenravel_user_list where id=@id", cn);
             cm.Parameters.AddWithValue("@id", id);
             cn.Open();
             SqlDataReader dr = cm.ExecuteReader();
@@ -68,62 +68,62 @@ public class biz_show_index : System.Web.UI.Page
             {
                 if (dr["power"].ToString() == "0")
                 {
-                    string sortId = dr["qth8_sort_1"].ToString();
-                    title = dr["qth8_name"].ToString();
-                    username = dr["qth8_user_name"].ToString();
-                    vip = dr["qth8_vip"].ToString();
-                    sInfoLink = "<a href=\"/biz/\" target=\"_blank\">全部商家</a><span>&gt;</span><a href=\"/biz/index.aspx?s1=" + dr["qth8_sort"].ToString() + "&ct=\" target=\"_blank\">" + tools.sortIdToName(dr["qth8_sort"].ToString()) + "</a><span>&gt;</span><a href=\"/biz/index.aspx?s1=" + dr["qth8_sort_1"].ToString() + "&ct=\" target=\"_blank\">" + tools.sortIdToName(dr["qth8_sort_1"].ToString()) + "</a></div>";                    
-                    if (dr["qth8_pic"].ToString() != "")
+                    string sortId = dr["zenravel_sort_1"].ToString();
+                    title = dr["zenravel_name"].ToString();
+                    username = dr["zenravel_user_name"].ToString();
+                    vip = dr["zenravel_vip"].ToString();
+                    sInfoLink = "<a href=\"/biz/\" target=\"_blank\">全部商家</a><span>&gt;</span><a href=\"/biz/index.aspx?s1=" + dr["zenravel_sort"].ToString() + "&ct=\" target=\"_blank\">" + tools.sortIdToName(dr["zenravel_sort"].ToString()) + "</a><span>&gt;</span><a href=\"/biz/index.aspx?s1=" + dr["zenravel_sort_1"].ToString() + "&ct=\" target=\"_blank\">" + tools.sortIdToName(dr["zenravel_sort_1"].ToString()) + "</a></div>";                    
+                    if (dr["zenravel_pic"].ToString() != "")
                     {
-                        pic = "<img style=\"border:8px solid #eeeeee\" src=\"/" + dr["qth8_pic"].ToString() + "\" width=\"400\" alt=\"" + title + "的图标\" />";
+                        pic = "<img style=\"border:8px solid #eeeeee\" src=\"/" + dr["zenravel_pic"].ToString() + "\" width=\"400\" alt=\"" + title + "的图标\" />";
                     }
                     else
                     {
                         pic = "<img style=\"border:8px solid #eeeeee\" src=\"/images/nopic.gif\" width=\"400\" alt=\"没有上传图标\" />";
                     }
-                    if (dr["qth8_phone"].ToString() != "")
+                    if (dr["zenravel_phone"].ToString() != "")
                     {
-                        phone = dr["qth8_phone"].ToString();
+                        phone = dr["zenravel_phone"].ToString();
                         phone = phone.Replace("86 ", "");
                     }
                     else
                     {
                         phone = "无";
                     }
-                    if (dr["qth8_tel"].ToString() != "")
+                    if (dr["zenravel_tel"].ToString() != "")
                     {
-                        tel = dr["qth8_tel"].ToString();
+                        tel = dr["zenravel_tel"].ToString();
                     }
                     else
                     {
                         tel = "无";
                     }
-                    if (dr["qth8_qq"].ToString() != "")
+                    if (dr["zenravel_qq"].ToString() != "")
                     {
-                        qq = dr["qth8_qq"].ToString();
+                        qq = dr["zenravel_qq"].ToString();
                     }
                     else
                     {
                         qq = "无";
                     }
-                    if (dr["qth8_businesshours"].ToString() != "")
+                    if (dr["zenravel_businesshours"].ToString() != "")
                     {
-                        businesshours = dr["qth8_businesshours"].ToString();
+                        businesshours = dr["zenravel_businesshours"].ToString();
                     }
                     else
                     {
                         businesshours = "无";
                     }
 
-                    address = tools.idToAddress(dr["qth8_address"].ToString()) + dr["qth8_address_1"].ToString();
-                    about = dr["qth8_about"].ToString();
-                    keysWord = dr["qth8_keysword"].ToString();
-                    reviewcount = dr["qth8_reviewcount"].ToString();
-                    reviewcount1 = dr["qth8_kill"].ToString();
+                    address = tools.idToAddress(dr["zenravel_address"].ToString()) + dr["zenravel_address_1"].ToString();
+                    about = dr["zenravel_about"].ToString();
+                    keysWord = dr["zenravel_keysword"].ToString();
+                    reviewcount = dr["zenravel_reviewcount"].ToString();
+                    reviewcount1 = dr["zenravel_kill"].ToString();
 
-                    if (dr["qth8_url"].ToString() != "")
+                    if (dr["zenravel_url"].ToString() != "")
                     {
-                        sUrl = dr["qth8_url"].ToString();
+                        sUrl = dr["zenravel_url"].ToString();
                     }
                     else if (s7 == "0")
                     {
@@ -145,7 +145,7 @@ public class biz_show_index : System.Web.UI.Page
                     {
                         sql2 = sql2 + " and power=1";
                     }
-                    myda.SelectCommand = new SqlCommand("select top 100 * from qth8_bizreview" + sql2 + " order by id desc", cn);
+                    myda.SelectCommand = new SqlCommand("select top 100 * from zenravel_bizreview" + sql2 + " order by id desc", cn);
                     myda.SelectCommand.Parameters.AddWithValue("@id", id);
                     myda.Fill(ds, "review");
                     DataTable dt = ds.Tables["review"];
@@ -169,22 +169,22 @@ public class biz_show_index : System.Web.UI.Page
                     //显示评论结束 
 
                     //显示邻近商家
-                    cm = new SqlCommand("select top 8 * from qth8_user_list where qth8_sort_1=@sortId and id<>@id and power=0 order by qth8_vip desc,id desc", cn);
+                    cm = new SqlCommand("select top 8 * from zenravel_user_list where zenravel_sort_1=@sortId and id<>@id and power=0 order by zenravel_vip desc,id desc", cn);
                     cm.Parameters.AddWithValue("@sortId", sortId);
                     cm.Parameters.AddWithValue("@id", id);
                     dr = cm.ExecuteReader();
                     while(dr.Read())
                     {
                         string sPic;
-                        if(dr["qth8_pic"].ToString() != "")
+                        if(dr["zenravel_pic"].ToString() != "")
                         {
-                            sPic = "<img src=\"/"+dr["qth8_pic"].ToString()+"\" border=\"0\" alt=\""+dr["qth8_name"].ToString()+"的图标\" />";
+                            sPic = "<img src=\"/"+dr["zenravel_pic"].ToString()+"\" border=\"0\" alt=\""+dr["zenravel_name"].ToString()+"的图标\" />";
                         }
                         else
                         {
                             sPic = "<img src=\"/images/nopic.gif\" border=\"0\" alt=\"没有上传图标\" />";
                         }
-                        aboutBiz = aboutBiz + "<li><a href=\"/biz/show-" + dr["id"].ToString() + ".html\">" + sPic + dr["qth8_name"].ToString() + "</a></li>";                        
+                        aboutBiz = aboutBiz + "<li><a href=\"/biz/show-" + dr["id"].ToString() + ".html\">" + sPic + dr["zenravel_name"].ToString() + "</a></li>";                        
                     }
                     dr.Close();
                     dr.Dispose();
