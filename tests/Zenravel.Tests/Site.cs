@@ -13,10 +13,10 @@ using Xunit;
 
 public class Site : IDisposable
 {
-    public const string Addr = "127.0.0.2";
-    public const int DbPort = 1434;
+    public static readonly string Addr = Environment.GetEnvironmentVariable("ZR_TEST_ADDR") ?? "127.0.0.2";
+    public static readonly int DbPort = int.Parse(Environment.GetEnvironmentVariable("ZR_TEST_DBPORT") ?? "1434");
     public static readonly string Root = FindRoot();
-    public static readonly string State = Path.Combine(Path.GetTempPath(), "zenravel-test");
+    public static readonly string State = Path.Combine(Path.GetTempPath(), "zenravel-test-" + Addr);
     public static string SiteDir => Path.Combine(State, "site");
     public static readonly Encoding Gb = GetGb();
 
