@@ -85,6 +85,7 @@ public class Client
         var body = string.Join("&", fields.Select(f => Enc(f.Item1) + "=" + Enc(f.Item2)));
         var req = new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(body, Encoding.ASCII, "application/x-www-form-urlencoded") };
         req.Headers.Referrer = new Uri(http.BaseAddress, url);
+        req.Content.Headers.ContentType.CharSet = null; // 浏览器不带 charset；带 us-ascii 时服务器按 ASCII 解码中文
         return Read(http.SendAsync(req).Result);
     }
 
