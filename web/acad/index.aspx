@@ -17,6 +17,5 @@
 <tr><td>信息总数</td><td id="messCount"><%= sMessCount %></td><td>今日信息</td><td id="messToday"><%= sMessToday %></td><td>待审核信息</td><td id="messPower"><%= sMessPower %></td></tr>
 <tr><td>商家总数</td><td id="companyCount"><%= sCompanyCount %></td><td>今日注册商家</td><td id="companyToday"><%= sCompanyToday %></td><td>待审核商家</td><td id="companyPower"><%= sCompanyPower %></td></tr>
 </table>
-<p><a href="action.aspx?s=delTopMess">取消过期的置顶信息</a></p>
 </body>
 </html>
