@@ -86,7 +86,6 @@ public class Client
         var req = new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(body, Encoding.ASCII, "application/x-www-form-urlencoded") };
         req.Content.Headers.ContentType.CharSet = null; // 像浏览器一样不带 charset，站点按 GB2312 读表单
         req.Headers.Referrer = new Uri(http.BaseAddress, url);
-        req.Content.Headers.ContentType.CharSet = null; // 浏览器不带 charset；带 us-ascii 时服务器按 ASCII 解码中文
         return Read(http.SendAsync(req).Result);
     }
 
