@@ -84,6 +84,7 @@ public class Client
     {
         var body = string.Join("&", fields.Select(f => Enc(f.Item1) + "=" + Enc(f.Item2)));
         var req = new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(body, Encoding.ASCII, "application/x-www-form-urlencoded") };
+        req.Content.Headers.ContentType.CharSet = null; // 像浏览器一样不带 charset，站点按 GB2312 读表单
         req.Headers.Referrer = new Uri(http.BaseAddress, url);
         return Read(http.SendAsync(req).Result);
     }
