@@ -220,10 +220,11 @@ public class BizTests
         string vip = Company(admin, "子站商家" + u, "子站" + u, "子站" + u, vip: "1", style: "3");
         string plain = Company(admin, "普通商家" + u, "子站" + u, "子站" + u);
         var c = new Client();
+        Assert.Contains("company page=index style=3 id=" + vip + " ", c.Get("?u=" + vip));
         foreach (var p in new[] { "about", "contact", "mess" })
             Assert.Contains("company page=" + p + " style=3 id=" + vip + " ", c.Get(p + ".aspx?u=" + vip));
         Assert.Contains("company page=show style=3 id=" + vip + " mid=5", c.Get("show.aspx?u=" + vip + "&mid=5"));
-        foreach (var url in new[] { "about.aspx?u=" + plain, "contact.aspx?u=" + plain, "mess.aspx?u=99999999", "show.aspx?u=99999999&mid=5" })
+        foreach (var url in new[] { "?u=" + plain, "about.aspx?u=" + plain, "contact.aspx?u=" + plain, "mess.aspx?u=99999999", "show.aspx?u=99999999&mid=5" })
         {
             c.Get(url);
             Assert.Equal("/tishi.htm", c.Last.RequestMessage.RequestUri.AbsolutePath);
