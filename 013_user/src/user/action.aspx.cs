@@ -32,7 +32,7 @@ public partial class user_action : System.Web.UI.Page
 				string about = tools.textToHtml(tools.requestForm("about",1));//网站简介
 				string uid = tools.valiString(Request.Cookies["qth8User"]["id"].ToString());//ID
 				System.Data.SqlClient.SqlConnection Connection = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-				string Sql = "update zenravel_user_list set zenravel_pic=@pic,zenravel_sort=@sort,zenravel_sort_1=@sort_1,zenravel_address=@address,zenravel_city=@city,zenravel_name=@name,zenravel_qq=@qq,zenravel_phone=@phone,zenravel_tel=@tel,zenravel_address_1=@address_1,zenravel_about=@about,zenravel_businesshours=@businesshours where id=@uid";
+				string Sql = "update zenravel_user_list set zenravel_pic=@pic,zenravel_sort=@sort,zenravel_sort_1=@sort_1,zenravel_address=@address,zenravel_city=@city,zenravel_name=@name,zenravel_qq=@qq,zenravel_phone=@phone,zenravel_tel=@tel,zenravel_faxes=@faxes,zenravel_keysword=@keysword,zenravel_address_1=@address_1,zenravel_about=@about,zenravel_businesshours=@businesshours where id=@uid";
 				System.Data.SqlClient.SqlCommand Command = new SqlCommand(Sql, Connection);
 				Command.Parameters.AddWithValue("@pic", pic);
 				Command.Parameters.AddWithValue("@sort", sort);
@@ -43,6 +43,8 @@ public partial class user_action : System.Web.UI.Page
 				Command.Parameters.AddWithValue("@qq", qq);
 				Command.Parameters.AddWithValue("@phone", phone);
 				Command.Parameters.AddWithValue("@tel", tel);
+				Command.Parameters.AddWithValue("@faxes", faxes);
+				Command.Parameters.AddWithValue("@keysword", keysword);
 				Command.Parameters.AddWithValue("@address_1", address_1);
 				Command.Parameters.AddWithValue("@about", about);
 				Command.Parameters.AddWithValue("@businesshours", businesshours);
@@ -70,11 +72,12 @@ public partial class user_action : System.Web.UI.Page
 				string about = tools.textToHtml(tools.requestForm("about", 1)); //网站简介
 				string uid = tools.valiString(Request.Cookies["qth8User"]["id"].ToString()); //ID
 				System.Data.SqlClient.SqlConnection Connection = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-				string Sql = "update zenravel_user_list set zenravel_top_pic=@top_pic,zenravel_bg_pic=@bg_pic,zenravel_sort_2=@sort_2,zenravel_about=@about where id=@uid";
+				string Sql = "update zenravel_user_list set zenravel_top_pic=@top_pic,zenravel_bg_pic=@bg_pic,zenravel_sort_2=@sort_2,zenravel_page_style=@style,zenravel_about=@about where id=@uid";
 				System.Data.SqlClient.SqlCommand Command = new SqlCommand(Sql, Connection);
 				Command.Parameters.AddWithValue("@top_pic", top_pic);
 				Command.Parameters.AddWithValue("@bg_pic", bg_pic);
 				Command.Parameters.AddWithValue("@sort_2", sort_2);
+				Command.Parameters.AddWithValue("@style", style);
 				Command.Parameters.AddWithValue("@about", about);
 				Command.Parameters.AddWithValue("@uid", uid);
 				Connection.Open();
