@@ -83,7 +83,7 @@ public class Client
     public string Post(string url, IEnumerable<(string, string)> fields)
     {
         var body = string.Join("&", fields.Select(f => Enc(f.Item1) + "=" + Enc(f.Item2)));
-        var req = new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(body, Encoding.ASCII, "application/x-www-form-urlencoded") };
+        var req = new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(body, Site.Gb, "application/x-www-form-urlencoded") };
         req.Headers.Referrer = new Uri(http.BaseAddress, url);
         return Read(http.SendAsync(req).Result);
     }
