@@ -532,7 +532,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                     
                     if (Rs.Read() == false) {
                         
-                        fi[i].CreationTime = new DateTime(1988, 01, 01);
+                        fi[i].LastWriteTime = new DateTime(1988, 01, 01);
                     }
                     
                     Rs.Close();
@@ -560,7 +560,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 
                 for (int i = 0; (i < fi.Length); i = (i + 1)) {
                     
-                    if ((fi[i].CreationTime < new DateTime(1988, 01, 02))) {
+                    if ((fi[i].LastWriteTime < new DateTime(1988, 01, 02))) {
 
                         Response.Write(("已成功删除“" + (fi[i].Name + "”")));
                         
