@@ -24,6 +24,7 @@ public partial class acad_biz_picManage : System.Web.UI.Page
         for (int i = 0; i < all.Length; i++)
         {
             FileInfo[] fi = new DirectoryInfo(all[i]).GetFiles();
+            Array.Sort(fi, (x, y) => string.CompareOrdinal(x.Name, y.Name));
             if (fi.Length == 0)
             {
                 continue;
