@@ -17,11 +17,11 @@ install() {
   command -v fastcgi-mono-server4 >/dev/null || need=1
   command -v nginx >/dev/null || need=1
   [ -f /usr/lib/mono/4.5/I18N.CJK.dll ] || need=1
-  [ -x /usr/bin/aiosmtpd ] || need=1
+  [ -x /usr/bin/aiosmtpd ] && command -v mcs >/dev/null || need=1
   if [ -n "$need" ]; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-runtime mono-fastcgi-server4 nginx-light \
-      libmono-i18n4.0-all libmono-system-web4.0-cil libmono-system-data4.0-cil libmono-system-drawing4.0-cil libgdiplus python3-aiosmtpd >/dev/null
+      libmono-i18n4.0-all libmono-system-web4.0-cil libmono-system-data4.0-cil libmono-system-drawing4.0-cil libgdiplus python3-aiosmtpd mono-mcs >/dev/null
   fi
 }
 
