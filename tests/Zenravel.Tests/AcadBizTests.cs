@@ -3,7 +3,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -19,20 +18,6 @@ public class AcadBizTests
         var c = new Client();
         c.Post("acad/login.aspx", ("us", "admin"), ("ps", "admin"));
         return c;
-    }
-
-    // 从列表页点链接或提交表单（动作页跳回 Referer）
-    static string Go(Client c, string url, string referer, params (string, string)[] fields)
-    {
-        var http = new HttpClient(new HttpClientHandler { CookieContainer = c.Cookies }) { BaseAddress = new Uri($"http://{Site.Addr}/acad/biz/") };
-        var req = new HttpRequestMessage(fields.Length == 0 ? HttpMethod.Get : HttpMethod.Post, url);
-        req.Headers.Referrer = new Uri(http.BaseAddress, referer);
-        if (fields.Length > 0)
-        {   // 不带 charset：站点按 GB2312 读表单
-            req.Content = new ByteArrayContent(Encoding.ASCII.GetBytes(string.Join("&", fields.Select(f => f.Item1 + "=" + HttpUtility.UrlEncode(f.Item2, Site.Gb)))));
-            req.Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
-        }
-        return Site.Gb.GetString(http.SendAsync(req).Result.Content.ReadAsByteArrayAsync().Result);
     }
 
     // 注册页写入的企业行
@@ -76,10 +61,10 @@ public class AcadBizTests
         Assert.True(list.IndexOf("ca" + U) < list.IndexOf("cb" + U));
         Assert.Contains("第2/2页", c.Get("acad/biz/user.aspx?p=2&k=" + U));
 
-        string page = Go(c, "action.aspx?s=delUser", "user.aspx?w=1&k=" + U, ("id", b.ToString()), ("a", "1"));
+        string page = c.Send("acad/biz/action.aspx?s=delUser", "acad/biz/user.aspx?w=1&k=" + U, true, ("id", b.ToString()), ("a", "1"));
         Assert.Contains(">cb" + U + "<", page);
         Assert.DoesNotContain(">ca" + U + "<", page);
-        Go(c, "action.aspx?s=delUser", "user.aspx", ("id", a.ToString()), ("a", "0"));
+        c.Send("acad/biz/action.aspx?s=delUser", "acad/biz/user.aspx", true, ("id", a.ToString()), ("a", "0"));
         Assert.Equal(0, Id("select count(*) from zenravel_user_list where id=@p0", a));
         Assert.Equal(0, Id("select count(*) from zenravel_commodity where uid=@p0", a) + Id("select count(*) from zenravel_bizreview where reviewBizId=@p0", a) + Id("select count(*) from zenravel_user_mess where uid=@p0", a));
 
@@ -95,7 +80,7 @@ public class AcadBizTests
         Site.Exec("insert into zenravel_bizsort(sortid,sortname) values(0,@p0)", "大类" + U);
         int id = Company("ed" + U);
         Assert.Contains("修改企业：ed" + U, c.Get("acad/biz/editUser.aspx?id=" + id));
-        string page = Go(c, "action.aspx?s=editUser&id=" + id, "editUser.aspx?id=" + id, ("name", "丙公司" + U), ("sort", "大类" + U),
+        string page = c.Send("acad/biz/action.aspx?s=editUser&id=" + id, "acad/biz/editUser.aspx?id=" + id, true, ("name", "丙公司" + U), ("sort", "大类" + U),
             ("vip", "1"), ("vstartdate", "2026-01-01"), ("voverdate", "2027-06-30"));
         Assert.Contains("value=\"丙公司" + U + "\"", page);
         Assert.Contains("<option value=\"1\" selected>", page);
@@ -103,7 +88,7 @@ public class AcadBizTests
         Assert.Equal(1, Id("select zenravel_vip from zenravel_user_list where id=@p0", id));
         Assert.Equal(new DateTime(2027, 6, 30), (DateTime)Site.Scalar("select zenravel_vover_date from zenravel_user_list where id=@p0", id));
 
-        Go(c, "action.aspx?s=editPass&id=" + id, "editUser.aspx?id=" + id, ("password", "np" + U));
+        c.Send("acad/biz/action.aspx?s=editPass&id=" + id, "acad/biz/editUser.aspx?id=" + id, true, ("password", "np" + U));
         var user = new Client();
         user.Post("login/index.aspx", ("userName", "ed" + U), ("passWord", "np" + U));
         Assert.EndsWith("/user/", user.Last.RequestMessage.RequestUri.AbsolutePath);
@@ -119,20 +104,20 @@ public class AcadBizTests
         int r1 = Review(b, 1, "好评一" + U, "10.7.0.1"), r2 = Review(b, 1, "好评二" + U, "10.7.0.1");
         int old = Review(b, 1, "昨天" + U, "10.7.0.1", 1), kill = Review(b, 2, "举报" + U, "10.7.0.2");
         Site.Exec("update zenravel_user_list set zenravel_reviewcount=3,zenravel_kill=1 where id=@p0", b);
-        string review = "review.aspx?id=" + b;
+        string review = "acad/biz/review.aspx?id=" + b;
 
-        Assert.Contains("好评二" + U, Go(c, "action.aspx?s=delBizComments", review + "&s=1", ("id", r2.ToString()), ("a", "0")));
+        Assert.Contains("好评二" + U, c.Send("acad/biz/action.aspx?s=delBizComments", review + "&s=1", true, ("id", r2.ToString()), ("a", "0")));
         Assert.Equal(1, Id("select power from zenravel_bizreview where id=@p0", r2));
-        Go(c, "action.aspx?s=delBizComments", review, ("id", r1.ToString())); // 未选操作：不变
+        c.Send("acad/biz/action.aspx?s=delBizComments", review, true, ("id", r1.ToString())); // 未选操作：不变
         Assert.Equal(4, Id("select count(*) from zenravel_bizreview where reviewBizId=@p0", b));
 
-        Go(c, "action.aspx?id=" + kill + "&a=1&s=delReview", review);
+        c.Send("acad/biz/action.aspx?id=" + kill + "&a=1&s=delReview", review, true);
         Assert.Equal(0, Id("select zenravel_kill from zenravel_user_list where id=@p0", b));
-        Go(c, "action.aspx?id=" + r1 + "&a=2&s=delReview", review);
+        c.Send("acad/biz/action.aspx?id=" + r1 + "&a=2&s=delReview", review, true);
         Assert.Equal(old, Id("select sum(id) from zenravel_bizreview where reviewBizId=@p0", b));
         Assert.Equal(1, Id("select zenravel_reviewcount from zenravel_user_list where id=@p0", b));
 
-        Assert.DoesNotContain("昨天" + U, Go(c, "action.aspx?s=delBizComments", review, ("id", old.ToString()), ("a", "1")));
+        Assert.DoesNotContain("昨天" + U, c.Send("acad/biz/action.aspx?s=delBizComments", review, true, ("id", old.ToString()), ("a", "1")));
     }
 
     [Fact]
@@ -143,10 +128,10 @@ public class AcadBizTests
         int m1 = Mess(u, "灌水一" + U, "10.5.0.1"), m2 = Mess(u, "灌水二" + U, "10.5.0.1"),
             old = Mess(u, "旧留言" + U, "10.5.0.1", 1), other = Mess(u, "咨询" + U, "10.5.0.2");
 
-        Assert.DoesNotContain("咨询" + U, Go(c, "action.aspx?s=delUserMess", "liuyan.aspx", ("id", other.ToString())));
-        Go(c, "action.aspx?s=delTodayUserMess&id=987654", "liuyan.aspx");
+        Assert.DoesNotContain("咨询" + U, c.Send("acad/biz/action.aspx?s=delUserMess", "acad/biz/liuyan.aspx", true, ("id", other.ToString())));
+        c.Send("acad/biz/action.aspx?s=delTodayUserMess&id=987654", "acad/biz/liuyan.aspx", true);
         Assert.Equal(3, Id("select count(*) from zenravel_user_mess where uid=@p0", u));
-        string page = Go(c, "action.aspx?s=delTodayUserMess&id=" + m1, "liuyan.aspx?k=" + HttpUtility.UrlEncode(U, Site.Gb));
+        string page = c.Send("acad/biz/action.aspx?s=delTodayUserMess&id=" + m1, "acad/biz/liuyan.aspx?k=" + HttpUtility.UrlEncode(U, Site.Gb), true);
         Assert.Contains("旧留言" + U, page);
         Assert.DoesNotContain("灌水二" + U, page);
         Assert.Equal(old, Id("select id from zenravel_user_mess where uid=@p0", u));
@@ -160,12 +145,12 @@ public class AcadBizTests
         int p1 = Product(u, U + "货一"), p2 = Product(u, U + "货二");
         Assert.Contains("共2个", c.Get("acad/biz/chanpin.aspx?k=" + HttpUtility.UrlEncode(U + "货", Site.Gb)));
 
-        Go(c, "action.aspx?s=delMess", "chanpin.aspx", ("id", p1.ToString()), ("a", "1"));
-        Assert.DoesNotContain(U + "货二", Go(c, "action.aspx?s=delMess", "chanpin.aspx", ("id", p2.ToString()), ("a", "0")));
+        c.Send("acad/biz/action.aspx?s=delMess", "acad/biz/chanpin.aspx", true, ("id", p1.ToString()), ("a", "1"));
+        Assert.DoesNotContain(U + "货二", c.Send("acad/biz/action.aspx?s=delMess", "acad/biz/chanpin.aspx", true, ("id", p2.ToString()), ("a", "0")));
         Assert.Equal(0, Id("select sort1 from zenravel_commodity where id=@p0", p1));
 
         Assert.Contains("value=\"" + U + "货一\"", c.Get("acad/biz/chanpinxiugai.aspx?id=" + p1));
-        string r = Go(c, "action.aspx?s=chanpinxiugai&id=" + p1, "chanpinxiugai.aspx?id=" + p1, ("uid", u.ToString()), ("title", "新标题" + U), ("price", "28.5"));
+        string r = c.Send("acad/biz/action.aspx?s=chanpinxiugai&id=" + p1, "acad/biz/chanpinxiugai.aspx?id=" + p1, true, ("uid", u.ToString()), ("title", "新标题" + U), ("price", "28.5"));
         Assert.Contains("修改成功", r);
         Assert.Contains("value=\"新标题" + U + "\"", c.Get("acad/biz/chanpinxiugai.aspx?id=" + p1));
         Assert.Equal(28.5, Convert.ToDouble(Site.Scalar("select price from zenravel_commodity where id=@p0", p1)));

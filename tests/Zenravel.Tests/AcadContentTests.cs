@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -17,17 +16,6 @@ public class AcadContentTests
         var c = new Client();
         c.Post("acad/login.aspx", ("us", "admin"), ("ps", "admin"));
         return c;
-    }
-
-    // 像浏览器一样从 page 提交到 action.aspx（Referer = page），不跟随跳转
-    static string Act(Client c, string page, string url, params (string, string)[] f)
-    {
-        var h = new HttpClient(new HttpClientHandler { CookieContainer = c.Cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri($"http://{Site.Addr}/acad/") };
-        var req = new HttpRequestMessage(f.Length == 0 ? HttpMethod.Get : HttpMethod.Post, url);
-        req.Headers.Referrer = new Uri($"http://{Site.Addr}/acad/{page}");
-        if (f.Length > 0)
-            req.Content = new StringContent(string.Join("&", f.Select(x => x.Item1 + "=" + E(x.Item2))), Encoding.ASCII) { Headers = { ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded") } };
-        return Site.Gb.GetString(h.SendAsync(req).Result.Content.ReadAsByteArrayAsync().Result);
     }
 
     static long N(string sql, params object[] a) => Convert.ToInt64(Site.Scalar(sql, a));
@@ -50,22 +38,22 @@ public class AcadContentTests
     {
         var c = Admin();
         string main = "房产" + U;
-        Assert.Contains("添加成功！", Act(c, "sort.aspx", "action.aspx?s=sortadd", ("topid", "0"), ("name", main)));
+        Assert.Contains("添加成功！", c.Send("acad/action.aspx?s=sortadd", "acad/sort.aspx", false, ("topid", "0"), ("name", main)));
         int m = Id("zenravel_sort", "sortname", main);
-        Act(c, "sort.aspx", "action.aspx?s=sortadd", ("topid", m.ToString()), ("name", "出租" + U));
-        Act(c, "sort.aspx", "action.aspx?s=sortadd", ("topid", m.ToString()), ("name", "出售" + U));
+        c.Send("acad/action.aspx?s=sortadd", "acad/sort.aspx", false, ("topid", m.ToString()), ("name", "出租" + U));
+        c.Send("acad/action.aspx?s=sortadd", "acad/sort.aspx", false, ("topid", m.ToString()), ("name", "出售" + U));
         int a = Id("zenravel_sort", "sortname", "出租" + U), b = Id("zenravel_sort", "sortname", "出售" + U);
         string page = c.Get("acad/sort.aspx");
         Assert.Contains($"<option value=\"{m}\">{main}</option>", page);
         Assert.True(Before(page, "出售" + U, "出租" + U)); // sortorder desc
 
-        Assert.Contains("修改成功！", Act(c, "sort.aspx", "action.aspx?s=sortedit", ("id", a.ToString()), ("name", "租房" + U)));
-        Act(c, "sort.aspx", $"action.aspx?s=sortup&id={a}");
+        Assert.Contains("修改成功！", c.Send("acad/action.aspx?s=sortedit", "acad/sort.aspx", false, ("id", a.ToString()), ("name", "租房" + U)));
+        c.Send($"acad/action.aspx?s=sortup&id={a}", "acad/sort.aspx", false);
         page = c.Get("acad/sort.aspx");
         Assert.True(Before(page, "租房" + U, "出售" + U));
-        Act(c, "sort.aspx", $"action.aspx?s=sortup&id={a}"); // 已在最上：不变
+        c.Send($"acad/action.aspx?s=sortup&id={a}", "acad/sort.aspx", false); // 已在最上：不变
         Assert.True(N("select sortorder from zenravel_sort where id=@p0", a) > N("select sortorder from zenravel_sort where id=@p0", b));
-        Act(c, "sort.aspx", $"action.aspx?s=sortdown&id={a}");
+        c.Send($"acad/action.aspx?s=sortdown&id={a}", "acad/sort.aspx", false);
         page = c.Get("acad/sort.aspx");
         Assert.True(Before(page, "出售" + U, "租房" + U));
 
@@ -76,7 +64,7 @@ public class AcadContentTests
         Assert.Contains($"<li><a href=\"/s{b}_a0_m0_p1.html\">出售{U}</a>(1)</li>", tpl);
         Assert.Contains($"租房{U}</a>(0)", tpl);
 
-        Assert.Contains("删除成功！", Act(c, "sort.aspx", $"action.aspx?s=sortdel&id={m}"));
+        Assert.Contains("删除成功！", c.Send($"acad/action.aspx?s=sortdel&id={m}", "acad/sort.aspx", false));
         Assert.Equal(0, N("select count(*) from zenravel_sort where id=@p0 or sortid=@p0", m));
     }
 
@@ -85,20 +73,20 @@ public class AcadContentTests
     {
         var c = Admin();
         string main = "餐饮" + U;
-        Assert.Contains("添加成功！", Act(c, "bizsort.aspx", "action.aspx?s=bizsortadd", ("topid", "0"), ("name", main)));
+        Assert.Contains("添加成功！", c.Send("acad/action.aspx?s=bizsortadd", "acad/bizsort.aspx", false, ("topid", "0"), ("name", main)));
         int m = Id("zenravel_bizsort", "sortname", main);
-        Act(c, "bizsort.aspx", "action.aspx?s=bizsortadd", ("topid", m.ToString()), ("name", "火锅" + U));
-        Act(c, "bizsort.aspx", "action.aspx?s=bizsortadd", ("topid", m.ToString()), ("name", "小吃" + U));
+        c.Send("acad/action.aspx?s=bizsortadd", "acad/bizsort.aspx", false, ("topid", m.ToString()), ("name", "火锅" + U));
+        c.Send("acad/action.aspx?s=bizsortadd", "acad/bizsort.aspx", false, ("topid", m.ToString()), ("name", "小吃" + U));
         int a = Id("zenravel_bizsort", "sortname", "火锅" + U);
-        Assert.Contains("修改成功！", Act(c, "bizsort.aspx", "action.aspx?s=bizsortedit", ("id", a.ToString()), ("name", "川菜" + U)));
-        Act(c, "bizsort.aspx", $"action.aspx?s=bizsortup&id={a}");
+        Assert.Contains("修改成功！", c.Send("acad/action.aspx?s=bizsortedit", "acad/bizsort.aspx", false, ("id", a.ToString()), ("name", "川菜" + U)));
+        c.Send($"acad/action.aspx?s=bizsortup&id={a}", "acad/bizsort.aspx", false);
         string page = c.Get("acad/bizsort.aspx");
         Assert.Contains($"<option value=\"{m}\">{main}</option>", page);
         Assert.True(Before(page, "川菜" + U, "小吃" + U));
-        Act(c, "bizsort.aspx", $"action.aspx?s=bizsortdown&id={a}");
+        c.Send($"acad/action.aspx?s=bizsortdown&id={a}", "acad/bizsort.aspx", false);
         page = c.Get("acad/bizsort.aspx");
         Assert.True(Before(page, "小吃" + U, "川菜" + U));
-        Assert.Contains("删除成功！", Act(c, "bizsort.aspx", $"action.aspx?s=bizsortdel&id={m}"));
+        Assert.Contains("删除成功！", c.Send($"acad/action.aspx?s=bizsortdel&id={m}", "acad/bizsort.aspx", false));
         Assert.Equal(0, N("select count(*) from zenravel_bizsort where id=@p0 or sortid=@p0", m));
     }
 
@@ -116,16 +104,16 @@ public class AcadContentTests
         Assert.Equal($"{m1}", Rows(p2));
         Assert.Contains("共 3 条，第 2/2 页", p2);
 
-        string back = "mess.aspx?" + q;
-        Act(c, back, "action.aspx?s=mess", ("id", m1.ToString()), ("id", m2.ToString()), ("a", "1"));
+        string back = "acad/mess.aspx?" + q;
+        c.Send("acad/action.aspx?s=mess", back, false, ("id", m1.ToString()), ("id", m2.ToString()), ("a", "1"));
         Assert.Equal($"{m3}", Rows(c.Get("acad/mess.aspx?w=1&" + q)));
-        Act(c, back, "action.aspx?s=mess", ("id", m2.ToString()), ("a", "2"), ("day", "3"));
+        c.Send("acad/action.aspx?s=mess", back, false, ("id", m2.ToString()), ("a", "2"), ("day", "3"));
         Assert.Equal($"{m2}", Rows(c.Get("acad/mess.aspx?w=2&" + q)));
         Assert.InRange(Convert.ToDateTime(Site.Scalar("select topoverdate from zenravel_mess where id=@p0", m2)), DateTime.Now.AddDays(3).AddMinutes(-5), DateTime.Now.AddDays(3).AddMinutes(5));
-        Act(c, back, "action.aspx?s=mess", ("id", m2.ToString()), ("a", "3"));
+        c.Send("acad/action.aspx?s=mess", back, false, ("id", m2.ToString()), ("a", "3"));
         Assert.Equal("", Rows(c.Get("acad/mess.aspx?w=2&" + q)));
         Site.Exec("insert zenravel_review(mid,ip,content) values(@p0,'127.0.0.1','评论')", m3);
-        Act(c, back, "action.aspx?s=mess", ("id", m3.ToString()), ("a", "0"));
+        c.Send("acad/action.aspx?s=mess", back, false, ("id", m3.ToString()), ("a", "0"));
         Assert.Equal(0, N("select count(*) from zenravel_mess where id=@p0", m3) + N("select count(*) from zenravel_review where mid=@p0", m3));
 
         // 修改一条：分类、地区、置顶（已过期）、日期、图片
@@ -161,10 +149,10 @@ public class AcadContentTests
         string page = c.Get("acad/comments.aspx?" + q);
         Assert.Equal($"{r2},{r1}", Rows(page));
         Assert.Contains($"<a href=\"edit.aspx?id={m}\"", page);
-        Act(c, "comments.aspx?" + q, "action.aspx?s=delComments", ("id", r1.ToString()), ("a", "0"));
+        c.Send("acad/action.aspx?s=delComments", "acad/comments.aspx?" + q, false, ("id", r1.ToString()), ("a", "0"));
         Assert.Equal($"{r1}", Rows(c.Get("acad/comments.aspx?s=1&" + q)));
         Assert.Equal($"{r2}", Rows(c.Get("acad/comments.aspx?s=0&" + q)));
-        Act(c, "comments.aspx?" + q, "action.aspx?s=delComments", ("id", r2.ToString()), ("a", "1"));
+        c.Send("acad/action.aspx?s=delComments", "acad/comments.aspx?" + q, false, ("id", r2.ToString()), ("a", "1"));
         Assert.Equal($"{r1}", Rows(c.Get("acad/comments.aspx?" + q)));
     }
 
@@ -176,13 +164,13 @@ public class AcadContentTests
         foreach (var k in new[] { k1, k2, k3 }) Site.Exec("insert zenravel_keysword(zenravel_Keysword,zenravel_ip) values(@p0,'127.0.0.1')", k);
         Func<string, int> K = k => Id("zenravel_keysword", "zenravel_keysword", k);
         int i1 = K(k1), i2 = K(k2), i3 = K(k3);
-        string q = "keywords.aspx?k=" + E("热词");
-        string page = c.Get("acad/" + q);
+        string q = "acad/keywords.aspx?k=" + E("热词");
+        string page = c.Get(q);
         Assert.Contains($"href=\"action.aspx?s=keywords&id={i1}&a=2\"", page);
-        Act(c, q, "action.aspx?s=keywords", ("id", i1.ToString()), ("a", "2"));
-        Act(c, q, $"action.aspx?s=keywords&id={i2}&a=2");
-        Act(c, q, "action.aspx?s=keywords", ("id", i3.ToString()), ("a", "1"));
-        page = c.Get("acad/" + q);
+        c.Send("acad/action.aspx?s=keywords", q, false, ("id", i1.ToString()), ("a", "2"));
+        c.Send($"acad/action.aspx?s=keywords&id={i2}&a=2", q, false);
+        c.Send("acad/action.aspx?s=keywords", q, false, ("id", i3.ToString()), ("a", "1"));
+        page = c.Get(q);
         Assert.DoesNotContain($"action.aspx?s=keywords&id={i1}&a=2", page);
         Assert.DoesNotContain(k3, page);
         Assert.Contains("更新完成", c.Get("acad/action.aspx?s=updateHotKeys"));
@@ -192,35 +180,22 @@ public class AcadContentTests
         Assert.DoesNotContain(k3, top);
     }
 
-    static string Upload(Client c, string url, string file, byte[] data)
-    {
-        string page = c.Get(url);
-        var h = new HttpClient(new HttpClientHandler { CookieContainer = c.Cookies }) { BaseAddress = new Uri($"http://{Site.Addr}/") };
-        var form = new MultipartFormDataContent();
-        foreach (Match x in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-            form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(x.Groups[2].Value)), x.Groups[1].Value);
-        var fc = new ByteArrayContent(data ?? new byte[0]);
-        fc.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"imageFileUpLoad\"", FileName = "\"" + file + "\"" };
-        form.Add(fc);
-        form.Add(new ByteArrayContent(Site.Gb.GetBytes("上传")), "actionUpLoad");
-        return Site.Gb.GetString(h.PostAsync(url, form).Result.Content.ReadAsByteArrayAsync().Result);
-    }
-
     [Fact]
     public void ImageUploadsAcceptJpgGifOnly()
     {
         var c = Admin();
+        string Upload(string url, string file, byte[] data) => c.Upload(url, null, "imageFileUpLoad", file, data, ("actionUpLoad", "上传"));
         byte[] gif = Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACH5BAEAAAAALAAAAAABAAEAAAICRAEAOw==");
-        string r = Upload(c, "acad/fileupload.aspx?fn=fUp&tn=path", "a.gif", gif);
+        string r = Upload("acad/fileupload.aspx?fn=fUp&tn=path", "a.gif", gif);
         var m = Regex.Match(r, "top.document.fUp.path.value='(upload/[0-9/]+\\.gif)'");
         Assert.True(m.Success, r);
         Assert.Equal(gif, File.ReadAllBytes(Path.Combine(Site.SiteDir, m.Groups[1].Value)));
-        Assert.Contains("上传图片的格式必须是.jpg或.gif", Upload(c, "acad/fileupload.aspx?fn=fUp&tn=path", "a.txt", Encoding.ASCII.GetBytes("x")));
-        Assert.Contains("请选择文件", Upload(c, "acad/fileupload.aspx?fn=fUp&tn=path", null, null));
+        Assert.Contains("上传图片的格式必须是.jpg或.gif", Upload("acad/fileupload.aspx?fn=fUp&tn=path", "a.txt", Encoding.ASCII.GetBytes("x")));
+        Assert.Contains("请选择文件", Upload("acad/fileupload.aspx?fn=fUp&tn=path", null, new byte[0]));
 
-        r = Upload(c, "acad/inc/upFile.aspx?fn=forms.form1&tn=tbPic&js=showPic()", "b.JPG", gif);
+        r = Upload("acad/inc/upFile.aspx?fn=forms.form1&tn=tbPic&js=showPic()", "b.JPG", gif);
         Assert.Matches("top.document.forms.form1.tbPic.value='upload/[0-9/]+\\.jpg'\nparent.showPic\\(\\)", r);
-        Assert.Contains("上传图片的格式必须是.jpg或.gif", Upload(c, "acad/inc/upFile.aspx?fn=f&tn=t&js=x()", "b.png", gif));
+        Assert.Contains("上传图片的格式必须是.jpg或.gif", Upload("acad/inc/upFile.aspx?fn=f&tn=t&js=x()", "b.png", gif));
     }
 
     [Fact]
@@ -235,7 +210,7 @@ public class AcadContentTests
             Assert.EndsWith("/acad/login.aspx", c.Last.RequestMessage.RequestUri.AbsolutePath);
             Assert.Contains("name=\"ps\"", page);
         }
-        Assert.DoesNotContain("删除成功", Act(c, "sort.aspx", $"action.aspx?s=sortdel&id={s}"));
+        Assert.DoesNotContain("删除成功", c.Send($"acad/action.aspx?s=sortdel&id={s}", "acad/sort.aspx", false));
         Assert.Equal(1, N("select count(*) from zenravel_sort where id=@p0", s));
     }
 }

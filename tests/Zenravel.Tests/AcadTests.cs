@@ -34,7 +34,7 @@ public class AcadTests
             f.Add((m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value)));
         f.RemoveAll(x => set.Any(s => s.Item1 == x.Item1));
         f.AddRange(set.Where(s => s.Item2 != null));
-        return c.Post(url, f);
+        return c.Post(url, f.ToArray());
     }
     static string Attr(string tag, string name) { var m = Regex.Match(tag, " " + name + "=\"([^\"]*)\""); return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null; }
 

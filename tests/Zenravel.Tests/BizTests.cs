@@ -2,7 +2,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -25,14 +24,9 @@ public class BizTests
     // 管理员页面上的表单提交到动作页：动作完成后跳回来源页（Referer），这里不跟随跳转
     static void Act(Client admin, string url, string referer, params (string, string)[] fields)
     {
-        using var h = new HttpClient(new HttpClientHandler { CookieContainer = admin.Cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri($"http://{Site.Addr}/") };
-        string body = string.Join("&", fields.Select(f => HttpUtility.UrlEncode(f.Item1, Site.Gb) + "=" + HttpUtility.UrlEncode(f.Item2, Site.Gb)));
-        var req = new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(body, Encoding.ASCII, "application/x-www-form-urlencoded") };
-        req.Content.Headers.ContentType.CharSet = null;
-        req.Headers.Referrer = new Uri(h.BaseAddress, referer);
-        var r = h.SendAsync(req).Result;
-        Assert.Equal(HttpStatusCode.Found, r.StatusCode);
-        Assert.EndsWith(referer, r.Headers.Location.ToString());
+        admin.Send(url, referer, false, fields);
+        Assert.Equal(HttpStatusCode.Found, admin.Last.StatusCode);
+        Assert.EndsWith(referer, admin.Last.Headers.Location.ToString());
     }
 
     // 管理员添加商家分类，返回 id

@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -15,23 +14,6 @@ public class PublicTests
     static string U(string p) => p + (Environment.TickCount & 0xffff) + "n" + (n++);
     static readonly Uri Base = new Uri($"http://{Site.Addr}/");
 
-    // 同一浏览器（同一 Cookie）发出的请求，可指定来源页、上传文件或 Host
-    static string Send(Client c, HttpRequestMessage req)
-    {
-        using var h = new HttpClient(new HttpClientHandler { CookieContainer = c.Cookies }) { BaseAddress = Base };
-        var r = h.SendAsync(req).Result;
-        c.Last = r;
-        return Site.Gb.GetString(r.Content.ReadAsByteArrayAsync().Result);
-    }
-    static string PostFrom(Client c, string referer, string url, params (string, string)[] f)
-    {
-        string body = string.Join("&", f.Select(x => Enc(x.Item1) + "=" + Enc(x.Item2)));
-        var req = new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(body, Encoding.ASCII, "application/x-www-form-urlencoded") };
-        req.Content.Headers.ContentType.CharSet = null;
-        req.Headers.Referrer = new Uri(Base, referer);
-        return Send(c, req);
-    }
-    static string Enc(string s) => string.Concat(Site.Gb.GetBytes(s).Select(b => b < 128 && char.IsLetterOrDigit((char)b) ? ((char)b).ToString() : "%" + b.ToString("X2")));
     static int Id(string sql, object p) => Convert.ToInt32(Site.Scalar(sql, p));
     static string Url(Client c) => c.Last.RequestMessage.RequestUri.AbsolutePath;
 
@@ -51,12 +33,12 @@ public class PublicTests
     {
         string form = $"post.aspx?s={k.m},{k.s}";
         c.Get(form);
-        return PostFrom(c, form, "action/index.aspx?s=postMess", ("sort", $"{k.m},{k.s}"), ("u0d7su", title), ("c", content), ("price", price),
+        return c.Send("action/index.aspx?s=postMess", form, true, ("sort", $"{k.m},{k.s}"), ("u0d7su", title), ("c", content), ("price", price),
             ("address", k.a.ToString()), ("address1", "文三路"), ("overdate", "30"), ("name", "张三"), ("tel", "13900001111"), ("phone", ""), ("qq", ""),
             ("pic", ""), ("adminpassword", "pass123"), ("validate", captcha ?? c.Captcha()));
     }
     static int MessId(string title) => Id("select id from zenravel_mess where title=@p0", title);
-    static void Mess(Client adm, int id, string a) => PostFrom(adm, "acad/mess.aspx", "acad/action.aspx?s=mess", ("id", id.ToString()), ("a", a), ("day", "7"));
+    static void Mess(Client adm, int id, string a) => adm.Send("acad/action.aspx?s=mess", "acad/mess.aspx", true, ("id", id.ToString()), ("a", a), ("day", "7"));
     static string Link(int id) => $"href=\"/{id}.html\"";
 
     [Fact]
@@ -202,13 +184,8 @@ public class PublicTests
         Assert.Equal(0, Id("select count(*) from zenravel_mess where id=@p0", id));
     }
 
-    static string Upload(string name, byte[] data)
-    {
-        var c = new Client(); string url = "upload/action/index.aspx?tn=pic&fn=postform&dn=upok";
-        string vs = Regex.Match(c.Get(url), "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value;
-        var form = new MultipartFormDataContent { { new StringContent(vs), "__VIEWSTATE" }, { new StringContent("upload"), "actionUpLoad" }, { new ByteArrayContent(data), "imageFileUpLoad", name } };
-        return Send(c, new HttpRequestMessage(HttpMethod.Post, url) { Content = form });
-    }
+    static string Upload(string name, byte[] data) =>
+        new Client().Upload("upload/action/index.aspx?tn=pic&fn=postform&dn=upok", null, "imageFileUpLoad", name, data, ("actionUpLoad", "upload"));
 
     [Fact]
     public void UploadTakesJpgOrGifWithinTheLimit()
@@ -238,9 +215,7 @@ public class PublicTests
     public void HostNameWithoutLicenceShowsNoticeButIpDoesNot()
     {
         const string notice = "您正在使用的是Zenravel分类信息系统(未授权)";
-        var req = new HttpRequestMessage(HttpMethod.Get, "list.aspx");
-        req.Headers.Host = "localhost";
-        Assert.Contains(notice, Send(new Client(), req));
+        Assert.Contains(notice, new Client { Host = "localhost" }.Get("list.aspx"));
         Assert.DoesNotContain(notice, new Client().Get("list.aspx"));
         Assert.DoesNotContain(notice, new Client().Get(""));
     }

@@ -66,38 +66,61 @@ public class Site : IDisposable
 [CollectionDefinition("site")]
 public class SiteCollection : ICollectionFixture<Site> { }
 
-// 一个浏览器：保存 Cookie，GB2312 表单提交并带 Referer，支持 WebForms 回发
+// 一个浏览器：保存 Cookie，GB2312 表单提交并带 Referer，支持 WebForms 回发和文件上传
 public class Client
 {
     public readonly CookieContainer Cookies = new CookieContainer();
-    readonly HttpClient http;
+    readonly HttpClient http, stay; // stay：不跟随跳转
     public HttpResponseMessage Last;
+    public string Host; // 非空时作为请求的 Host 头
     public Client()
     {
-        http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = true }) { BaseAddress = new Uri($"http://{Site.Addr}/") };
+        HttpClient Make(bool follow) => new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = follow }) { BaseAddress = new Uri($"http://{Site.Addr}/") };
+        http = Make(true); stay = Make(false);
     }
 
-    public string Get(string url) => Read(http.GetAsync(url).Result);
+    public string Get(string url) => Send(url, null, true);
+    public string Post(string url, params (string, string)[] fields) => Send(url, url, true, fields);
 
-    public string Post(string url, params (string, string)[] fields) => Post(url, (IEnumerable<(string, string)>)fields);
-    public string Post(string url, IEnumerable<(string, string)> fields)
+    // 从 referer 页发出请求：没有字段时 GET，否则提交表单；follow 为 false 时不跟随跳转（动作页处理后跳回 Referer）
+    public string Send(string url, string referer, bool follow, params (string, string)[] fields)
     {
-        var body = string.Join("&", fields.Select(f => Enc(f.Item1) + "=" + Enc(f.Item2)));
-        var req = new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(body, Encoding.ASCII, "application/x-www-form-urlencoded") };
-        req.Content.Headers.ContentType.CharSet = null; // 像浏览器一样不带 charset，站点按 GB2312 读表单
-        req.Headers.Referrer = new Uri(http.BaseAddress, url);
-        return Read(http.SendAsync(req).Result);
+        HttpContent form = null;
+        if (fields.Length > 0)
+        {
+            form = new StringContent(string.Join("&", fields.Select(f => Enc(f.Item1) + "=" + Enc(f.Item2))), Encoding.ASCII, "application/x-www-form-urlencoded");
+            form.Headers.ContentType.CharSet = null; // 像浏览器一样不带 charset，站点按 GB2312 读表单
+        }
+        return Send(url, referer, follow, form);
     }
 
-    // 取页面，带上隐藏字段（__VIEWSTATE 等）回发
-    public string PostBack(string url, params (string, string)[] fields)
+    // 上传文件：先取表单页（从 referer 页打开），带上它的隐藏字段、文件和按钮以 multipart 提交
+    public string Upload(string url, string referer, string field, string file, byte[] data, (string, string) button)
     {
-        string page = Get(url);
-        var all = Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*>").Select(m => m.Value)
-            .Select(i => (Attr(i, "name"), WebUtility.HtmlDecode(Attr(i, "value") ?? ""))).Where(f => f.Item1 != null && !fields.Any(x => x.Item1 == f.Item1)).ToList();
-        all.AddRange(fields);
-        return Post(url, all);
+        var form = new MultipartFormDataContent();
+        foreach (var (n, v) in Hidden(Send(url, referer, true)).Append(button)) form.Add(new ByteArrayContent(Site.Gb.GetBytes(v)), n);
+        var f = new ByteArrayContent(data);
+        f.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = $"\"{field}\"", FileName = $"\"{file}\"" };
+        form.Add(f);
+        return Send(url, url, true, form);
     }
+
+    string Send(string url, string referer, bool follow, HttpContent content)
+    {
+        var req = new HttpRequestMessage(content == null ? HttpMethod.Get : HttpMethod.Post, url) { Content = content };
+        if (referer != null) req.Headers.Referrer = new Uri(http.BaseAddress, referer);
+        if (Host != null) req.Headers.Host = Host;
+        Last = (follow ? http : stay).SendAsync(req).Result;
+        return Site.Gb.GetString(Last.Content.ReadAsByteArrayAsync().Result);
+    }
+
+    // 页面上的隐藏字段（__VIEWSTATE 等）
+    public static IEnumerable<(string, string)> Hidden(string page) => Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*>")
+        .Select(m => (Attr(m.Value, "name"), WebUtility.HtmlDecode(Attr(m.Value, "value") ?? ""))).Where(f => f.Item1 != null);
+
+    // 取页面，带上隐藏字段回发
+    public string PostBack(string url, params (string, string)[] fields) =>
+        Post(url, Hidden(Get(url)).Where(f => !fields.Any(x => x.Item1 == f.Item1)).Concat(fields).ToArray());
 
     // 像用户一样读出验证码图片（BMP，3x5 点阵数字）
     static readonly string[] Digits = { "111101101101111", "010110010010111", "111001111100111", "111001111001111", "101101111001001",
@@ -119,5 +142,4 @@ public class Client
 
     static string Attr(string tag, string name) { var m = Regex.Match(tag, name + "=\"([^\"]*)\""); return m.Success ? m.Groups[1].Value : null; }
     static string Enc(string s) => string.Concat(Site.Gb.GetBytes(s ?? "").Select(b => (b >= '0' && b <= '9') || (b >= 'a' && b <= 'z') || (b >= 'A' && b <= 'Z') ? ((char)b).ToString() : "%" + b.ToString("X2")));
-    string Read(HttpResponseMessage r) { Last = r; return Site.Gb.GetString(r.Content.ReadAsByteArrayAsync().Result); }
 }

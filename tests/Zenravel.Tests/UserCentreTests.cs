@@ -2,7 +2,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -30,27 +29,15 @@ public class UserCentreTests
         return c;
     }
 
-    // 像点击链接一样请求（带 Referer，不自动跟随跳转）
-    static (HttpStatusCode status, string location, string text) Click(Client c, string url, string from, string form = null)
-    {
-        using var http = new HttpClient(new HttpClientHandler { CookieContainer = c.Cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri($"http://{Site.Addr}/") };
-        var req = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
-        if (form != null) req.Content = new StringContent(form, Encoding.ASCII, "application/x-www-form-urlencoded");
-        if (form != null) req.Content.Headers.ContentType.CharSet = null;
-        req.Headers.Referrer = new Uri(http.BaseAddress, from);
-        var r = http.SendAsync(req).Result;
-        return (r.StatusCode, r.Headers.Location?.ToString() ?? "", Site.Gb.GetString(r.Content.ReadAsByteArrayAsync().Result));
-    }
-
     // 管理员在“编辑企业”里把会员设为 VIP（提交 action.aspx?s=editUser 读取的全部字段）
     static void MakeVip(int id, string company, string domain = "", string vstart = "2026-01-01", string vover = "2027-12-31")
     {
         var admin = new Client();
         admin.Post("acad/login.aspx", ("us", "admin"), ("ps", "admin"));
         string form = "num=0&email=&tel=&about=&phone=&name=" + company + "&address=&address_1=&sort_1=&sort_2=&pic=&top_pic=&bg_pic=&url=&page_style=0&city=&faxes=&keysWord=&sort=&point=0&kill=0&todayPoint=0&reviewCount=0"
-            + "&domain=" + WebUtility.UrlEncode(domain) + "&domainDate=2027-06-30&vip=1&video=&link=&vstartdate=" + vstart + "&voverdate=" + vover;
-        var r = Click(admin, "acad/biz/action.aspx?s=editUser&id=" + id, "acad/biz/editUser.aspx?id=" + id, form);
-        Assert.Equal(HttpStatusCode.Found, r.status);
+            + "&domain=" + domain + "&domainDate=2027-06-30&vip=1&video=&link=&vstartdate=" + vstart + "&voverdate=" + vover;
+        admin.Send("acad/biz/action.aspx?s=editUser&id=" + id, "acad/biz/editUser.aspx?id=" + id, false, form.Split('&').Select(f => (f.Split('=')[0], f.Split('=')[1])).ToArray());
+        Assert.Equal(HttpStatusCode.Found, admin.Last.StatusCode);
         Assert.Equal("1", Site.Scalar("select zenravel_vip from zenravel_user_list where id=@p0", id).ToString());
     }
 
@@ -73,18 +60,17 @@ public class UserCentreTests
         Assert.Contains("您还没有回复这条评论", list);
         Assert.DoesNotContain("别家的评论", list);
 
-        var form = Click(c, "user/actionRevert.aspx?id=" + rid, "user/review.aspx");
-        Assert.Contains("货品很好发货快" + id, form.text);
-        var hidden = Regex.Matches(form.text, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\"").Select(m => (m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value)));
-        string after = c.Post("user/actionRevert.aspx?id=" + rid, hidden.Append(("reviewRevert", "谢谢您的支持")).Append(("reviewSubmit", "回复")));
+        string form = c.Send("user/actionRevert.aspx?id=" + rid, "user/review.aspx", false);
+        Assert.Contains("货品很好发货快" + id, form);
+        string after = c.Post("user/actionRevert.aspx?id=" + rid, Client.Hidden(form).Append(("reviewRevert", "谢谢您的支持")).Append(("reviewSubmit", "回复")).ToArray());
         Assert.Equal("/user/review.aspx", Path(c));
         Assert.Contains("<strong>回复：</strong>谢谢您的支持", after);
         Assert.Equal("谢谢您的支持", Site.Scalar("select reviewRevert from zenravel_bizreview where id=@p0", rid));
 
         // 别家的评价不能回复；不是从本站点进来的请求回到登录页
-        Assert.Contains("没有这条评论", Click(c, "user/actionRevert.aspx?id=" + otherRid, "user/review.aspx").text);
-        var noRefer = Click(c, "user/actionRevert.aspx?id=" + rid, "http://elsewhere.example/");
-        Assert.Equal("/login/", noRefer.location);
+        Assert.Contains("没有这条评论", c.Send("user/actionRevert.aspx?id=" + otherRid, "user/review.aspx", false));
+        c.Send("user/actionRevert.aspx?id=" + rid, "http://elsewhere.example/", false);
+        Assert.Equal("/login/", c.Last.Headers.Location?.ToString());
     }
 
     [Fact]
@@ -105,8 +91,8 @@ public class UserCentreTests
         Assert.Contains("action.aspx?s=delly&id=" + mid, list);
         Assert.DoesNotContain("给别家的留言", list);
 
-        Click(c, "user/action.aspx?s=delly&id=" + mid, "user/liuyan.aspx");
-        Click(c, "user/action.aspx?s=delly&id=" + otherMid, "user/liuyan.aspx");
+        c.Send("user/action.aspx?s=delly&id=" + mid, "user/liuyan.aspx", false);
+        c.Send("user/action.aspx?s=delly&id=" + otherMid, "user/liuyan.aspx", false);
         list = c.Get("user/liuyan.aspx");
         Assert.DoesNotContain("能否批发" + id, list);
         Assert.Contains("请问有货吗" + id, list);
@@ -129,11 +115,11 @@ public class UserCentreTests
         Assert.Contains("<a href=\"http://s1.example.com\" target=\"_blank\">", page);
         Assert.DoesNotContain("empty.example.com", page);
         Assert.Equal("网易,搜狐,新浪", Order());
-        Click(c, "user/action.aspx?s=linkUp&id=1", "user/link.aspx");
+        c.Send("user/action.aspx?s=linkUp&id=1", "user/link.aspx", false);
         Assert.Equal("搜狐,网易,新浪", Order());
-        Click(c, "user/action.aspx?s=linkDown&id=1", "user/link.aspx");
+        c.Send("user/action.aspx?s=linkDown&id=1", "user/link.aspx", false);
         Assert.Equal("搜狐,新浪,网易", Order());
-        Click(c, "user/action.aspx?s=delLink&id=0", "user/link.aspx");
+        c.Send("user/action.aspx?s=delLink&id=0", "user/link.aspx", false);
         Assert.Equal("新浪,网易", Order());
         Assert.DoesNotContain("搜狐", (string)Site.Scalar("select zenravel_Link from zenravel_user_list where id=@p0", id));
     }
@@ -211,7 +197,7 @@ public class UserCentreTests
         var (_, id) = NewMember();
         Site.Exec("insert into zenravel_user_mess(uid,mess,ip,msdate) values(@p0,@p1,'10.0.0.9',@p2)", id, "无登录删除" + id, DateTime.Now);
         int mid = Convert.ToInt32(Site.Scalar("select id from zenravel_user_mess where mess=@p0", "无登录删除" + id));
-        Click(c, "user/action.aspx?s=delly&id=" + mid, "user/liuyan.aspx");
+        c.Send("user/action.aspx?s=delly&id=" + mid, "user/liuyan.aspx", false);
         Assert.Equal(1, Convert.ToInt32(Site.Scalar("select count(*) from zenravel_user_mess where id=@p0", mid)));
     }
 }

@@ -1,7 +1,6 @@
 // 会员中心：注册、登录/退出、基本资料、网站设置、发布产品（含图片上传）、产品管理
 using System;
 using System.Linq;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -27,14 +26,7 @@ public class UserTests
             var a = new Client();
             a.Post("acad/login.aspx", ("us", "admin"), ("ps", "admin"));
             // 该页处理后跳回 Referer（编辑页），所以不跟随跳转
-            var h = new HttpClient(new HttpClientHandler { CookieContainer = a.Cookies, AllowAutoRedirect = false });
-            var req = new HttpRequestMessage(HttpMethod.Post, $"http://{Site.Addr}/acad/biz/action.aspx?s=editUser&id={uid}")
-            {
-                Content = new FormUrlEncodedContent(new[] { ("vip", "1"), ("name", name), ("page_style", "0"), ("num", "0"), ("point", "0") }
-                    .Select(f => new System.Collections.Generic.KeyValuePair<string, string>(f.Item1, f.Item2)))
-            };
-            req.Headers.Referrer = new Uri($"http://{Site.Addr}/acad/biz/editUser.aspx?id={uid}");
-            h.SendAsync(req).Wait();
+            a.Send($"acad/biz/action.aspx?s=editUser&id={uid}", $"acad/biz/editUser.aspx?id={uid}", false, ("vip", "1"), ("name", name), ("page_style", "0"), ("num", "0"), ("point", "0"));
             Assert.Equal("1", Site.Scalar("select zenravel_vip from zenravel_user_list where id=@p0", uid).ToString());
         }
         return (c, uid);
@@ -49,29 +41,7 @@ public class UserTests
         return string.Join("|", Enumerable.Range(0, r.FieldCount).Select(i => r[i].ToString()));
     }
 
-    // 点页面上的链接（带 Referer，动作页检查来源）
-    static string Click(Client c, string from, string url)
-    {
-        var h = new HttpClient(new HttpClientHandler { CookieContainer = c.Cookies });
-        var req = new HttpRequestMessage(HttpMethod.Get, $"http://{Site.Addr}/{url}");
-        req.Headers.Referrer = new Uri($"http://{Site.Addr}/{from}");
-        return Site.Gb.GetString(h.SendAsync(req).Result.Content.ReadAsByteArrayAsync().Result);
-    }
-
-    // multipart 上传（先像 iframe 一样取页面的隐藏字段），返回页面
-    static string Upload(Client c, string url, string fileField, string fileName, string button)
-    {
-        string page = Click(c, "user/fabu.aspx", url);
-        var h = new HttpClient(new HttpClientHandler { CookieContainer = c.Cookies });
-        var form = new MultipartFormDataContent();
-        foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-            form.Add(new StringContent(m.Groups[2].Value), m.Groups[1].Value);
-        form.Add(new ByteArrayContent(new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3, 4 }), fileField, fileName);
-        form.Add(new StringContent("up"), button);
-        var req = new HttpRequestMessage(HttpMethod.Post, $"http://{Site.Addr}/{url}") { Content = form };
-        req.Headers.Referrer = new Uri($"http://{Site.Addr}/{url}");
-        return Site.Gb.GetString(h.SendAsync(req).Result.Content.ReadAsByteArrayAsync().Result);
-    }
+    static readonly byte[] Jpg = { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3, 4 };
 
     [Fact]
     public void RegisterCreatesWaitingMemberAndChecksInput()
@@ -119,7 +89,7 @@ public class UserTests
         Assert.Contains("欢迎您，" + name, page);
         Assert.Contains("请完善资料", page);
 
-        Assert.Contains("退出成功！", Click(c, "user/index.aspx", "user/action.aspx?s=quit"));
+        Assert.Contains("退出成功！", c.Send("user/action.aspx?s=quit", "user/index.aspx", true));
         c.Get("user/index.aspx");
         Assert.Equal("/login/", Path(c));
     }
@@ -170,18 +140,18 @@ public class UserTests
     public void PicturesUploadThroughBothUploadPages()
     {
         var (c, _) = Member(true);
-        string page = Upload(c, "user/actionUpLoad1.aspx?n=pic_path", "imageFileUpLoad", "a.jpg", "actionUpLoad");
+        string page = c.Upload("user/actionUpLoad1.aspx?n=pic_path", "user/fabu.aspx", "imageFileUpLoad", "a.jpg", Jpg, ("actionUpLoad", "up"));
         var m = Regex.Match(page, "top.valiUpPic\\(\"pic_path\",\"(upload/[^\"]+\\.jpg)\"\\)");
         Assert.True(m.Success, page);
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Site.SiteDir, m.Groups[1].Value)));
-        Assert.Contains("上传图片的格式必须是.jpg或.gif", Upload(c, "user/actionUpLoad1.aspx?n=pic_path", "imageFileUpLoad", "a.txt", "actionUpLoad"));
+        Assert.Contains("上传图片的格式必须是.jpg或.gif", c.Upload("user/actionUpLoad1.aspx?n=pic_path", "user/fabu.aspx", "imageFileUpLoad", "a.txt", Jpg, ("actionUpLoad", "up")));
 
-        page = Upload(c, "user/actionUpLoad.aspx?fn=websiteForm&tn=top_pic", "fileUpLoad$imageFileUpLoad", "b.gif", "fileUpLoad$actionUpLoad");
+        page = c.Upload("user/actionUpLoad.aspx?fn=websiteForm&tn=top_pic", "user/fabu.aspx", "fileUpLoad$imageFileUpLoad", "b.gif", Jpg, ("fileUpLoad$actionUpLoad", "up"));
         m = Regex.Match(page, "top.document.websiteForm.top_pic.value='(upload/[^']+\\.gif)'");
         Assert.True(m.Success, page);
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Site.SiteDir, m.Groups[1].Value)));
         // 未登录：什么都不返回
-        Assert.Equal("", Click(new Client(), "user/fabu.aspx", "user/actionUpLoad1.aspx?n=pic").Trim());
+        Assert.Equal("", new Client().Send("user/actionUpLoad1.aspx?n=pic", "user/fabu.aspx", true).Trim());
     }
 
     [Fact]
@@ -208,9 +178,9 @@ public class UserTests
         Assert.Equal(88.0, Convert.ToDouble(Site.Scalar("select price from zenravel_commodity where id=@p0", a)));
 
         string na = Num(a), nb = Num(b);
-        Click(c, "user/messManage.aspx", "user/action.aspx?s=messUp&id=" + a);
+        c.Send("user/action.aspx?s=messUp&id=" + a, "user/messManage.aspx", true);
         Assert.Equal(nb, Num(a)); Assert.Equal(na, Num(b));
-        Click(c, "user/messManage.aspx", "user/action.aspx?s=messDown&id=" + a);
+        c.Send("user/action.aspx?s=messDown&id=" + a, "user/messManage.aspx", true);
         Assert.Equal(na, Num(a)); Assert.Equal(nb, Num(b));
 
         page = c.Get("user/editMess.aspx?id=" + first);
@@ -223,11 +193,11 @@ public class UserTests
         // 别的会员不能看、改、删
         var (o, _) = Member(true);
         Assert.Contains("没有这条信息", o.Get("user/editMess.aspx?id=" + first));
-        Click(o, "user/messManage.aspx", "user/action.aspx?s=delmess&id=" + first);
+        o.Send("user/action.aspx?s=delmess&id=" + first, "user/messManage.aspx", true);
         o.Post("user/action.aspx?s=changePrice", ("id", first), ("price", "1"));
         Assert.Equal(99.0, Convert.ToDouble(Site.Scalar("select price from zenravel_commodity where id=@p0", first)));
 
-        Assert.Contains("删除成功", Click(c, "user/messManage.aspx", "user/action.aspx?s=delmess&id=" + first));
+        Assert.Contains("删除成功", c.Send("user/action.aspx?s=delmess&id=" + first, "user/messManage.aspx", true));
         Assert.Equal(0, Convert.ToInt32(Site.Scalar("select count(*) from zenravel_commodity where id=@p0", first)));
     }
 }
