@@ -13,20 +13,8 @@ public class AcadBizTests
 {
     static readonly string U = Guid.NewGuid().ToString("N").Substring(0, 6);
 
-    static Client Admin()
-    {
-        var c = new Client();
-        c.Post("acad/login.aspx", ("us", "admin"), ("ps", "admin"));
-        return c;
-    }
-
     // 注册页写入的企业行
-    static int Company(string user, int daysAgo = 0, string name = null)
-    {
-        Site.Exec("insert into zenravel_user_list (zenravel_user_name,zenravel_pass_word,zenravel_vip,power,zenravel_date,zenravel_Reg_Ip,zenravel_name) values (@p0,@p1,0,1,@p2,'10.0.0.1',@p3)",
-            user, "5f4dcc3b5aa765d6", DateTime.Now.AddDays(-daysAgo), (object)name ?? DBNull.Value);
-        return Id("select id from zenravel_user_list where zenravel_user_name=@p0", user);
-    }
+    static int Company(string user, int daysAgo = 0, string name = null) => Site.NewMember(user, daysAgo: daysAgo, company: name);
     static int Id(string sql, params object[] a) => Convert.ToInt32(Site.Scalar(sql, a));
     // 用户中心发布产品
     static int Product(int uid, string title, string pic = "")
@@ -50,7 +38,7 @@ public class AcadBizTests
     [Fact]
     public void CompaniesListApproveDeleteAndPurge()
     {
-        var c = Admin();
+        var c = Site.Admin();
         int a = Company("ca" + U, 1, "甲公司" + U), b = Company("cb" + U, 1, "乙公司" + U);
         int stale = Company("cs" + U, 10), fresh = Company("cf" + U);
         for (int i = 0; i < 20; i++) Company("cp" + i + U, 1, "页" + U);
@@ -76,7 +64,7 @@ public class AcadBizTests
     [Fact]
     public void EditCompanyVipDatesAndPassword()
     {
-        var c = Admin();
+        var c = Site.Admin();
         Site.Exec("insert into zenravel_bizsort(sortid,sortname) values(0,@p0)", "大类" + U);
         int id = Company("ed" + U);
         Assert.Contains("修改企业：ed" + U, c.Get("acad/biz/editUser.aspx?id=" + id));
@@ -91,7 +79,7 @@ public class AcadBizTests
         c.Send("acad/biz/action.aspx?s=editPass&id=" + id, "acad/biz/editUser.aspx?id=" + id, true, ("password", "np" + U));
         var user = new Client();
         user.Post("login/index.aspx", ("userName", "ed" + U), ("passWord", "np" + U));
-        Assert.EndsWith("/user/", user.Last.RequestMessage.RequestUri.AbsolutePath);
+        Assert.EndsWith("/user/", user.Path);
 
         Assert.Contains("没有找到企业", c.Get("acad/biz/editUser.aspx?id=987654"));
     }
@@ -99,7 +87,7 @@ public class AcadBizTests
     [Fact]
     public void ReviewsApproveDeleteAndSameIpToday()
     {
-        var c = Admin();
+        var c = Site.Admin();
         int b = Company("rv" + U, 1, "评价企业" + U);
         int r1 = Review(b, 1, "好评一" + U, "10.7.0.1"), r2 = Review(b, 1, "好评二" + U, "10.7.0.1");
         int old = Review(b, 1, "昨天" + U, "10.7.0.1", 1), kill = Review(b, 2, "举报" + U, "10.7.0.2");
@@ -123,7 +111,7 @@ public class AcadBizTests
     [Fact]
     public void GuestbookBulkAndSameIpToday()
     {
-        var c = Admin();
+        var c = Site.Admin();
         int u = Company("gb" + U, 1, "留言企业" + U);
         int m1 = Mess(u, "灌水一" + U, "10.5.0.1"), m2 = Mess(u, "灌水二" + U, "10.5.0.1"),
             old = Mess(u, "旧留言" + U, "10.5.0.1", 1), other = Mess(u, "咨询" + U, "10.5.0.2");
@@ -140,7 +128,7 @@ public class AcadBizTests
     [Fact]
     public void ProductsApproveDeleteAndEdit()
     {
-        var c = Admin();
+        var c = Site.Admin();
         int u = Company("pd" + U, 1, "产品企业" + U);
         int p1 = Product(u, U + "货一"), p2 = Product(u, U + "货二");
         Assert.Contains("共2个", c.Get("acad/biz/chanpin.aspx?k=" + HttpUtility.UrlEncode(U + "货", Site.Gb)));
@@ -159,7 +147,7 @@ public class AcadBizTests
     [Fact]
     public void PicturesMarkUnusedDeleteMarkedAndOne()
     {
-        var c = Admin();
+        var c = Site.Admin();
         string dir = "/upload/t" + U + "/", full = Path.Combine(Site.SiteDir, "upload", "t" + U);
         Directory.CreateDirectory(full);
         foreach (var f in new[] { "logo.jpg", "prod.jpg", "junk.jpg" }) File.WriteAllText(Path.Combine(full, f), "x");
@@ -181,7 +169,7 @@ public class AcadBizTests
     [Fact]
     public void UpdateSortRewritesTemplates()
     {
-        var c = Admin();
+        var c = Site.Admin();
         Site.Exec("insert into zenravel_bizsort(sortid,sortname,sortorder) values(0,@p0,99)", "餐饮" + U);
         int main = Id("select id from zenravel_bizsort where sortname=@p0", "餐饮" + U);
         Site.Exec("insert into zenravel_bizsort(sortid,sortname,sortorder) values(@p0,@p1,2),(@p0,@p2,1)", main, "火锅" + U, "烧烤" + U);
@@ -191,17 +179,6 @@ public class AcadBizTests
         Assert.Contains("<option value=\"餐饮" + U + "\">餐饮" + U + "</option>", sel);
         Assert.Contains("餐饮" + U + ",火锅" + U + ",烧烤" + U, sel);
         Assert.Contains(">火锅" + U + "</a><span>(0)</span>", File.ReadAllText(Path.Combine(Site.SiteDir, "template", "bizsort.html"), Site.Gb));
-    }
-
-    [Fact]
-    public void PagesAndActionsSendStrangersToLogin()
-    {
-        var c = new Client();
-        foreach (var p in new[] { "user.aspx", "editUser.aspx?id=1", "review.aspx", "liuyan.aspx", "chanpin.aspx", "chanpinxiugai.aspx?id=1", "picManage.aspx", "action.aspx?s=delUser1" })
-        {
-            c.Get("acad/biz/" + p);
-            Assert.Equal("/acad/login.aspx", c.Last.RequestMessage.RequestUri.AbsolutePath);
-        }
     }
 
     // README 的发信示例：经本机 aiosmtpd 接收

@@ -1,4 +1,4 @@
-// 后台内容管理：信息分类、商家分类、信息、评论、热门关键字、图片上传（issue #7 jobs 7-12）
+// 后台内容管理：信息分类、商家分类、信息、评论、热门关键字、图片上传
 using System;
 using System.IO;
 using System.Linq;
@@ -10,13 +10,6 @@ using Xunit;
 public class AcadContentTests
 {
     static readonly string U = DateTime.Now.ToString("HHmmssfff");
-
-    static Client Admin()
-    {
-        var c = new Client();
-        c.Post("acad/login.aspx", ("us", "admin"), ("ps", "admin"));
-        return c;
-    }
 
     static long N(string sql, params object[] a) => Convert.ToInt64(Site.Scalar(sql, a));
     static bool Before(string page, string x, string y) => page.IndexOf(x) < page.IndexOf(y);
@@ -36,7 +29,7 @@ public class AcadContentTests
     [Fact]
     public void MessageSortsAddEditMoveDeleteAndRewriteTemplate()
     {
-        var c = Admin();
+        var c = Site.Admin();
         string main = "房产" + U;
         Assert.Contains("添加成功！", c.Send("acad/action.aspx?s=sortadd", "acad/sort.aspx", false, ("topid", "0"), ("name", main)));
         int m = Id("zenravel_sort", "sortname", main);
@@ -71,7 +64,7 @@ public class AcadContentTests
     [Fact]
     public void BusinessSortsAddEditMoveDelete()
     {
-        var c = Admin();
+        var c = Site.Admin();
         string main = "餐饮" + U;
         Assert.Contains("添加成功！", c.Send("acad/action.aspx?s=bizsortadd", "acad/bizsort.aspx", false, ("topid", "0"), ("name", main)));
         int m = Id("zenravel_bizsort", "sortname", main);
@@ -95,7 +88,7 @@ public class AcadContentTests
     [Fact]
     public void MessagesFilterPageBulkEditAndExpirePins()
     {
-        var c = Admin();
+        var c = Site.Admin();
         string k = "帖子" + U;
         int m1 = Mess(k + "一", "13900000001"), m2 = Mess(k + "二", "13900000002"), m3 = Mess(k + "三", "13900000003");
         string q = "k=" + E(k);
@@ -139,7 +132,7 @@ public class AcadContentTests
     [Fact]
     public void CommentsApproveAndDelete()
     {
-        var c = Admin();
+        var c = Site.Admin();
         int m = Mess("评论信息" + U, "13700000000");
         string k = "评论" + U;
         Site.Exec("insert zenravel_review(mid,ip,content) values(@p0,'127.0.0.1',@p1)", m, k + "甲");
@@ -159,7 +152,7 @@ public class AcadContentTests
     [Fact]
     public void HotKeywordsEnableDeleteAndRewriteHeader()
     {
-        var c = Admin();
+        var c = Site.Admin();
         string k1 = "热词甲" + U, k2 = "热词乙" + U, k3 = "热词丙" + U;
         foreach (var k in new[] { k1, k2, k3 }) Site.Exec("insert zenravel_keysword(zenravel_Keysword,zenravel_ip) values(@p0,'127.0.0.1')", k);
         Func<string, int> K = k => Id("zenravel_keysword", "zenravel_keysword", k);
@@ -183,7 +176,7 @@ public class AcadContentTests
     [Fact]
     public void ImageUploadsAcceptJpgGifOnly()
     {
-        var c = Admin();
+        var c = Site.Admin();
         string Upload(string url, string file, byte[] data) => c.Upload(url, null, "imageFileUpLoad", file, data, ("actionUpLoad", "上传"));
         byte[] gif = Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACH5BAEAAAAALAAAAAABAAEAAAICRAEAOw==");
         string r = Upload("acad/fileupload.aspx?fn=fUp&tn=path", "a.gif", gif);
@@ -196,21 +189,5 @@ public class AcadContentTests
         r = Upload("acad/inc/upFile.aspx?fn=forms.form1&tn=tbPic&js=showPic()", "b.JPG", gif);
         Assert.Matches("top.document.forms.form1.tbPic.value='upload/[0-9/]+\\.jpg'\nparent.showPic\\(\\)", r);
         Assert.Contains("上传图片的格式必须是.jpg或.gif", Upload("acad/inc/upFile.aspx?fn=f&tn=t&js=x()", "b.png", gif));
-    }
-
-    [Fact]
-    public void ContentPagesNeedAdminLogin()
-    {
-        Site.Exec("insert zenravel_sort(sortid,sortname,sortorder) values(0,@p0,0)", "保留" + U);
-        int s = Id("zenravel_sort", "sortname", "保留" + U);
-        var c = new Client();
-        foreach (var p in new[] { "sort.aspx", "bizsort.aspx", "mess.aspx", "edit.aspx?id=1", "comments.aspx", "keywords.aspx", "fileupload.aspx" })
-        {
-            string page = c.Get("acad/" + p);
-            Assert.EndsWith("/acad/login.aspx", c.Last.RequestMessage.RequestUri.AbsolutePath);
-            Assert.Contains("name=\"ps\"", page);
-        }
-        Assert.DoesNotContain("删除成功", c.Send($"acad/action.aspx?s=sortdel&id={s}", "acad/sort.aspx", false));
-        Assert.Equal(1, N("select count(*) from zenravel_sort where id=@p0", s));
     }
 }

@@ -9,15 +9,6 @@ using Xunit;
 [Collection("site")]
 public class AcadTests
 {
-    static Client Admin(string us = "admin", string ps = "admin")
-    {
-        var c = new Client();
-        Assert.Contains("window.location.replace(\"index.aspx\")", c.Post("acad/login.aspx", ("us", us), ("ps", ps)));
-        return c;
-    }
-
-    static string At(Client c) => c.Last.RequestMessage.RequestUri.AbsolutePath;
-
     // 像浏览器一样提交页面上的表单：带上所有输入框、文本域、选中的复选框和单选框，再改写 set 中的字段（值为 null 表示不提交）
     static string Submit(Client c, string url, params (string, string)[] set)
     {
@@ -39,31 +30,37 @@ public class AcadTests
     static string Attr(string tag, string name) { var m = Regex.Match(tag, " " + name + "=\"([^\"]*)\""); return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null; }
 
     [Fact]
-    public void LoginGuardsEveryPageAndLogoutEndsTheSession()
+    public void LoginGuardsEveryPageAndActionAndLogoutEndsTheSession()
     {
         var guest = new Client();
-        foreach (var p in new[] { "index", "password", "config", "ad", "link", "link1", "city" })
+        foreach (var p in new[] { "index.aspx", "password.aspx", "config.aspx", "ad.aspx", "link.aspx", "link1.aspx", "city.aspx", "sort.aspx", "bizsort.aspx",
+            "mess.aspx", "edit.aspx?id=1", "comments.aspx", "keywords.aspx", "fileupload.aspx", "biz/user.aspx", "biz/editUser.aspx?id=1", "biz/review.aspx",
+            "biz/liuyan.aspx", "biz/chanpin.aspx", "biz/chanpinxiugai.aspx?id=1", "biz/picManage.aspx", "biz/action.aspx?s=delUser1" })
         {
-            guest.Get($"acad/{p}.aspx");
-            Assert.Equal("/acad/login.aspx", At(guest));
+            Assert.Contains("name=\"ps\"", guest.Get("acad/" + p));
+            Assert.Equal("/acad/login.aspx", guest.Path);
         }
         // 未登录时的操作不生效
         string tag = "guest" + Guid.NewGuid().ToString("N").Substring(0, 6);
         guest.Post("acad/action.aspx?s=addLink", ("linkName", tag), ("linkUrl", "http://x/"));
         Assert.DoesNotContain(tag, (string)Site.Scalar("select top 1 qth8Link from zenravel_webconfig"));
+        Site.Exec("insert zenravel_sort(sortid,sortname,sortorder) values(0,@p0,0)", tag);
+        int s = Convert.ToInt32(Site.Scalar("select id from zenravel_sort where sortname=@p0", tag));
+        Assert.DoesNotContain("删除成功", guest.Send($"acad/action.aspx?s=sortdel&id={s}", "acad/sort.aspx", false));
+        Assert.Equal(1, Convert.ToInt32(Site.Scalar("select count(*) from zenravel_sort where id=@p0", s)));
 
-        var c = Admin();
+        var c = Site.Admin();
         Assert.Contains("服务器信息", c.Get("acad/index.aspx"));
-        Assert.Equal("/acad/index.aspx", At(c));
+        Assert.Equal("/acad/index.aspx", c.Path);
         Assert.Contains("alert(\"退出成功\")", c.Get("acad/action.aspx?s=quit"));
         c.Get("acad/config.aspx");
-        Assert.Equal("/acad/login.aspx", At(c));
+        Assert.Equal("/acad/login.aspx", c.Path);
     }
 
     [Fact]
     public void DashboardShowsServerAndTheSixCounts()
     {
-        string page = Admin().Get("acad/index.aspx");
+        string page = Site.Admin().Get("acad/index.aspx");
         Assert.Contains($"<td>{Site.Addr}</td>", page);
         string today = DateTime.Now.ToString("yyyy-MM-dd");
         var counts = new (string, string)[] {
@@ -83,7 +80,7 @@ public class AcadTests
         string md5Admin = "7a57a5a743894a0e";
         try
         {
-            var c = Admin();
+            var c = Site.Admin();
             Assert.Contains("value=\"admin\"", c.Get("acad/password.aspx"));
             string page = Submit(c, "acad/password.aspx", ("tPassWord", ""), ("tPassWord1", ""), ("bnRePassWord", "修改"));
             Assert.Contains("alert(\"密码不能为空!\")", page);
@@ -94,9 +91,9 @@ public class AcadTests
             page = Submit(c, "acad/password.aspx", ("tUserName", "boss7"), ("tPassWord", "s3cret"), ("tPassWord1", "s3cret"), ("bnRePassWord", "修改"));
             Assert.Contains("修改成功！请退出重新登录", page);
             Assert.Contains("登录失败", new Client().Post("acad/login.aspx", ("us", "admin"), ("ps", "admin")));
-            var b = Admin("boss7", "s3cret");
+            var b = Site.Admin("boss7", "s3cret");
             Assert.Contains("修改成功", Submit(b, "acad/password.aspx", ("tUserName", "admin"), ("tPassWord", "admin"), ("tPassWord1", "admin"), ("bnRePassWord", "修改")));
-            Admin();
+            Site.Admin();
         }
         finally { Site.Exec("update zenravel_admin set username='admin', password=@p0", md5Admin); }
     }
@@ -104,7 +101,7 @@ public class AcadTests
     [Fact]
     public void ConfigAndAdsSaveAndShow()
     {
-        var c = Admin();
+        var c = Site.Admin();
         string oldName = (string)Site.Scalar("select top 1 qth8Name from zenravel_webconfig");
         string oldS1 = Site.Scalar("select top 1 qth8s1 from zenravel_webconfig").ToString();
         string name = "测试站" + Guid.NewGuid().ToString("N").Substring(0, 5);
@@ -136,13 +133,13 @@ public class AcadTests
     [InlineData("link1.aspx", "addLink1", "link1Up", "link1Down", "delLink1", "qth8Link1")]
     public void LinksAddMoveAndDelete(string page, string add, string up, string down, string del, string col)
     {
-        var c = Admin();
+        var c = Site.Admin();
         string t = Guid.NewGuid().ToString("N").Substring(0, 5);
         string a = "甲" + t, b = "乙" + t, d = "丙" + t;
         foreach (var n in new[] { a, b, d })
             c.Post("acad/action.aspx?s=" + add, ("linkName", n), ("linkUrl", "http://links.example/" + n));
         c.Post("acad/action.aspx?s=" + add, ("linkName", ""), ("linkUrl", "http://empty.example/"));
-        Assert.Equal("/acad/" + page, At(c));
+        Assert.Equal("/acad/" + page, c.Path);
         Assert.DoesNotContain("empty.example", (string)Site.Scalar($"select top 1 {col} from zenravel_webconfig"));
         var names = Names(c, "acad/" + page);
         int i = names.IndexOf(a);
@@ -161,7 +158,7 @@ public class AcadTests
     [Fact]
     public void CitiesAddEditMoveAndDelete()
     {
-        var c = Admin();
+        var c = Site.Admin();
         string t = Guid.NewGuid().ToString("N").Substring(0, 5);
         int Id(string n) => Convert.ToInt32(Site.Scalar("select id from zenravel_city where qth8Name=@p0", n));
         Assert.Contains("alert(\"添加成功！\")", c.Post("acad/action.aspx?s=cityadd", ("topid", "0"), ("name", "北区" + t)));

@@ -2,8 +2,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
@@ -13,13 +11,6 @@ public class BizTests
 {
     static int seq;
     static string U() => DateTime.Now.ToString("HHmmssfff") + (++seq);
-
-    static Client Admin()
-    {
-        var c = new Client();
-        c.Post("acad/login.aspx", ("us", "admin"), ("ps", "admin"));
-        return c;
-    }
 
     // 管理员页面上的表单提交到动作页：动作完成后跳回来源页（Referer），这里不跟随跳转
     static void Act(Client admin, string url, string referer, params (string, string)[] fields)
@@ -39,10 +30,7 @@ public class BizTests
     // 注册页写入的行，再由管理员修改资料（editUser）并审核（power=0）
     static string Company(Client admin, string name, string sort, string sort1, string vip = "0", string about = "", string style = "1", bool approve = true)
     {
-        string user = "u" + U();
-        string pass = BitConverter.ToString(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("123456"))).Replace("-", "").ToLower().Substring(8, 16);
-        Site.Exec("insert into zenravel_user_list(zenravel_user_name,zenravel_pass_word,zenravel_vip,power,zenravel_date,zenravel_Reg_Ip) values(@p0,@p1,0,1,@p2,'127.0.0.1')", user, pass, DateTime.Now);
-        string id = Site.Scalar("select id from zenravel_user_list where zenravel_user_name=@p0", user).ToString();
+        string id = Site.NewMember("u" + U()).ToString();
         Act(admin, "acad/biz/action.aspx?s=editUser&id=" + id, "acad/biz/editUser.aspx?id=" + id, ("name", name), ("sort", sort), ("sort_1", sort1), ("vip", vip),
             ("about", about), ("city", "1"), ("address", "1"), ("address_1", "文三路1号"), ("tel", "0571-1"), ("phone", "138"), ("page_style", style),
             ("num", "0"), ("point", "0"), ("kill", "0"), ("todayPoint", "0"), ("reviewCount", "0"), ("vstartdate", "2024-01-01"), ("voverdate", "2030-01-01"));
@@ -56,7 +44,7 @@ public class BizTests
     [Fact]
     public void DirectoryListsApprovedCompaniesBySortAndCityWithPages()
     {
-        var admin = Admin(); string u = U();
+        var admin = Site.Admin(); string u = U();
         string top = BizSort(admin, "0", "名录" + u), sub = BizSort(admin, top, "名录子" + u), other = BizSort(admin, "0", "名录另" + u);
         for (int i = 0; i < 22; i++) Company(admin, "名录商家" + u + "号", "名录" + u, "名录子" + u);
         Company(admin, "未审商家" + u, "名录" + u, "名录子" + u, approve: false);
@@ -76,7 +64,7 @@ public class BizTests
     [Fact]
     public void BusinessPageShowsCompanyNeighboursAndCountsVisit()
     {
-        var admin = Admin(); string u = U();
+        var admin = Site.Admin(); string u = U();
         BizSort(admin, "0", "商家页" + u);
         string a = Company(admin, "甲商家" + u, "商家页" + u, "商家页" + u, about: "甲的简介" + u);
         Company(admin, "乙商家" + u, "商家页" + u, "商家页" + u);
@@ -102,7 +90,7 @@ public class BizTests
     [Fact]
     public void ReviewAndReportUpdateCountsAndShowOnceApproved()
     {
-        var admin = Admin(); string u = U();
+        var admin = Site.Admin(); string u = U();
         BizSort(admin, "0", "评论" + u);
         string id = Company(admin, "评论商家" + u, "评论" + u, "评论" + u);
         var c = new Client();
@@ -126,7 +114,7 @@ public class BizTests
     [Fact]
     public void ReviewWithWrongCaptchaEmptyTextOrNoSortIsRefused()
     {
-        var admin = Admin(); string u = U();
+        var admin = Site.Admin(); string u = U();
         BizSort(admin, "0", "拒评" + u);
         string id = Company(admin, "拒评商家" + u, "拒评" + u, "拒评" + u);
         var c = new Client();
@@ -148,7 +136,7 @@ public class BizTests
     [Fact]
     public void SearchFindsMessagesAndCompaniesPagesAndCountsKeyword()
     {
-        var admin = Admin(); string u = U(), w = "搜" + u;
+        var admin = Site.Admin(); string u = U(), w = "搜" + u;
         BizSort(admin, "0", "搜索" + u);
         for (int i = 0; i < 16; i++) Company(admin, "搜索商家" + i + "号", "搜索" + u, "搜索" + u, about: "我们的关键词" + w);
         admin.Post("acad/action.aspx?s=sortadd", ("topid", "0"), ("name", "搜类" + u));
@@ -181,7 +169,7 @@ public class BizTests
     [Fact]
     public void AboutPageShowsWebconfigAndLinks()
     {
-        var admin = Admin(); string u = U();
+        var admin = Site.Admin(); string u = U();
         admin.Post("acad/action.aspx?s=addLink1", ("linkName", "友情" + u), ("linkUrl", "http://example.com/" + u));
         string page = new Client().Get("about/index.aspx");
         Assert.Contains(Site.Scalar("select qth8about from zenravel_webconfig").ToString(), page);
@@ -193,7 +181,7 @@ public class BizTests
     [Fact]
     public void SitemapShowsMessageAndBusinessSortTrees()
     {
-        var admin = Admin(); string u = U();
+        var admin = Site.Admin(); string u = U();
         admin.Post("acad/action.aspx?s=sortadd", ("topid", "0"), ("name", "图类" + u));
         string sort = Site.Scalar("select id from zenravel_sort where sortname=@p0", "图类" + u).ToString();
         admin.Post("acad/action.aspx?s=sortadd", ("topid", sort), ("name", "图子" + u));
@@ -209,7 +197,7 @@ public class BizTests
     [Fact]
     public void SubsitePagesRelayVipMemberAndSendOthersToTishi()
     {
-        var admin = Admin(); string u = U();
+        var admin = Site.Admin(); string u = U();
         BizSort(admin, "0", "子站" + u);
         string vip = Company(admin, "子站商家" + u, "子站" + u, "子站" + u, vip: "1", style: "3");
         string plain = Company(admin, "普通商家" + u, "子站" + u, "子站" + u);

@@ -61,6 +61,24 @@ public class Site : IDisposable
         for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, args[i]);
         return cmd.ExecuteNonQuery();
     }
+
+    public static string Md5_16(string s) => string.Concat(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(s)).Select(b => b.ToString("x2"))).Substring(8, 16);
+
+    // 注册页写入的会员行（vip 0, power 1），返回 id；company 为企业名称
+    public static int NewMember(string name, string pw = "secret1", int daysAgo = 0, string company = null)
+    {
+        Exec("insert into zenravel_user_list(zenravel_user_name,zenravel_pass_word,zenravel_vip,power,zenravel_date,zenravel_Reg_Ip,zenravel_name) values(@p0,@p1,0,1,@p2,'127.0.0.1',@p3)",
+            name, Md5_16(pw), DateTime.Now.AddDays(-daysAgo), (object)company ?? DBNull.Value);
+        return Convert.ToInt32(Scalar("select id from zenravel_user_list where zenravel_user_name=@p0", name));
+    }
+
+    // 管理员登录
+    public static Client Admin(string us = "admin", string ps = "admin")
+    {
+        var c = new Client();
+        Assert.Contains("window.location.replace(\"index.aspx\")", c.Post("acad/login.aspx", ("us", us), ("ps", ps)));
+        return c;
+    }
 }
 
 [CollectionDefinition("site")]
@@ -73,6 +91,7 @@ public class Client
     readonly HttpClient http, stay; // stay：不跟随跳转
     public HttpResponseMessage Last;
     public string Host; // 非空时作为请求的 Host 头
+    public string Path => Last.RequestMessage.RequestUri.AbsolutePath; // 当前页（跟随跳转之后）
     public Client()
     {
         HttpClient Make(bool follow) => new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = follow }) { BaseAddress = new Uri($"http://{Site.Addr}/") };

@@ -2,7 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.Configuration;
 
-public partial class index : System.Web.UI.Page
+public class index : System.Web.UI.Page
 {
     protected inc_top top;
     protected System.Web.UI.HtmlControls.HtmlGenericControl iblist;
