@@ -154,10 +154,15 @@ public class AcadBizTests
         int u = Company("pc" + U);
         Site.Exec("update zenravel_user_list set zenravel_pic=@p0 where id=@p1", dir + "logo.jpg", u);
         Product(u, "pic" + U + "图", dir + "prod.jpg");
+        Directory.CreateDirectory(full + "x");
+        File.WriteAllText(Path.Combine(full + "x", "note.txt"), "x");
 
         string page = c.Get("acad/biz/action.aspx?s=valiPic&path=" + HttpUtility.UrlEncode(dir));
         Assert.Matches("junk.jpg</a></td><td>1</td><td><strong class=\"color1\">无用", page);
         Assert.Matches("prod.jpg</a></td><td>1</td><td></td>", page);
+        // 只列出上传的图片：站点代码 /upload/action/ 和没有图片的文件夹不列出
+        Assert.DoesNotContain("/upload/action/", page);
+        Assert.DoesNotContain("t" + U + "x/", page);
         c.Get("acad/biz/action.aspx?s=delPic&path=" + HttpUtility.UrlEncode(dir));
         Assert.Equal(new[] { "logo.jpg", "prod.jpg" }, Directory.GetFiles(full).Select(Path.GetFileName).OrderBy(x => x));
 
@@ -179,6 +184,7 @@ public class AcadBizTests
         Assert.Contains("<option value=\"餐饮" + U + "\">餐饮" + U + "</option>", sel);
         Assert.Contains("餐饮" + U + ",火锅" + U + ",烧烤" + U, sel);
         Assert.Contains(">火锅" + U + "</a><span>(0)</span>", File.ReadAllText(Path.Combine(Site.SiteDir, "template", "bizsort.html"), Site.Gb));
+        Assert.Contains(">火锅" + U + "</a><span>(0)</span>", new Client().Get("biz/"));
     }
 
     // README 的发信示例：经本机 aiosmtpd 接收

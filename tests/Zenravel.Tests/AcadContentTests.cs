@@ -179,7 +179,9 @@ public class AcadContentTests
         var c = Site.Admin();
         string Upload(string url, string file, byte[] data) => c.Upload(url, null, "imageFileUpLoad", file, data, ("actionUpLoad", "上传"));
         byte[] gif = Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACH5BAEAAAAALAAAAAABAAEAAAICRAEAOw==");
-        string r = Upload("acad/fileupload.aspx?fn=fUp&tn=path", "a.gif", gif);
+        // 从后台菜单的“上传”链接进入
+        string link = Regex.Match(c.Get("acad/index.aspx"), "href=\"/acad/(fileupload.aspx[^\"]*)\">上传").Groups[1].Value;
+        string r = Upload("acad/" + link, "a.gif", gif);
         var m = Regex.Match(r, "top.document.fUp.path.value='(upload/[0-9/]+\\.gif)'");
         Assert.True(m.Success, r);
         Assert.Equal(gif, File.ReadAllBytes(Path.Combine(Site.SiteDir, m.Groups[1].Value)));

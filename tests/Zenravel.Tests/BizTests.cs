@@ -32,7 +32,7 @@ public class BizTests
     {
         string id = Site.NewMember("u" + U()).ToString();
         Act(admin, "acad/biz/action.aspx?s=editUser&id=" + id, "acad/biz/editUser.aspx?id=" + id, ("name", name), ("sort", sort), ("sort_1", sort1), ("vip", vip),
-            ("about", about), ("city", "1"), ("address", "1"), ("address_1", "文三路1号"), ("tel", "0571-1"), ("phone", "138"), ("page_style", style),
+            ("about", about), ("city", "1"), ("address", "1"), ("address_1", "文三路1号"), ("phone", "0571-1"), ("tel", "138"), ("page_style", style),
             ("num", "0"), ("point", "0"), ("kill", "0"), ("todayPoint", "0"), ("reviewCount", "0"), ("vstartdate", "2024-01-01"), ("voverdate", "2030-01-01"));
         if (approve) Act(admin, "acad/biz/action.aspx?s=delUser", "acad/biz/user.aspx", ("id", id), ("a", "1"));
         return id;
@@ -74,6 +74,8 @@ public class BizTests
         string page = c.Get("biz/show-" + a + ".html");
         Assert.Contains("甲商家" + u, page);
         Assert.Contains("甲的简介" + u, page);
+        Assert.Contains("<li>电话：0571-1</li>", page);
+        Assert.Contains("<li>手机：138</li>", page);
         Assert.Contains("乙商家" + u, page);
         Assert.DoesNotContain("丙商家" + u, page);
         Assert.Equal(1, Convert.ToInt32(Site.Scalar("select point from zenravel_user_list where id=@p0", a)));
@@ -198,10 +200,13 @@ public class BizTests
     public void SubsitePagesRelayVipMemberAndSendOthersToTishi()
     {
         var admin = Site.Admin(); string u = U();
-        BizSort(admin, "0", "子站" + u);
+        string sort = BizSort(admin, "0", "子站" + u);
         string vip = Company(admin, "子站商家" + u, "子站" + u, "子站" + u, vip: "1", style: "3");
         string plain = Company(admin, "普通商家" + u, "子站" + u, "子站" + u);
         var c = new Client();
+        // 名录里 VIP 商家链到商家迷你站程序
+        string link = Regex.Match(c.Get("biz/?s1=" + sort), "href=\"/(company/company_" + vip + "\\.html)\"").Groups[1].Value;
+        Assert.Contains("company page=company id=" + vip + " ", c.Get(link));
         Assert.Contains("company page=index style=3 id=" + vip + " ", c.Get("?u=" + vip));
         foreach (var p in new[] { "about", "contact", "mess" })
             Assert.Contains("company page=" + p + " style=3 id=" + vip + " ", c.Get(p + ".aspx?u=" + vip));

@@ -95,18 +95,29 @@ public class UserTests
     public void ProfileSavesThroughUsermess()
     {
         var (c, uid) = Member(false);
-        string page = c.Post("user/action.aspx?s=usermess", ("name", "龙井茶行" + uid), ("pic", "upload/p.jpg"), ("address", "浙江"), ("city", "杭州"),
+        // 所在地从表单的地区下拉（管理员的地区）里选
+        var adm = Site.Admin();
+        string area = "西湖区" + uid;
+        foreach (var n in new[] { area, "余杭区" + uid }) adm.Post("acad/action.aspx?s=cityadd", ("topid", "0"), ("name", n));
+        string x = Regex.Match(c.Get("user/index.aspx"), "<option value=\"(\\d+)\">" + area + "</option>").Groups[1].Value;
+        string page = c.Post("user/action.aspx?s=usermess", ("name", "龙井茶行" + uid), ("pic", "upload/p.jpg"), ("address", x), ("city", "杭州"),
             ("address_1", "文三路1号"), ("phone", "0571-1"), ("faxes", "0571-2"), ("tel", "139"), ("qq", "10001"), ("businesshours", "9-17"),
             ("keysword", "茶叶，龙井"), ("about", "好茶\r\n好水"));
         Assert.Contains("alert(\"修改成功\")", page);
         Assert.Contains("window.location.replace(\"/user/index.aspx\")", page);
-        Assert.Equal("龙井茶行" + uid + "|浙江|杭州|0571-2|茶叶,龙井|好茶<br />好水", Row(
+        Assert.Equal("龙井茶行" + uid + "|" + x + "|杭州|0571-2|茶叶,龙井|好茶<br />好水", Row(
             "select zenravel_name,zenravel_address,zenravel_city,zenravel_faxes,zenravel_keysword,zenravel_about from zenravel_user_list where id=@p0", uid));
         page = c.Get("user/index.aspx");
         Assert.Contains("value=\"文三路1号\"", page);
         Assert.Contains("value=\"0571-2\"", page);
         Assert.Contains("好茶\r\n好水</textarea>", page);
         Assert.Contains("等待审核中", page);
+        Assert.Contains("所在地：" + area + " <select", page);
+
+        // 审核后：商家页显示地区名，商家名录按该地区列出
+        adm.Send("acad/biz/action.aspx?s=delUser", "acad/biz/user.aspx", false, ("id", uid), ("a", "1"));
+        Assert.Contains("地址：" + area + "文三路1号", new Client().Get("biz/show-" + uid + ".html"));
+        Assert.Contains("龙井茶行" + uid, new Client().Get("biz/index.aspx?ct=" + x));
 
         // 未登录提交：提示过期，不改资料
         Assert.Contains("登录以过期！", new Client().Post("user/action.aspx?s=usermess", ("name", "x")));
@@ -169,6 +180,8 @@ public class UserTests
         Assert.Contains("共2页/当前2页", page);
         Assert.Contains("<td style=\"color:#ff0000\">西湖龙井" + uid + "</td>", page);
         Assert.DoesNotContain($"茶12-{uid}", page);
+        // [查看] 链到商家迷你站程序的产品页
+        Assert.Contains($"company page=show id={uid} mid={first}", c.Get(Regex.Match(page, $"href=\"/(company/show_{uid}_{first}\\.html)\"").Groups[1].Value));
 
         page = c.Post("user/action.aspx?s=changePrice", ("id", a), ("price", "88"));
         Assert.Contains("window.location.replace(\"/user/messManage.aspx?p=2\")", page);

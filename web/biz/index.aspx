@@ -9,6 +9,7 @@
 <h2><%= bizTitle %></h2>
 <div class="item"><label>分类：</label><ul class="sortul"><%= sMainSort %></ul></div>
 <%= sSSort %>
+<%= bizsortHtml %>
 <div class="item"><label>区域：</label><ul class="sortul"><%= sAddressSort %></ul></div>
 <div class="ad"><%= sAd %></div>
 <div class="pageList" id="pageList1" runat="server"></div>

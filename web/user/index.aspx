@@ -20,7 +20,7 @@ function valiUpPic(n,p){document.getElementById(n+"_ps").innerHTML="";if(p!="")d
 <p>公司图片：<input type="text" name="pic" value="<%= pic %>" /> <span id="pic_ps"></span>
 <iframe src="actionUpLoad1.aspx?n=pic" width="300" height="30" frameborder="0" scrolling="no"></iframe></p>
 <p>商家分类：<%= sort %> <%= sort_1 %> <%= tools.showSortSelect("sort", "sort_1") %></p>
-<p>所在地：<%= address %> <%= city %> <%= tools.showCitySelect("address", "city") %></p>
+<p>所在地：<%= tools.idToAddress(address) %> <% tools.vShowAddressSelect1("address"); %> 地市：<input type="text" name="city" value="<%= city %>" /></p>
 <p>具体地址：<input type="text" name="address_1" value="<%= address_1 %>" /></p>
 <p>电话：<input type="text" name="phone" value="<%= phone %>" /></p>
 <p>传真：<input type="text" name="faxes" value="<%= faxes %>" /></p>

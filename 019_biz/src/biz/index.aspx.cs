@@ -31,6 +31,7 @@ public partial class biz_index : System.Web.UI.Page
         sAd = wi.ad4;
         sAd2 = wi.ad5;
         string s7 = wi.s7;
+        bizsortHtml = tools.getTemplate("/template/bizsort.html");
 
         string pageUrl = "s1=" + s1 + "&ct=" + ct;
         //获取URL分类参数

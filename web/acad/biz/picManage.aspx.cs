@@ -3,7 +3,7 @@ using System.IO;
 using System.Web;
 using System.Web.UI;
 
-//图片管理：列出 /upload/ 下的文件夹和文件，检查（valiPic）、删除已标记（delPic）、删除单个文件（delThisPic）
+//图片管理：列出 /upload/ 下的文件夹和图片，检查（valiPic）、删除已标记（delPic）、删除单个文件（delThisPic）
 public partial class acad_biz_picManage : System.Web.UI.Page
 {
     public string sList = "";
@@ -12,19 +12,14 @@ public partial class acad_biz_picManage : System.Web.UI.Page
     {
         admin.valiAdmin("../login.aspx");/////判断是否为管理员,否则跳转到登录页面
         string root = Server.MapPath("/upload/");
-        if (!Directory.Exists(root))
-        {
-            return;
-        }
         string[] dirs = Directory.GetDirectories(root, "*", SearchOption.AllDirectories);
-        Array.Sort(dirs);
         string[] all = new string[dirs.Length + 1];
         all[0] = root;
         dirs.CopyTo(all, 1);
         for (int i = 0; i < all.Length; i++)
         {
-            FileInfo[] fi = new DirectoryInfo(all[i]).GetFiles();
-            Array.Sort(fi, (x, y) => string.CompareOrdinal(x.Name, y.Name));
+            //只列出上传生成的图片（.jpg、.gif），没有图片的文件夹跳过
+            FileInfo[] fi = Array.FindAll(new DirectoryInfo(all[i]).GetFiles(), f => f.Extension == ".jpg" || f.Extension == ".gif");
             if (fi.Length == 0)
             {
                 continue;

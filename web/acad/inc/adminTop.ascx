@@ -11,7 +11,7 @@
 <a href="/<%= adminPath %>/mess.aspx">信息管理</a> |
 <a href="/<%= adminPath %>/comments.aspx">信息评论</a> |
 <a href="/<%= adminPath %>/keywords.aspx">热门关键字</a> |
-<a href="/<%= adminPath %>/fileupload.aspx">上传</a> |
+<a href="/<%= adminPath %>/fileupload.aspx?fn=fUp&tn=path">上传</a> |
 <a href="/<%= adminPath %>/biz/user.aspx">商家管理</a> |
 <a href="/<%= adminPath %>/biz/review.aspx">商家评价</a> |
 <a href="/<%= adminPath %>/biz/liuyan.aspx">商家留言</a> |

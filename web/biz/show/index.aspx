@@ -11,8 +11,8 @@
 <h2 class="bizTitle"><%= title %></h2>
 <div class="pic"><%= pic %></div>
 <ul class="bizMess">
-<li>手机：<%= phone %></li>
-<li>电话：<%= tel %></li>
+<li>电话：<%= phone %></li>
+<li>手机：<%= tel %></li>
 <li>QQ：<%= qq %></li>
 <li>营业时间：<%= businesshours %></li>
 <li>地址：<%= address %></li>
