@@ -5,15 +5,13 @@
 // PRELOGIN (no encryption), LOGIN7 (any user/password), SQL batches, RPC sp_executesql,
 // ATTENTION. One thread and one SQLite connection per TDS connection.
 //
-// Usage: SqlServerStub [--port 1433] [--host 127.0.0.1] [--db site.db] [--schema db/schema.sql]
-// STUB_TRACE=1 in the environment logs every translated statement to stderr.
+// Usage: SqlServerStub [--port 1433] [--db site.db] [--schema db/schema.sql]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Numerics;
 using System.Text;
 using System.Threading;
 using Microsoft.Data.Sqlite;
@@ -28,7 +26,6 @@ static class Program
             switch (args[i])
             {
                 case "--port": port = int.Parse(args[i + 1]); break;
-                case "--host": host = args[i + 1]; break;
                 case "--db": db = args[i + 1]; break;
                 case "--schema": schema = args[i + 1]; break;
                 default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
@@ -67,7 +64,6 @@ class Session
 {
     // Collation sent to the client: SQL_Latin1_General_CP1_CI_AS (only used for varchar, which we never send).
     static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
-    static readonly bool Trace = Environment.GetEnvironmentVariable("STUB_TRACE") == "1"; // log every statement
     const int DONE_MORE = 1, DONE_ERROR = 2, DONE_COUNT = 0x10, DONE_ATTN = 0x20;
 
     readonly TcpClient client;
@@ -95,7 +91,6 @@ class Session
                     case 0x01: Send(Batch(msg)); break;                 // SQL batch
                     case 0x03: Send(Rpc(msg)); break;                   // RPC
                     case 0x06: { var w = new W(); Done(w, 0xFD, DONE_ATTN, 0, 0); Send(w); break; } // ATTENTION
-                    case 0x0E: { var w = new W(); Done(w, 0xFD, 0, 0, 0); Send(w); break; }         // transaction manager: ignored
                     default: Console.Error.WriteLine("ignored TDS packet type " + type); break;
                 }
             }
@@ -239,7 +234,7 @@ class Session
         return Execute(vals[0].Value as string ?? "", ps, true);
     }
 
-    // Decodes one RPC parameter (TYPE_INFO + value) into string/long/double/byte[]/null.
+    // Decodes one RPC parameter (TYPE_INFO + value) into string/long/double/null.
     static object ReadParam(byte[] m, ref int p)
     {
         byte t = m[p++];
@@ -255,7 +250,7 @@ class Session
             case 0x3E: { double v = BitConverter.ToDouble(m, p); p += 8; return v; }      // FLOAT
             case 0x3D: { var v = DecodeDateTime(m, p); p += 8; return v; }                // DATETIME
         }
-        if (t == 0x26 || t == 0x68 || t == 0x6D || t == 0x6F || t == 0x6E || t == 0x24)  // INTN BITN FLTN DATETIMN MONEYN GUID
+        if (t == 0x26 || t == 0x68 || t == 0x6D || t == 0x6F)  // INTN BITN FLTN DATETIMN
         {
             p++; int len = m[p++]; int at = p; p += len;
             if (len == 0) return null;
@@ -267,37 +262,12 @@ class Session
                 case 0x6F:
                     if (len == 8) return DecodeDateTime(m, at);
                     return Sql.Iso(new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(m, at)).AddMinutes(BitConverter.ToUInt16(m, at + 2)));
-                case 0x6E:
-                    long raw = len == 4 ? BitConverter.ToInt32(m, at) : ((long)BitConverter.ToInt32(m, at) << 32) | BitConverter.ToUInt32(m, at + 4);
-                    return raw / 10000.0;
-                default: return new Guid(new ReadOnlySpan<byte>(m, at, 16)).ToString();
             }
         }
-        if (t == 0x6A || t == 0x6C)                                                        // DECIMALN NUMERICN
-        {
-            p++; p++; int scale = m[p++]; int len = m[p++]; int at = p; p += len;
-            if (len == 0) return null;
-            var mag = new BigInteger(new ReadOnlySpan<byte>(m, at + 1, len - 1), isUnsigned: true);
-            double v = (double)mag / Math.Pow(10, scale);
-            return m[at] == 1 ? v : -v;
-        }
-        if (t == 0x28 || t == 0x29 || t == 0x2A || t == 0x2B)                              // DATE TIME DATETIME2 DATETIMEOFFSET
-        {
-            int scale = t == 0x28 ? 0 : m[p++];
-            int len = m[p++]; int at = p; p += len;
-            if (len == 0) return null;
-            int tlen = t == 0x28 ? 0 : scale <= 2 ? 3 : scale <= 4 ? 4 : 5;
-            long units = 0; for (int i = tlen - 1; i >= 0; i--) units = units << 8 | m[at + i];
-            long ticks = units * (long)Math.Pow(10, 7 - scale);
-            if (t == 0x29) return TimeSpan.FromTicks(ticks).ToString();
-            int days = m[at + tlen] | m[at + tlen + 1] << 8 | m[at + tlen + 2] << 16;
-            return Sql.Iso(new DateTime(1, 1, 1).AddDays(days).AddTicks(ticks));
-        }
-        if (t == 0xE7 || t == 0xEF || t == 0xA7 || t == 0xAF || t == 0xA5 || t == 0xAD)  // N/VAR/CHAR, VAR/BINARY
+        if (t == 0xE7 || t == 0xEF || t == 0xA7 || t == 0xAF)  // N/VAR/CHAR
         {
             int max = BitConverter.ToUInt16(m, p); p += 2;
-            bool chars = t != 0xA5 && t != 0xAD;
-            if (chars) p += 5; // collation
+            p += 5; // collation
             byte[] data;
             if (max == 0xFFFF)
             {
@@ -313,16 +283,7 @@ class Session
                 if (n == 0xFFFF) return null;
                 data = new byte[n]; Buffer.BlockCopy(m, p, data, 0, n); p += n;
             }
-            if (!chars) return data;
             return t == 0xE7 || t == 0xEF ? Encoding.Unicode.GetString(data) : Encoding.Latin1.GetString(data);
-        }
-        if (t == 0x63 || t == 0x23 || t == 0x22)                                           // NTEXT TEXT IMAGE
-        {
-            p += 4; if (t != 0x22) p += 5;
-            int n = BitConverter.ToInt32(m, p); p += 4;
-            if (n < 0) return null;
-            int at = p; p += n;
-            return t == 0x63 ? Encoding.Unicode.GetString(m, at, n) : t == 0x23 ? Encoding.Latin1.GetString(m, at, n) : m.AsSpan(at, n).ToArray();
         }
         throw new NotSupportedException("parameter type 0x" + t.ToString("X2"));
     }
@@ -344,7 +305,6 @@ class Session
             {
                 st = Sql.Rewrite(toks, ps);
                 if (st == null) continue;
-                if (Trace) Console.Error.WriteLine("sql: " + st);
                 var one = new W();   // one statement's tokens, appended only when complete
                 long done = RunOne(one, st, ps, doneTok);
                 lastDone = w.Pos + done; w.Bytes(one.S.ToArray());
@@ -399,7 +359,7 @@ class Session
             rows.Add(row);
         }
         var cols = new Sql.ColType[n];
-        for (int i = 0; i < n; i++) cols[i] = Sql.ResultType(decl[i], rows, i, r.GetName(i));
+        for (int i = 0; i < n; i++) cols[i] = Sql.ResultType(decl[i], rows, i);
         // COLMETADATA
         w.U8(0x81); w.U16(n);
         for (int i = 0; i < n; i++)
@@ -413,8 +373,6 @@ class Session
                 case Sql.K.Bit: w.U8(0x68); w.U8(1); break;
                 case Sql.K.Float: w.U8(0x6D); w.U8(8); break;
                 case Sql.K.Date: w.U8(0x6F); w.U8(8); break;
-                case Sql.K.Dec: w.U8(0x6A); w.U8(17); w.U8(c.P); w.U8(c.S); break;
-                case Sql.K.Bin: w.U8(0xA5); w.U16(0xFFFF); break;
                 default: w.U8(0xE7); w.U16(0xFFFF); w.Bytes(Collation); break;
             }
             string name = r.GetName(i);   // unnamed expressions have no name in SQL Server
@@ -433,7 +391,7 @@ class Session
 
     static void WriteValue(W w, Sql.ColType c, object v)
     {
-        if (c.Kind == Sql.K.Text || c.Kind == Sql.K.Bin)
+        if (c.Kind == Sql.K.Text)
         {
             if (v == null) { w.U64(ulong.MaxValue); return; }
             byte[] b = v as byte[] ?? Encoding.Unicode.GetBytes(Sql.Str(v));
@@ -458,14 +416,6 @@ class Session
                     long t300 = (long)Math.Round((d.Value - base0.AddDays(days)).TotalMilliseconds * 0.3);
                     if (t300 >= 300L * 86400) { days++; t300 = 0; }
                     w.U8(8); w.I32(days); w.U32((uint)t300);
-                    break;
-                }
-            case Sql.K.Dec:
-                {
-                    decimal d = Math.Round((decimal)Sql.ToDouble(v), c.S);
-                    var mag = new BigInteger(Math.Abs(d) * (decimal)Math.Pow(10, c.S));
-                    var bytes = new byte[16]; mag.TryWriteBytes(bytes, out _, isUnsigned: true);
-                    w.U8(17); w.U8(d < 0 ? 0 : 1); w.Bytes(bytes);
                     break;
                 }
         }

@@ -85,7 +85,7 @@ static class Store
             while (r.Read())
             {
                 string type = r.GetString(2);
-                cols.Add(new Sql.Col { Name = r.GetString(1), T = Sql.KindOf(type), Ident = r.GetInt32(5) == 1 && type.Equals("INTEGER", StringComparison.OrdinalIgnoreCase) });
+                cols.Add(new Sql.Col { Name = r.GetString(1), T = Sql.KindOf(type) });
             }
             d[n] = cols;
         }
@@ -95,9 +95,9 @@ static class Store
 
 static class Sql
 {
-    public enum K { Int, BigInt, Bit, Float, Dec, Date, Text, Bin }
-    public struct ColType { public K Kind; public byte P, S; }
-    public class Col { public string Name; public ColType T; public bool Ident; }
+    public enum K { Int, BigInt, Bit, Float, Date, Text }
+    public struct ColType { public K Kind; }
+    public class Col { public string Name; public ColType T; }
     public static volatile Dictionary<string, List<Col>> Tables = new Dictionary<string, List<Col>>(StringComparer.OrdinalIgnoreCase);
 
     const string Now = "strftime('%Y-%m-%d %H:%M:%f','now','localtime')";
@@ -108,26 +108,20 @@ static class Sql
     public static string Iso(DateTime d) => d.ToString("yyyy-MM-dd HH:mm:ss.fff", Inv);
 
     static readonly Regex DateRx = new Regex(
-        @"^(\d{4})[-/.年](\d{1,2})[-/.月](\d{1,2})日?(?:(?:\s+|T)(上午|下午|AM|PM)?\s*(\d{1,2}):(\d{1,2})(?::(\d{1,2})(?:[.,](\d{1,7}))?)?\s*(上午|下午|AM|PM)?)?$",
-        RegexOptions.IgnoreCase);
+        @"^(\d{4})[-/](\d{1,2})[-/](\d{1,2})(?:\s+(\d{1,2}):(\d{1,2})(?::(\d{1,2})(?:\.(\d{1,7}))?)?)?$");
 
-    // Parses the date strings the site produces ('2026/12/17 14:45:56', '2026/1/5', '2026-12-17', ISO, '20261217').
+    // Parses the date strings the site produces ('2026/12/17 14:45:56', '2026/1/5', '2026-12-17', ISO).
     public static DateTime? ParseDate(string s)
     {
         s = s.Trim();
-        if (Regex.IsMatch(s, @"^\d{8}(\s|$)")) s = s.Substring(0, 4) + "-" + s.Substring(4, 2) + "-" + s.Substring(6);
-        s = Regex.Replace(s, @"^(\d{1,2})/(\d{1,2})/(\d{4})", "$3/$1/$2");   // M/d/yyyy (us_english)
         var m = DateRx.Match(s);
         if (!m.Success) return null;
         try
         {
-            int h = m.Groups[5].Success ? int.Parse(m.Groups[5].Value) : 0;
-            string ap = (m.Groups[4].Value + m.Groups[9].Value).ToUpperInvariant();
-            if ((ap == "PM" || ap == "下午") && h < 12) h += 12;
-            if ((ap == "AM" || ap == "上午") && h == 12) h = 0;
+            int h = m.Groups[4].Success ? int.Parse(m.Groups[4].Value) : 0;
             var d = new DateTime(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value), h,
-                m.Groups[6].Success ? int.Parse(m.Groups[6].Value) : 0, m.Groups[7].Success ? int.Parse(m.Groups[7].Value) : 0);
-            if (m.Groups[8].Success) d = d.AddTicks(long.Parse(m.Groups[8].Value.PadRight(7, '0')));
+                m.Groups[5].Success ? int.Parse(m.Groups[5].Value) : 0, m.Groups[6].Success ? int.Parse(m.Groups[6].Value) : 0);
+            if (m.Groups[7].Success) d = d.AddTicks(long.Parse(m.Groups[7].Value.PadRight(7, '0')));
             return d;
         }
         catch (ArgumentOutOfRangeException) { return null; }
@@ -218,31 +212,18 @@ static class Sql
             case "bit": case "boolean": t.Kind = K.Bit; break;
             case "float": case "real": case "double": t.Kind = K.Float; break;
             case "datetime": case "datetime2": case "smalldatetime": case "date": case "datetimeoffset": t.Kind = K.Date; break;
-            case "varbinary": case "binary": case "image": case "blob": t.Kind = K.Bin; break;
-            case "money": case "smallmoney": t.Kind = K.Dec; t.P = 19; t.S = 4; break;
-            case "decimal": case "numeric":
-                t.Kind = K.Dec; t.P = 18; t.S = 0;
-                var a = Regex.Match(d, @"\((\d+)(?:\s*,\s*(\d+))?\)");
-                if (a.Success) { t.P = (byte)Math.Min(38, int.Parse(a.Groups[1].Value)); if (a.Groups[2].Success) t.S = (byte)int.Parse(a.Groups[2].Value); }
-                break;
         }
         return t;
     }
 
     // Type of a result column: the declared type, or for computed columns (and the INTEGER
     // identity key) the values' type, as SQL Server would give it (int when it fits).
-    public static ColType ResultType(string decl, List<object[]> rows, int i, string name)
+    public static ColType ResultType(string decl, List<object[]> rows, int i)
     {
         string d = (decl ?? "").Trim().ToLowerInvariant();
         if (d != "integer" && d != "real" && d != "text" && d != "blob" && d != "")
-        {
-            var ct = KindOf(d);
-            if (ct.Kind == K.Dec && !d.Contains('('))   // the provider drops "(p,s)": take it from the catalogue
-                foreach (var c in Tables.Values.SelectMany(x => x))
-                    if (c.T.Kind == K.Dec && c.Name.Equals(name, StringComparison.OrdinalIgnoreCase)) return c.T;
-            return ct;
-        }
-        bool txt = false, dbl = false, bin = false, big = false, lng = false;
+            return KindOf(d);
+        bool txt = false, dbl = false, big = false, lng = false;
         foreach (var r in rows)
         {
             switch (r[i])
@@ -250,10 +231,9 @@ static class Sql
                 case long l: lng = true; if (l < int.MinValue || l > int.MaxValue) big = true; break;
                 case double _: dbl = true; break;
                 case string _: txt = true; break;
-                case byte[] _: bin = true; break;
             }
         }
-        K k = txt ? K.Text : bin ? K.Bin : dbl ? K.Float : big ? K.BigInt : lng ? K.Int : d == "text" ? K.Text : d == "real" ? K.Float : K.Int;
+        K k = txt ? K.Text : dbl ? K.Float : big ? K.BigInt : lng ? K.Int : d == "text" ? K.Text : d == "real" ? K.Float : K.Int;
         return new ColType { Kind = k };
     }
 
@@ -347,7 +327,7 @@ static class Sql
 
     static readonly HashSet<string> Cmp = new HashSet<string> { "=", "<>", "!=", "<", ">", "<=", ">=" };
     static readonly HashSet<string> Arith = new HashSet<string> { "+", "-", "*", "/", "%", "||" };
-    static readonly HashSet<string> Skip = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "set", "use", "print", "exec", "execute", "if", "declare", "go" };
+    static readonly HashSet<string> Skip = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "set", "use", "go" };
 
     static Tok Raw(string s) => new Tok('r', s);
     static bool Op(List<Tok> t, int i, string o) => i >= 0 && i < t.Count && t[i].K == 'o' && t[i].T == o;
@@ -359,20 +339,13 @@ static class Sql
         if (t.Count == 0 || (t[0].K == 'w' && Skip.Contains(t[0].T))) return null;
         for (int i = 0; i + 1 < t.Count; i++)
             if (t[i].Name && t[i].T.Equals("dbo", StringComparison.OrdinalIgnoreCase) && Op(t, i + 1, ".")) { t.RemoveRange(i, 2); i--; }
-        if (t[0].Is("begin") || t[0].Is("commit") || t[0].Is("rollback")) return t[0].T;   // BEGIN TRAN -> BEGIN
         if (t[0].Is("create") && t.Count > 1 && t[1].Is("table")) return CreateTable(t);
-        if (t[0].Is("create")) t.RemoveAll(x => x.Is("clustered") || x.Is("nonclustered"));
 
         for (int i = 0; i < t.Count; i++)
         {
             bool call = Op(t, i + 1, "(");
             if (t[i].Is("len") && call) t[i] = Raw("length");
-            else if (t[i].Is("isnull") && call) t[i] = Raw("ifnull");
-            else if ((t[i].Is("getdate") || t[i].Is("sysdatetime")) && call && Op(t, i + 2, ")")) { t.RemoveRange(i + 1, 2); t[i] = Raw(Now); }
-            else if (t[i].Is("current_timestamp")) t[i] = Raw(Now);
-            else if (t[i].Is("scope_identity") && call && Op(t, i + 2, ")")) { t.RemoveRange(i + 1, 2); t[i] = Raw("last_insert_rowid()"); }
-            else if (t[i].Is("@@identity")) t[i] = Raw("last_insert_rowid()");
-            else if (t[i].Is("newid") && call && Op(t, i + 2, ")")) { t.RemoveRange(i + 1, 2); t[i] = Raw("lower(hex(randomblob(16)))"); }
+            else if (t[i].Is("getdate") && call && Op(t, i + 2, ")")) { t.RemoveRange(i + 1, 2); t[i] = Raw(Now); }
         }
         if (t[0].Is("delete") && t.Count > 1 && !t[1].Is("from")) t.Insert(1, Raw("from"));
         if (t[0].Is("insert") && t.Count > 1 && !t[1].Is("into")) t.Insert(1, Raw("into"));
@@ -421,8 +394,8 @@ static class Sql
     static void Coerce(List<Tok> t, int i, Col c)
     {
         K k = c.T.Kind;
-        if (k == K.Text || k == K.Bin) return;
-        string fn = k == K.Int || k == K.BigInt ? "tsql_int" : k == K.Float || k == K.Dec ? "tsql_float" : k == K.Bit ? "tsql_bit" : "tsql_date";
+        if (k == K.Text) return;
+        string fn = k == K.Int || k == K.BigInt ? "tsql_int" : k == K.Float ? "tsql_float" : k == K.Bit ? "tsql_bit" : "tsql_date";
         if (t[i].K == 'p') { t[i] = Raw(fn + "(" + t[i].T + ")"); return; }
         try
         {
@@ -432,8 +405,7 @@ static class Sql
         catch { }   // leave values SQL Server would reject as they are
     }
 
-    // INSERT [INTO] t [(cols)] VALUES (...),(...): adds the column list if missing (all but the
-    // identity column, as T-SQL does) and converts each plain value to its column's type.
+    // INSERT [INTO] t (cols) VALUES (...),(...): converts each plain value to its column's type.
     static void InsertValues(List<Tok> t, Dictionary<string, List<Col>> tables)
     {
         if (t.Count < 4 || !tables.TryGetValue(t[2].T, out var tab)) return;
@@ -442,12 +414,6 @@ static class Sql
         {
             for (j++; j < t.Count && !Op(t, j, ")"); j++)
                 if (t[j].Name) cols.Add(tab.FirstOrDefault(c => c.Name.Equals(t[j].T, StringComparison.OrdinalIgnoreCase)));
-            j++;
-        }
-        else if (j < t.Count && t[j].Is("values"))
-        {
-            cols = tab.Where(c => !c.Ident).ToList();
-            t.Insert(j, Raw("(" + string.Join(",", cols.Select(c => "\"" + c.Name + "\"")) + ")"));
             j++;
         }
         if (j >= t.Count || !t[j].Is("values")) return;
@@ -481,16 +447,7 @@ static class Sql
             int j = i + 1;
             if (j < t.Count && (t[j].Is("distinct") || t[j].Is("all"))) j++;
             if (j + 1 >= t.Count || !t[j].Is("top")) continue;
-            int s = j++; List<Tok> lim;
-            if (Op(t, j, "("))
-            {
-                int d = 0, k = j;
-                for (; k < t.Count; k++) { if (Op(t, k, "(")) d++; else if (Op(t, k, ")") && --d == 0) break; }
-                lim = t.GetRange(j + 1, k - j - 1); j = k + 1;
-            }
-            else lim = new List<Tok> { t[j++] };
-            if (j < t.Count && t[j].Is("percent")) j++;
-            if (j + 1 < t.Count && t[j].Is("with") && t[j + 1].Is("ties")) j += 2;
+            int s = j++; List<Tok> lim = new List<Tok> { t[j++] };
             t.RemoveRange(s, j - s);
             int depth = 0, e = s;
             for (; e < t.Count; e++) { if (Op(t, e, "(")) depth++; else if (Op(t, e, ")")) { if (depth == 0) break; depth--; } }
@@ -514,19 +471,10 @@ static class Sql
             cur.Add(t[i]);
         }
         if (cur.Count > 0) items.Add(cur);
-        var outs = new List<string>(); bool havePk = false; string tablePk = null;
+        var outs = new List<string>();
         foreach (var it in items)
         {
-            if (it.Count > 1 && it[0].Is("constraint")) it.RemoveRange(0, 2);
             if (it.Count == 0) continue;
-            if (it[0].Is("primary") || it[0].Is("unique"))
-            {
-                var names = it.Where(x => x.Name && !x.Is("primary") && !x.Is("key") && !x.Is("unique") && !x.Is("clustered") && !x.Is("nonclustered") && !x.Is("asc") && !x.Is("desc"));
-                string list = "(" + string.Join(",", names.Select(x => x.ToString())) + ")";
-                if (it[0].Is("primary")) tablePk = list; else outs.Add("UNIQUE " + list);
-                continue;
-            }
-            if (it[0].Is("foreign") || it[0].Is("check") || it[0].Is("index")) continue;
             string col = it[0].ToString(), type = it.Count > 1 ? it[1].T.ToLowerInvariant() : "nvarchar", args = "";
             int k = 2;
             if (Op(it, k, "("))
@@ -538,14 +486,12 @@ static class Sql
             }
             type = type == "text" ? "ntext" : type == "real" ? "float" : type == "integer" ? "int" : type;
             var ct = KindOf(type + args);
-            bool ident = false, pk = false, notNull = false, unique = false; string def = null;
+            bool ident = false, pk = false, notNull = false; string def = null;
             while (k < it.Count)
             {
                 if (it[k].Is("identity")) { ident = true; k++; if (Op(it, k, "(")) k = it.FindIndex(k, x => x.K == 'o' && x.T == ")") + 1; }
                 else if (it[k].Is("primary")) { pk = true; k += 2; }
                 else if (it[k].Is("not") && k + 1 < it.Count && it[k + 1].Is("null")) { notNull = true; k += 2; }
-                else if (it[k].Is("unique")) { unique = true; k++; }
-                else if (it[k].Is("collate") || it[k].Is("constraint")) k += 2;
                 else if (it[k].Is("default"))
                 {
                     int s = ++k;
@@ -558,14 +504,11 @@ static class Sql
             if (ident || (pk && (ct.Kind == K.Int || ct.Kind == K.BigInt)))
             {
                 outs.Add(col + " INTEGER PRIMARY KEY" + (ident ? " AUTOINCREMENT" : ""));
-                havePk = true;
                 continue;
             }
-            outs.Add(col + " " + type + args + (pk ? " PRIMARY KEY" : "") + (notNull ? " NOT NULL" : "") + (unique ? " UNIQUE" : "")
+            outs.Add(col + " " + type + args + (pk ? " PRIMARY KEY" : "") + (notNull ? " NOT NULL" : "")
                 + (def != null ? " DEFAULT " + def : "") + (ct.Kind == K.Text ? " COLLATE NOCASE" : ""));
-            havePk |= pk;
         }
-        if (tablePk != null && !havePk) outs.Add("PRIMARY KEY " + tablePk);
         return "CREATE TABLE " + name + " (" + string.Join(", ", outs) + ")";
     }
 
@@ -573,8 +516,7 @@ static class Sql
     static string Default(List<Tok> d, K kind)
     {
         while (d.Count >= 2 && Op(d, 0, "(") && Op(d, d.Count - 1, ")")) d = d.GetRange(1, d.Count - 2);
-        if (d.Count >= 1 && (d[0].Is("getdate") || d[0].Is("sysdatetime") || d[0].Is("current_timestamp"))) return "(" + Now + ")";
-        if (d.Count >= 1 && d[0].Is("newid")) return "(lower(hex(randomblob(16))))";
+        if (d.Count >= 1 && d[0].Is("getdate")) return "(" + Now + ")";
         if (d.Count == 1 && d[0].K == 's')
         {
             var one = new List<Tok> { d[0] };
