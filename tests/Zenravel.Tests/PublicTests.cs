@@ -88,13 +88,6 @@ public class PublicTests
 
         string sub = c.Get($"s{k.s}.html");
         Assert.Contains(Link(a), sub); Assert.DoesNotContain(Link(b), sub);
-        Assert.Contains("<img src=\"/images/ding.gif\" />", sub);
-        // 页面链接的图片都在
-        foreach (var img in new[] { "images/ding.gif", "images/cha.gif", "images/nopic.gif", "biz/images/vip.gif", "acad/images/up.gif", "acad/images/down.gif", "user/images/up.gif", "user/images/down.gif" })
-        {
-            c.Get(img);
-            Assert.Equal(HttpStatusCode.OK, c.Last.StatusCode);
-        }
         Assert.True(sub.IndexOf(Link(p)) < sub.IndexOf(Link(a)));
         string main = c.Get($"s{k.m}_a0_m0_p1.html");
         Assert.Contains(Link(p), main); Assert.Contains(Link(a), main); Assert.DoesNotContain(Link(b), main);
@@ -107,6 +100,13 @@ public class PublicTests
         c.Cookies.Add(Base, new Cookie("displaytype", "1"));
         sub = c.Get($"s{k.s}.html");
         Assert.Contains("class=\"mbl", sub); Assert.DoesNotContain("class=\"messbox", sub);
+        Assert.Contains("<img src=\"/images/ding.gif\" />", sub);
+        // 页面链接的图片都在
+        foreach (var img in new[] { "images/ding.gif", "images/cha.gif", "images/nopic.gif", "biz/images/vip.gif", "acad/images/up.gif", "acad/images/down.gif", "user/images/up.gif", "user/images/down.gif" })
+        {
+            c.Get(img);
+            Assert.Equal(HttpStatusCode.OK, c.Last.StatusCode);
+        }
     }
 
     [Fact]
@@ -211,7 +211,8 @@ public class PublicTests
         Post(c, k, "房" + w); Post(c, k, w + "房子");
         // 页头搜索框输入时用 escape() 请求提示
         Assert.Contains("\"/qth8ajax.aspx?s=\"+escape(w.value)", c.Get("list.aspx"));
-        Assert.Contains("<text>房" + w + "</text>", c.Get("qth8ajax.aspx?s=%u623F" + w));
+        var raw = new Uri($"http://{Site.Addr}/qth8ajax.aspx?s=%u623F{w}", new UriCreationOptions { DangerousDisablePathAndQueryCanonicalization = true });
+        Assert.Contains("<text>房" + w + "</text>", Site.Gb.GetString(new System.Net.Http.HttpClient().GetByteArrayAsync(raw).Result));
         string xml = new Client().Get("qth8ajax.aspx?s=" + w);
         Assert.StartsWith("<?xml version=\"1.0\" encoding=\"gb2312\"?><root>", xml);
         Assert.Contains("<message id=\"1\"><text>" + w + "房子</text></message><message id=\"2\"><text>房" + w + "</text></message>", xml);
