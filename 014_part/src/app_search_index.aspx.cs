@@ -122,6 +122,10 @@ public partial class search_index:System.Web.UI.Page
                     cmd.Parameters.AddWithValue("@w",w);
 
                     string sid=cmd.ExecuteScalar().ToString();
+                    if(sid=="")
+                    {
+                        sid="0";
+                    }
 
                     sSql="select top "+j.ToString()+" * from zenravel_mess where id<"+sid+" and searchtext like '%'+@w+'%'"+sSortid+" order by id desc";
                 }
@@ -188,6 +192,10 @@ public partial class search_index:System.Web.UI.Page
                     cmd.Parameters.AddWithValue("@w",w);
 
                     string sid=cmd.ExecuteScalar().ToString();
+                    if(sid=="")
+                    {
+                        sid="0";
+                    }
 
                     sSql="select top "+j.ToString()+" * from zenravel_user_list where id<"+sid+" and (zenravel_name like '%'+@w+'%' or zenravel_about like '%'+@w+'%') and power=0"+sSortid+" order by id desc";
                 }

@@ -40,30 +40,32 @@ public partial class register_index : System.Web.UI.Page
                 prompt = "确认密码和密码不相同";
                 return;
             }
-            SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString());
-            SqlCommand cmd = new SqlCommand("select count(*) from zenravel_user_list where zenravel_user_name=@name", con);
-            cmd.Parameters.AddWithValue("@name", name);
-            con.Open();
-            //用户名是否已经存在
-            if (Convert.ToInt32(cmd.ExecuteScalar()) > 0)
+            using (SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["connStr"].ToString()))
             {
-                prompt = "用户名已被注册";
-            }
-            else
-            {
-                //zenravel_name 留空（NULL），完善资料后才填写
-                cmd = new SqlCommand("insert into zenravel_user_list(zenravel_user_name,zenravel_pass_word,zenravel_vip,power,zenravel_date,zenravel_Reg_Ip) values(@name,@pass,0,1,@date,@ip)", con);
+                SqlCommand cmd = new SqlCommand("select count(*) from zenravel_user_list where zenravel_user_name=@name", con);
                 cmd.Parameters.AddWithValue("@name", name);
-                cmd.Parameters.AddWithValue("@pass", tools.md5(pass, 16));
-                cmd.Parameters.AddWithValue("@date", DateTime.Now);
-                cmd.Parameters.AddWithValue("@ip", Request.ServerVariables["REMOTE_ADDR"].ToString());
-                cmd.ExecuteNonQuery();
-                prompt = "注册成功，请<a href=\"/login/\">登录</a>";
-                username = "";
+                con.Open();
+                //用户名是否已经存在
+                if (Convert.ToInt32(cmd.ExecuteScalar()) > 0)
+                {
+                    prompt = "用户名已被注册";
+                }
+                else
+                {
+                    //zenravel_name 留空（NULL），完善资料后才填写
+                    cmd = new SqlCommand("insert into zenravel_user_list(zenravel_user_name,zenravel_pass_word,zenravel_vip,power,zenravel_date,zenravel_Reg_Ip) values(@name,@pass,0,1,@date,@ip)", con);
+                    cmd.Parameters.AddWithValue("@name", name);
+                    cmd.Parameters.AddWithValue("@pass", tools.md5(pass, 16));
+                    cmd.Parameters.AddWithValue("@date", DateTime.Now);
+                    cmd.Parameters.AddWithValue("@ip", Request.ServerVariables["REMOTE_ADDR"].ToString());
+                    cmd.ExecuteNonQuery();
+                    prompt = "注册成功，请<a href=\"/login/\">登录</a>";
+                    username = "";
+                }
+                cmd.Dispose();
+                con.Close();
+                con.Dispose();
             }
-            cmd.Dispose();
-            con.Close();
-            con.Dispose();
         }
     }
 }

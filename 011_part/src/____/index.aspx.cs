@@ -64,65 +64,67 @@ public class acad_config : System.Web.UI.Page, IRequiresSessionState
         if (!this.Page.IsPostBack)
         {
             string connectionString = ConfigurationManager.ConnectionStrings["connStr"].ToString();
-            SqlConnection conn = new SqlConnection(connectionString);
-            SqlCommand comm = new SqlCommand("select top 1 * from zenravel_webconfig", conn);
-            conn.Open();
-            SqlDataReader reader = comm.ExecuteReader();
-
-            if (reader.Read())
+            using (SqlConnection conn = new SqlConnection(connectionString))
             {
-                name.Value = reader["qth8Name"].ToString();
-                domain.Value = reader["qth8Domain"].ToString();
-                city.Value = reader["qth8city"].ToString();
-                keywords.Value = reader["qth8keywords"].ToString();
-                description.Value = reader["qth8description"].ToString();
-                title.Value = reader["qth8Title"].ToString();
-                sitesay.Value = tools.htmlToText(reader["qth8Sitesay"].ToString());
-                about.Value = tools.htmlToText(reader["qth8About"].ToString());
-                stat.Value = reader["qth8stat"].ToString();
-                tel.Value = reader["qth8tel"].ToString();
-                qq.Value = reader["qth8qq"].ToString();
-                ipc.Value = reader["qth8ipc"].ToString();
-                sitesay1.Value = tools.htmlToText(reader["qth8Sitesay1"].ToString());
-                address.Value = reader["qth8Address"].ToString();
-                email.Value = reader["qth8Email"].ToString();
-                s1.Value = reader["qth8s1"].ToString();
-                s2.Value = reader["qth8s2"].ToString();
-                s4.Value = reader["qth8s4"].ToString();
-                s6.Value = reader["qth8s6"].ToString();
-                if (reader["qth8s3"].ToString() == "0")
+                SqlCommand comm = new SqlCommand("select top 1 * from zenravel_webconfig", conn);
+                conn.Open();
+                SqlDataReader reader = comm.ExecuteReader();
+
+                if (reader.Read())
                 {
-                    cbS3.Checked = true;
+                    name.Value = reader["qth8Name"].ToString();
+                    domain.Value = reader["qth8Domain"].ToString();
+                    city.Value = reader["qth8city"].ToString();
+                    keywords.Value = reader["qth8keywords"].ToString();
+                    description.Value = reader["qth8description"].ToString();
+                    title.Value = reader["qth8Title"].ToString();
+                    sitesay.Value = tools.htmlToText(reader["qth8Sitesay"].ToString());
+                    about.Value = tools.htmlToText(reader["qth8About"].ToString());
+                    stat.Value = reader["qth8stat"].ToString();
+                    tel.Value = reader["qth8tel"].ToString();
+                    qq.Value = reader["qth8qq"].ToString();
+                    ipc.Value = reader["qth8ipc"].ToString();
+                    sitesay1.Value = tools.htmlToText(reader["qth8Sitesay1"].ToString());
+                    address.Value = reader["qth8Address"].ToString();
+                    email.Value = reader["qth8Email"].ToString();
+                    s1.Value = reader["qth8s1"].ToString();
+                    s2.Value = reader["qth8s2"].ToString();
+                    s4.Value = reader["qth8s4"].ToString();
+                    s6.Value = reader["qth8s6"].ToString();
+                    if (reader["qth8s3"].ToString() == "0")
+                    {
+                        cbS3.Checked = true;
+                    }
+                    else
+                    {
+                        cbS3.Checked = false;
+                    }
+                    if (reader["qth8s7"].ToString() == "0")
+                    {
+                        cbS7.Checked = false;
+                    }
+                    else
+                    {
+                        cbS7.Checked = true;
+                    }
+                    if (reader["qth8s5"].ToString() == "0")
+                    {
+                        cbS5.Checked = true;
+                    }
+                    else
+                    {
+                        cbS5.Checked = false;
+                    }
+                    if (reader["qth8s8"].ToString() == "0")
+                    {
+                        rbS80.Checked = true;
+                    }
+                    else { rbS81.Checked = true; }
                 }
-                else
-                {
-                    cbS3.Checked = false;
-                }
-                if (reader["qth8s7"].ToString() == "0")
-                {
-                    cbS7.Checked = false;
-                }
-                else
-                {
-                    cbS7.Checked = true;
-                }
-                if (reader["qth8s5"].ToString() == "0")
-                {
-                    cbS5.Checked = true;
-                }
-                else
-                {
-                    cbS5.Checked = false;
-                }
-                if (reader["qth8s8"].ToString() == "0")
-                {
-                    rbS80.Checked = true;
-                }
-                else { rbS81.Checked = true; }
+                reader.Close();
+                conn.Close();
+                conn.Dispose();
             }
-            reader.Close();
-            conn.Close();
-            conn.Dispose();
         }
     }
     protected void btPost_ServerClick(object sender, EventArgs e)
@@ -133,10 +135,10 @@ public class acad_config : System.Web.UI.Page, IRequiresSessionState
         int i4 = 30;
         int i5 = 0;
         int i6 = 1024;        
-        int.TryParse(s1.Value, out i1);
-        int.TryParse(s2.Value, out i2);
-        int.TryParse(s4.Value, out i4);
-        int.TryParse(s6.Value, out i6);
+        if (!int.TryParse(s1.Value, out i1)) { i1 = 48; }
+        if (!int.TryParse(s2.Value, out i2)) { i2 = 10; }
+        if (!int.TryParse(s4.Value, out i4)) { i4 = 30; }
+        if (!int.TryParse(s6.Value, out i6)) { i6 = 1024; }
         int i7 = 0;
         int i8 = 0;
         if (cbS3.Checked)
@@ -168,27 +170,29 @@ public class acad_config : System.Web.UI.Page, IRequiresSessionState
         string address2 = tools.valiSqlStr(address.Value);
         string email2 = tools.valiSqlStr(email.Value);
         string connectionString = ConfigurationManager.ConnectionStrings["connStr"].ToString();
-        SqlConnection conn = new SqlConnection(connectionString);
-        SqlCommand comm = new SqlCommand("update zenravel_webconfig set qth8Name=@name,qth8Domain=@domain,qth8City=@city,qth8Keywords=@keywords,qth8Description=@description,qth8Title=@title,qth8Sitesay=@sitesay,qth8Sitesay1=@sitesay1,qth8about=@about,qth8tel=@tel,qth8qq=@qq,qth8ipc=@ipc,qth8stat=@stat,qth8Address=@address,qth8Email=@email,qth8s1=" + i1 + ",qth8s2=" + i2 + ",qth8s3=" + i3 + ",qth8s4=" + i4 + ",qth8s5=" + i5 + ",qth8s6=" + i6 + ",qth8S7=" + i7 + ",qth8s8=" + i8 + "", conn);
-        comm.Parameters.AddWithValue("@name", (object)name.Value ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@domain", (object)domain.Value ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@city", (object)city.Value ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@keywords", (object)keywords.Value ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@description", (object)description.Value ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@title", (object)title.Value ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@sitesay", (object)Sitesay ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@sitesay1", (object)Sitesay1 ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@about", (object)about2 ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@tel", (object)tel3 ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@qq", (object)qq2 ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@ipc", (object)ipc2 ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@stat", (object)stat2 ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@address", (object)address2 ?? DBNull.Value);
-        comm.Parameters.AddWithValue("@email", (object)email2 ?? DBNull.Value);
-        conn.Open();
-        comm.ExecuteNonQuery();
-        conn.Close();
-        conn.Dispose();
+        using (SqlConnection conn = new SqlConnection(connectionString))
+        {
+            SqlCommand comm = new SqlCommand("update zenravel_webconfig set qth8Name=@name,qth8Domain=@domain,qth8City=@city,qth8Keywords=@keywords,qth8Description=@description,qth8Title=@title,qth8Sitesay=@sitesay,qth8Sitesay1=@sitesay1,qth8about=@about,qth8tel=@tel,qth8qq=@qq,qth8ipc=@ipc,qth8stat=@stat,qth8Address=@address,qth8Email=@email,qth8s1=" + i1 + ",qth8s2=" + i2 + ",qth8s3=" + i3 + ",qth8s4=" + i4 + ",qth8s5=" + i5 + ",qth8s6=" + i6 + ",qth8S7=" + i7 + ",qth8s8=" + i8 + "", conn);
+            comm.Parameters.AddWithValue("@name", (object)name.Value ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@domain", (object)domain.Value ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@city", (object)city.Value ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@keywords", (object)keywords.Value ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@description", (object)description.Value ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@title", (object)title.Value ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@sitesay", (object)Sitesay ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@sitesay1", (object)Sitesay1 ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@about", (object)about2 ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@tel", (object)tel3 ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@qq", (object)qq2 ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@ipc", (object)ipc2 ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@stat", (object)stat2 ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@address", (object)address2 ?? DBNull.Value);
+            comm.Parameters.AddWithValue("@email", (object)email2 ?? DBNull.Value);
+            conn.Open();
+            comm.ExecuteNonQuery();
+            conn.Close();
+            conn.Dispose();
+        }
 
         sJs = "<script>alert(\"修改成功!\")</script>";
     }

@@ -50,6 +50,8 @@ public partial class delinfo_index : System.Web.UI.Page
             }
             else
             {
+                dr.Close();
+                conn.Close();
                 Response.Redirect("/notfound.aspx");
             }
             dr.Close();

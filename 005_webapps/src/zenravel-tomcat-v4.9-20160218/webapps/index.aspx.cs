@@ -84,7 +84,7 @@ public partial class index_1 : System.Web.UI.Page
         mycon.Open();
 
         int iMess = 48;
-        int.TryParse(smm, out iMess);
+        if (!int.TryParse(smm, out iMess)) { iMess = 48; }
 
         string sSql1 = "";
         if (ccc == "0")
@@ -243,7 +243,7 @@ public partial class index_1 : System.Web.UI.Page
                 string sTitle = "";
                 if (dataRead["title"].ToString().Length > 15 - sName.Length)
                 {
-                    sTitle = dataRead["title"].ToString().Substring(0, 15 - sName.Length);
+                    sTitle = dataRead["title"].ToString().Substring(0, Math.Max(0, 15 - sName.Length));
                 }
                 else
                 {
@@ -319,7 +319,7 @@ public partial class index_1 : System.Web.UI.Page
                     string sTitle = "";
                     if (dataRead["title"].ToString().Length > 15 - sName.Length)
                     {
-                        sTitle = dataRead["title"].ToString().Substring(0, 15 - sName.Length);
+                        sTitle = dataRead["title"].ToString().Substring(0, Math.Max(0, 15 - sName.Length));
                     }
                     else
                     {

@@ -20,7 +20,7 @@ public class uploadac_index : System.Web.UI.Page
         webinfo w = new webinfo();
         //如果配置文件有大小这里就会显示大小
         int iSize = 1024;
-        int.TryParse(w.s6, out iSize);
+        if (!int.TryParse(w.s6, out iSize)) { iSize = 1024; }
         if (iSize >= 1024)
         {
             double n = iSize / 1024.0;
@@ -39,7 +39,7 @@ public class uploadac_index : System.Web.UI.Page
             //对上传文件的大小进行限制
             webinfo w = new webinfo();
             int iConfigFileByte = 1024;
-            int.TryParse(w.s6,out iConfigFileByte);
+            if (!int.TryParse(w.s6,out iConfigFileByte)) { iConfigFileByte = 1024; }
 
             if (iConfigFileByte >= 1024)
             {
@@ -60,7 +60,7 @@ public class uploadac_index : System.Web.UI.Page
 
             //获取文件全名
             string FilePath = this.imageFileUpLoad.FileName.ToString();
-            string FileSuffix = FilePath.Substring(FilePath.Length - 3).ToLower();
+            string FileSuffix = FilePath.Length < 3 ? "" : FilePath.Substring(FilePath.Length - 3).ToLower();
             if (FileSuffix == "jpg" || FileSuffix == "gif")
             {
 
@@ -76,7 +76,7 @@ public class uploadac_index : System.Web.UI.Page
                 }
 
                 //随机生成文件名
-                Random rd = new Random();
+                Random rd = new Random(Guid.NewGuid().GetHashCode());
                 string saveFileName = System.DateTime.Now.ToString("yyyyMMdd") + rd.Next(10000) + System.DateTime.Now.ToString("ss") + "." + FileSuffix;
 
                 //组成服务器绝对路径
