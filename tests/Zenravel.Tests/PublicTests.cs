@@ -16,9 +16,9 @@ public class PublicTests
 
     static int Id(string sql, object p) => Convert.ToInt32(Site.Scalar(sql, p));
     // 管理员添加一个大类、其下一个小类和一个地区
-    static (int m, int s, int a, string mn, string sn) Sorts(Client adm)
+    static (int m, int s, int a, string mn, string sn) Sorts(Client adm, string mp = "类")
     {
-        string m = U("类"), s = U("子"), a = U("区");
+        string m = U(mp), s = U("子"), a = U("区");
         adm.Post("acad/action.aspx?s=sortadd", ("topid", "0"), ("name", m));
         int mid = Id("select id from zenravel_sort where sortname=@p0", m);
         adm.Post("acad/action.aspx?s=sortadd", ("topid", mid.ToString()), ("name", s));
@@ -70,9 +70,14 @@ public class PublicTests
     {
         var adm = Site.Admin(); var k = Sorts(adm); string t = U("丙");
         Post(new Client(), k, t); Mess(adm, MessId(t), "1");
+        // 大类名称长到占满一行时仍列出信息
+        var kl = Sorts(adm, "很长的大类名称很长的"); string tl = U("丁");
+        Post(new Client(), kl, tl); Mess(adm, MessId(tl), "1");
         string page = new Client().Get("index_1.aspx");
         Assert.Contains(Link(MessId(t)), page);
         Assert.Contains("[" + k.mn + "]", page);
+        Assert.Contains("[" + kl.mn + "]", page);
+        Assert.Contains(Link(MessId(tl)), page);
         Assert.Contains("class=\"sortlist\"", page);
     }
 
@@ -202,6 +207,10 @@ public class PublicTests
         Assert.Contains("上传图片的格式必须是.jpg或.gif", Upload("a.png", new byte[10]));
         int kb = Id("select qth8s6 from zenravel_webconfig", 0);
         Assert.Contains("上传图片必需小于", Upload("big.jpg", new byte[(kb + 1) * 1024]));
+        // 大小设置为空时按默认的 1024K
+        Site.Exec("update zenravel_webconfig set qth8s6=NULL");
+        try { Assert.Contains("top[\"upok\"]()", Upload("c.gif", Encoding.ASCII.GetBytes("GIF89a-picture"))); }
+        finally { Site.Exec("update zenravel_webconfig set qth8s6=@p0", kb); }
     }
 
     [Fact]
