@@ -208,6 +208,8 @@ public class BizTests
         string link = Regex.Match(c.Get("biz/?s1=" + sort), "href=\"/(company/company_" + vip + "\\.html)\"").Groups[1].Value;
         Assert.Contains("company page=company id=" + vip + " ", c.Get(link));
         Assert.Contains("company page=index style=3 id=" + vip + " ", c.Get("?u=" + vip));
+        // 经域名打开时，迷你站页面仍从本机取
+        Assert.Contains("company page=index style=3 id=" + vip + " ", new Client { Host = "zenravel.invalid" }.Get("?u=" + vip));
         foreach (var p in new[] { "about", "contact", "mess" })
             Assert.Contains("company page=" + p + " style=3 id=" + vip + " ", c.Get(p + ".aspx?u=" + vip));
         Assert.Contains("company page=show style=3 id=" + vip + " mid=5", c.Get("show.aspx?u=" + vip + "&mid=5"));

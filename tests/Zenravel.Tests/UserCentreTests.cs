@@ -60,8 +60,13 @@ public class UserCentreTests
 
         // 别家的评价不能回复；不是从本站点进来的请求回到登录页
         Assert.Contains("没有这条评论", c.Send("user/actionRevert.aspx?id=" + otherRid, "user/review.aspx", false));
-        c.Send("user/actionRevert.aspx?id=" + rid, "http://elsewhere.example/", false);
-        Assert.Equal("/login/", c.Last.Headers.Location?.ToString());
+        foreach (var r in new[] { "http://elsewhere.example/", "http://" + Site.Addr + ".example/", "http://a/" })
+        {
+            c.Send("user/actionRevert.aspx?id=" + rid, r, false);
+            Assert.Equal("/login/", c.Last.Headers.Location?.ToString());
+        }
+        // 本站经 https 打开的页面也算本站来源
+        Assert.Contains("货品很好发货快" + id, c.Send("user/actionRevert.aspx?id=" + rid, "https://" + Site.Addr + "/user/review.aspx", false));
     }
 
     [Fact]

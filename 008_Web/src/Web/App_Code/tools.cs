@@ -202,11 +202,12 @@ public class tools
     //验证顶部提交
     public static Boolean valiRefer()
     {
-        if (HttpContext.Current.Request.ServerVariables["HTTP_REFERER"] != null)
+        Uri referUri;
+        if (HttpContext.Current.Request.ServerVariables["HTTP_REFERER"] != null && Uri.TryCreate(HttpContext.Current.Request.ServerVariables["HTTP_REFERER"].ToString(), UriKind.Absolute, out referUri))
         {
             string url = HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString();
-            string nowUrl = HttpContext.Current.Request.ServerVariables["HTTP_REFERER"].ToString().Substring(7, url.Length);
-            if (url == nowUrl)
+            string nowUrl = referUri.Host;
+            if (string.Equals(url, nowUrl, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }
@@ -330,7 +331,7 @@ public class tools
             {
                 if (power != "0")
                 {
-                    getBizSiteMess("http://" + HttpContext.Current.Request.ServerVariables["server_name"].ToString() + "/company/a/" + pageStyle + "/index.asp?id=" + uid);
+                    getBizSiteMess("http://" + HttpContext.Current.Request.ServerVariables["LOCAL_ADDR"].ToString() + "/company/a/" + pageStyle + "/index.asp?id=" + uid);
                     HttpContext.Current.Response.End();
                 }
                 else

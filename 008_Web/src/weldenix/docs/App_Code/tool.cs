@@ -33,16 +33,17 @@ public class tool
     public static bool valiRefer()
     {
         string webRefer, serverName;
+        Uri referUri;
         if (HttpContext.Current.Request.ServerVariables["HTTP_REFERER"] != null)
         {
             serverName = HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString();
             string fullRefer = HttpContext.Current.Request.ServerVariables["HTTP_REFERER"].ToString();
-            if (fullRefer.Length < 7 + serverName.Length)
+            if (!Uri.TryCreate(fullRefer, UriKind.Absolute, out referUri))
             {
                 return false;
             }
-            webRefer = fullRefer.Substring(7, serverName.Length);
-            if (serverName == webRefer)
+            webRefer = referUri.Host;
+            if (string.Equals(serverName, webRefer, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }
