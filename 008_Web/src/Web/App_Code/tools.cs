@@ -152,8 +152,8 @@ public class tools
             mycmd.Parameters.AddWithValue("@id", id);
             myconn.Open();
             string dt;
-            dt = DateTime.Today.Day.ToString();
-            if (mycmd.ExecuteScalar().ToString() != dt)
+            dt = DateTime.Today.ToString("yyyyMMdd");
+            if (Convert.ToString(mycmd.ExecuteScalar()) != dt)
             {
                 mycmd = new SqlCommand("update zenravel_user_list set zenravel_today_Date=" + dt + ",zenravel_today_Point=1,point=point+1 where id=@id", myconn);
             }
@@ -312,12 +312,14 @@ public class tools
         HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
         httpWebRequest.Credentials = CredentialCache.DefaultCredentials;
         httpWebRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2;";
-        HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-        StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.GetEncoding("GB2312"));
-        string sHTML = streamReader.ReadToEnd();
-        HttpContext.Current.Response.Write(sHTML);
-        streamReader.Close();
-        httpWebResponse.Close();
+        using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+        {
+            StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.GetEncoding("GB2312"));
+            string sHTML = streamReader.ReadToEnd();
+            HttpContext.Current.Response.Write(sHTML);
+            streamReader.Close();
+            httpWebResponse.Close();
+        }
     }
 	//判断域名跳转
     public static void indexDomainJump()

@@ -213,7 +213,7 @@ public class tool
         {
             int topCount = 10;
             webinfo webEnity = new webinfo();
-            int.TryParse(webEnity.s2, out topCount);
+            if (!int.TryParse(webEnity.s2, out topCount)) { topCount = 10; }
             SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
             SqlCommand command = new SqlCommand("update zenravel_mess set tpoint=tpoint+1 where id=" + messid, conn);
             conn.Open();
