@@ -152,8 +152,8 @@ public class tools
             mycmd.Parameters.AddWithValue("@id", id);
             myconn.Open();
             string dt;
-            dt = DateTime.Today.Day.ToString();
-            if (mycmd.ExecuteScalar().ToString() != dt)
+            dt = DateTime.Today.ToString("yyyyMMdd");
+            if (Convert.ToString(mycmd.ExecuteScalar()) != dt)
             {
                 mycmd = new SqlCommand("update zenravel_user_list set zenravel_today_Date=" + dt + ",zenravel_today_Point=1,point=point+1 where id=@id", myconn);
             }
@@ -202,11 +202,12 @@ public class tools
     //验证顶部提交
     public static Boolean valiRefer()
     {
-        if (HttpContext.Current.Request.ServerVariables["HTTP_REFERER"] != null)
+        Uri referUri;
+        if (HttpContext.Current.Request.ServerVariables["HTTP_REFERER"] != null && Uri.TryCreate(HttpContext.Current.Request.ServerVariables["HTTP_REFERER"].ToString(), UriKind.Absolute, out referUri))
         {
             string url = HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString();
-            string nowUrl = HttpContext.Current.Request.ServerVariables["HTTP_REFERER"].ToString().Substring(7, url.Length);
-            if (url == nowUrl)
+            string nowUrl = referUri.Host;
+            if (string.Equals(url, nowUrl, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }
@@ -311,12 +312,14 @@ public class tools
         HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
         httpWebRequest.Credentials = CredentialCache.DefaultCredentials;
         httpWebRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2;";
-        HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-        StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.GetEncoding("GB2312"));
-        string sHTML = streamReader.ReadToEnd();
-        HttpContext.Current.Response.Write(sHTML);
-        streamReader.Close();
-        httpWebResponse.Close();
+        using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+        {
+            StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.GetEncoding("GB2312"));
+            string sHTML = streamReader.ReadToEnd();
+            HttpContext.Current.Response.Write(sHTML);
+            streamReader.Close();
+            httpWebResponse.Close();
+        }
     }
 	//判断域名跳转
     public static void indexDomainJump()
@@ -330,7 +333,7 @@ public class tools
             {
                 if (power != "0")
                 {
-                    getBizSiteMess("http://" + HttpContext.Current.Request.ServerVariables["server_name"].ToString() + "/company/a/" + pageStyle + "/index.asp?id=" + uid);
+                    getBizSiteMess("http://" + HttpContext.Current.Request.ServerVariables["LOCAL_ADDR"].ToString() + "/company/a/" + pageStyle + "/index.asp?id=" + uid);
                     HttpContext.Current.Response.End();
                 }
                 else

@@ -33,16 +33,17 @@ public class tool
     public static bool valiRefer()
     {
         string webRefer, serverName;
+        Uri referUri;
         if (HttpContext.Current.Request.ServerVariables["HTTP_REFERER"] != null)
         {
             serverName = HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString();
             string fullRefer = HttpContext.Current.Request.ServerVariables["HTTP_REFERER"].ToString();
-            if (fullRefer.Length < 7 + serverName.Length)
+            if (!Uri.TryCreate(fullRefer, UriKind.Absolute, out referUri))
             {
                 return false;
             }
-            webRefer = fullRefer.Substring(7, serverName.Length);
-            if (serverName == webRefer)
+            webRefer = referUri.Host;
+            if (string.Equals(serverName, webRefer, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }
@@ -212,7 +213,7 @@ public class tool
         {
             int topCount = 10;
             webinfo webEnity = new webinfo();
-            int.TryParse(webEnity.s2, out topCount);
+            if (!int.TryParse(webEnity.s2, out topCount)) { topCount = 10; }
             SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ToString());
             SqlCommand command = new SqlCommand("update zenravel_mess set tpoint=tpoint+1 where id=" + messid, conn);
             conn.Open();
