@@ -151,7 +151,7 @@ CREATE TABLE zenravel_keysword (
 --   /acad/biz/action.aspx?s=delUser1 deletes power=1 and zenravel_name is null users.
 --   zenravel_sort / zenravel_sort_1 = zenravel_bizsort ids, zenravel_sort_2 = comma list
 --   zenravel_address / zenravel_city = zenravel_city id or name (as text)
---   zenravel_today_Date = day of month of the last counted visit (tools.userVisitCount)
+--   zenravel_today_Date = date (yyyyMMdd) of the last counted visit (tools.userVisitCount)
 CREATE TABLE zenravel_user_list (
     id int IDENTITY(1,1) PRIMARY KEY,
     zenravel_user_name nvarchar(50) DEFAULT (''),

@@ -19,7 +19,7 @@ public partial class contact : System.Web.UI.Page
             {
                 if( strDir!="0" )
                 {
-                    tools.getBizSiteMess("http://" + System.Web.HttpContext.Current.Request.ServerVariables["server_name"].ToString() + "/company/a/" + strDomain + "/contact.asp?id=" + strUid);
+                    tools.getBizSiteMess("http://" + System.Web.HttpContext.Current.Request.ServerVariables["LOCAL_ADDR"].ToString() + "/company/a/" + strDomain + "/contact.asp?id=" + strUid);
                     Response.End();
 
                 }else

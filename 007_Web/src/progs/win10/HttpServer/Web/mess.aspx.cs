@@ -21,7 +21,7 @@ public partial class mess : System.Web.UI.Page
             {
                 if( strDir!="0" )
                 {
-                    tools.getBizSiteMess("http://" + System.Web.HttpContext.Current.Request.ServerVariables["server_name"].ToString() + "/company/a/" + strDomain + "/mess.asp?id=" + strUid + "&s=" + strSs + "&page="+strPage);
+                    tools.getBizSiteMess("http://" + System.Web.HttpContext.Current.Request.ServerVariables["LOCAL_ADDR"].ToString() + "/company/a/" + strDomain + "/mess.asp?id=" + strUid + "&s=" + strSs + "&page="+strPage);
                     Response.End();
 
                 }else

@@ -21,7 +21,7 @@ public partial class show : System.Web.UI.Page
             {
                 if( strDir!="0" )
                 {
-                    tools.getBizSiteMess("http://"+System.Web.HttpContext.Current.Request.ServerVariables["server_name"].ToString()+"/company/a/"+strDomain+"/show.asp?id="+strUid+"&mid="+strMid);
+                    tools.getBizSiteMess("http://"+System.Web.HttpContext.Current.Request.ServerVariables["LOCAL_ADDR"].ToString()+"/company/a/"+strDomain+"/show.asp?id="+strUid+"&mid="+strMid);
                     Response.End();
 
                 }else
