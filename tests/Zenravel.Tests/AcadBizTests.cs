@@ -169,6 +169,11 @@ public class AcadBizTests
         page = c.Get("acad/biz/action.aspx?s=delThisPic&path=" + HttpUtility.UrlEncode(Path.Combine(full, "prod.jpg")));
         Assert.DoesNotContain("prod.jpg", page);
         Assert.False(File.Exists(Path.Combine(full, "prod.jpg")));
+        // 只删除 /upload/ 下的文件
+        string outside = Path.Combine(Site.SiteDir, "t" + U + ".jpg");
+        File.WriteAllText(outside, "x");
+        c.Get("acad/biz/action.aspx?s=delThisPic&path=" + HttpUtility.UrlEncode(outside));
+        Assert.True(File.Exists(outside));
     }
 
     [Fact]

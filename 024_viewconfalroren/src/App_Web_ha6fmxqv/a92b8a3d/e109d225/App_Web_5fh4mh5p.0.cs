@@ -63,7 +63,19 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 
                 Rs = Cmd.ExecuteReader();
                 
-                Rs.Read();
+                if (Rs.Read() == false) {
+                    
+                    //评论不存在（已删除）：释放连接后返回
+                    Rs.Close();
+                    
+                    Conn.Close();
+                    
+                    Conn.Dispose();
+                    
+                    Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "review.aspx");
+                    
+                    return;
+                }
                 
                 uid = Rs["reviewBizId"].ToString();
                 
@@ -112,7 +124,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                     Server.UrlDecode(Request.Cookies["jump"].Value.ToString());
                 }
                 
-                Response.Redirect(Request.ServerVariables["HTTP_REFERER"].ToString());
+                Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "review.aspx");
             }
             
             if (action == "delBizComments") {
@@ -153,7 +165,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                     Conn.Dispose();
                 }
                 
-                Response.Redirect(Request.ServerVariables["HTTP_REFERER"].ToString());
+                Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "review.aspx");
             }
 
             if (action == "delUserMess") {
@@ -175,7 +187,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
 
                 Conn.Dispose();
 
-                Response.Redirect(Request.ServerVariables["HTTP_REFERER"].ToString());
+                Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "liuyan.aspx");
             }
             
             if (action == "delTodayUserMess") {
@@ -216,7 +228,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
 
                 Conn.Dispose();
                 
-                Response.Redirect(Request.ServerVariables["HTTP_REFERER"].ToString());
+                Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "liuyan.aspx");
             }
             
             if (action == "delUser") {
@@ -274,7 +286,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 
                 Conn.Dispose();
                 
-                Response.Redirect(Request.ServerVariables["HTTP_REFERER"].ToString());
+                Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "user.aspx");
             }
             
             if (action == "delUser1") {
@@ -368,7 +380,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 
                 Conn.Dispose();
                 
-                Response.Redirect(Request.ServerVariables["HTTP_REFERER"].ToString());
+                Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "chanpin.aspx");
             }
             
             if (action == "editUser") {
@@ -485,7 +497,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 
                 Conn.Dispose();
                 
-                Response.Redirect(Request.ServerVariables["HTTP_REFERER"].ToString());
+                Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "editUser.aspx?id=" + Server.UrlEncode(id));
             }
             
             if (action == "editPass") {
@@ -508,7 +520,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 
                 Conn.Dispose();
                 
-                Response.Redirect(Request.ServerVariables["HTTP_REFERER"].ToString());
+                Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "editUser.aspx?id=" + Server.UrlEncode(id));
             }
             
             if (action == "valiPic") {
@@ -560,7 +572,8 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 
                 for (int i = 0; (i < fi.Length); i = (i + 1)) {
                     
-                    if ((fi[i].LastWriteTime < new DateTime(1988, 01, 02))) {
+                    //只删除 /upload/ 下已标记的文件
+                    if ((fi[i].LastWriteTime < new DateTime(1988, 01, 02)) && InUpload(fi[i].FullName)) {
 
                         Response.Write(("已成功删除“" + (fi[i].Name + "”")));
                         
@@ -582,7 +595,11 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 
                 string path = tools.requestDate("path");
                 
-                System.IO.File.Delete(path);
+                //只删除 /upload/ 下的文件
+                if (InUpload(path)) {
+                    
+                    System.IO.File.Delete(path);
+                }
                 
                 string jump = "picManage.aspx";
                 
@@ -763,7 +780,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 
                 Response.Write("alert(\"修改成功\")\n\r");
                 
-                Response.Write(("window.location.replace(\"" + (Request.ServerVariables["HTTP_REFERER"].ToString() + "\")")));
+                Response.Write(("window.location.replace(\"" + ((Request.ServerVariables["HTTP_REFERER"] ?? "chanpinxiugai.aspx?id=" + Server.UrlEncode(id)) + "\")")));
                 
                 Response.Write("</script>\n\r");
                 
@@ -780,6 +797,12 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
             
             return;
         }
+    }
+
+    //路径是否在 /upload/ 文件夹内（图片管理只列出这里的文件）
+    private bool InUpload(string fullPath) {
+        string root = System.IO.Path.GetFullPath(Server.MapPath("/upload/")).TrimEnd('/', '\\') + System.IO.Path.DirectorySeparatorChar;
+        return (System.IO.Path.GetFullPath(fullPath).TrimEnd('/', '\\') + System.IO.Path.DirectorySeparatorChar).StartsWith(root, StringComparison.Ordinal);
     }
 
     private static string AddIdParameters(System.Data.SqlClient.SqlCommand cmd, string idsStr) {
