@@ -19,46 +19,53 @@ public partial class acad_biz_chanpinxiugai : System.Web.UI.Page
         SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["connstr"].ToString());
         SqlCommand cmd = new SqlCommand("select top 1 * from zenravel_commodity where id=@id", con);
         cmd.Parameters.AddWithValue("@id", (object)sId ?? DBNull.Value);
-        con.Open();
-        SqlDataReader dr = cmd.ExecuteReader();
-        if (dr.Read())
+        try
         {
-            id = dr["id"].ToString();
-            ip = dr["ip"].ToString();
-            msDate = dr["ms_date"].ToString();
-            sort = dr["sort"].ToString();
-            uid = dr["uid"].ToString();
-            sort2 = dr["sort2"].ToString();
-            price = dr["price"].ToString();
-            title = dr["title"].ToString();
-            picpath = dr["pic_path"].ToString();
-            picpath1 = dr["pic_path1"].ToString();
-            picpath2 = dr["pic_path2"].ToString();
-            picpath3 = dr["pic_path3"].ToString();
-            pic = dr["pic_path"].ToString();
-            pic1 = dr["pic_path1"].ToString();
-            pic2 = dr["pic_path2"].ToString();
-            pic3 = dr["pic_path3"].ToString();
-            if (pic == "")
+            con.Open();
+            SqlDataReader dr = cmd.ExecuteReader();
+            if (dr.Read())
             {
-                pic = "/images/nopic.gif";
+                id = dr["id"].ToString();
+                ip = dr["ip"].ToString();
+                msDate = dr["ms_date"].ToString();
+                sort = dr["sort"].ToString();
+                uid = dr["uid"].ToString();
+                sort2 = dr["sort2"].ToString();
+                price = dr["price"].ToString();
+                title = dr["title"].ToString();
+                picpath = dr["pic_path"].ToString();
+                picpath1 = dr["pic_path1"].ToString();
+                picpath2 = dr["pic_path2"].ToString();
+                picpath3 = dr["pic_path3"].ToString();
+                pic = dr["pic_path"].ToString();
+                pic1 = dr["pic_path1"].ToString();
+                pic2 = dr["pic_path2"].ToString();
+                pic3 = dr["pic_path3"].ToString();
+                if (pic == "")
+                {
+                    pic = "/images/nopic.gif";
+                }
+                if (pic1 == "")
+                {
+                    pic1 = "/images/nopic.gif";
+                }
+                if (pic2 == "")
+                {
+                    pic2 = "/images/nopic.gif";
+                }
+                if (pic3 == "")
+                {
+                    pic3 = "/images/nopic.gif";
+                }
+                content = dr["content"].ToString();
             }
-            if (pic1 == "")
-            {
-                pic1 = "/images/nopic.gif";
-            }
-            if (pic2 == "")
-            {
-                pic2 = "/images/nopic.gif";
-            }
-            if (pic3 == "")
-            {
-                pic3 = "/images/nopic.gif";
-            }
-            content = dr["content"].ToString();
+            dr.Close();
         }
-        dr.Close();
-        con.Close();
-        con.Dispose();
+        finally
+        {
+            //查询出错时也释放连接
+            con.Close();
+            con.Dispose();
+        }
     }
 }

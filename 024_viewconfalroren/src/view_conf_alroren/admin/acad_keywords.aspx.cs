@@ -67,7 +67,7 @@ public partial class acad_biz_review : System.Web.UI.Page
             iPageCount = iPageCount + 1;
 
         Int32.TryParse(tools.requestDate("p"), out iPageIndex);
-        if (iPageIndex == 0)
+        if (iPageIndex < 1)
             iPageIndex = 1;
         iTp = iPageIndex - 1;
         iNp = iPageIndex + 1;
