@@ -70,7 +70,7 @@ public class UserCentreTests
         var (name, id) = NewMember();
         var (_, other) = NewMember();
         MakeVip(id, "GuestCo");
-        foreach (var (mess, uid) in new[] { ("请问有货吗" + id, id), ("能否批发" + id, id), ("给别家的留言" + id, other) })
+        foreach (var (mess, uid) in new[] { ("请问有货吗" + id, id), ("能否批发" + id, id), ("给别家的留言" + id, other), ("<b>现货</b>" + id, id) })
             Site.Exec("insert into zenravel_user_mess(uid,mess,ip,msdate) values(@p0,@p1,'10.0.0.9',@p2)", uid, mess, DateTime.Now);
         int mid = Convert.ToInt32(Site.Scalar("select id from zenravel_user_mess where mess=@p0", "能否批发" + id));
         int otherMid = Convert.ToInt32(Site.Scalar("select id from zenravel_user_mess where mess=@p0", "给别家的留言" + id));
@@ -81,6 +81,7 @@ public class UserCentreTests
         Assert.Contains("能否批发" + id, list);
         Assert.Contains("action.aspx?s=delly&id=" + mid, list);
         Assert.DoesNotContain("给别家的留言", list);
+        Assert.Contains("&lt;b&gt;现货&lt;/b&gt;" + id, list); // 访客留言按文字显示
 
         c.Send("user/action.aspx?s=delly&id=" + mid, "user/liuyan.aspx", false);
         c.Send("user/action.aspx?s=delly&id=" + otherMid, "user/liuyan.aspx", false);

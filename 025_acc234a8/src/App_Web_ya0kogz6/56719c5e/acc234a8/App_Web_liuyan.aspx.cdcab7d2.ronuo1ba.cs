@@ -74,7 +74,7 @@ public partial class user_liuyan : System.Web.UI.Page
                 }
 
                 string Id = dt.Rows[i + i2]["id"].ToString();
-                string content = dt.Rows[i + i2]["mess"].ToString();
+                string content = HttpUtility.HtmlEncode(dt.Rows[i + i2]["mess"].ToString());
                 reviewStr = reviewStr + "<div class=\"liuyanBox\">\n" +
                             "<div class=\"mess\">" + content + "&nbsp;&nbsp;<span class=\"date\">(" + dt.Rows[i + i2]["msdate"] + ")</span>&nbsp;&nbsp;<a href=\"action.aspx?s=delly&id=" + Id + "\">[删除]</a></div>\n" +
                             "</div>";
