@@ -85,6 +85,10 @@ public class UserTests
         Assert.Equal("/user/index.aspx", c.Path);
         Assert.Contains("欢迎您，" + name, page);
         Assert.Contains("请完善资料", page);
+        // 站外地址不跳转，回到会员中心
+        var d = new Client();
+        d.Send("login/index.aspx?jump=http%3A%2F%2Fexample.com%2F", "login/index.aspx", false, ("userName", name), ("passWord", "secret1"));
+        Assert.Equal("/user/", d.Last.Headers.Location.OriginalString);
 
         Assert.Contains("退出成功！", c.Send("user/action.aspx?s=quit", "user/index.aspx", true));
         c.Get("user/index.aspx");

@@ -22,9 +22,11 @@ public partial class login_index : System.Web.UI.Page
         //禁止客户端缓存，确保退出后按返回跳回登录页
         Response.Expires = -100;
         string sJump = "";
-        if (tools.requestDate("jump").ToString() != "")
+        //只跳转到站内路径（以单个“/”开头；浏览器会去掉网址里的制表符，所以不收含制表符的）
+        string sReq = tools.requestDate("jump").ToString();
+        if (sReq.StartsWith("/") && !sReq.StartsWith("//") && !sReq.StartsWith("/\\") && sReq.IndexOf('\t') < 0)
         {
-            sJump = tools.requestDate("jump").ToString();
+            sJump = sReq;
         }
         else
         {
