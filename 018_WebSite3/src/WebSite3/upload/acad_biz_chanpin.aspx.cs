@@ -25,6 +25,12 @@ public partial class acad_mess : System.Web.UI.Page
 
     public string rsstr = "";
 
+    //输出库中的文字：前台发布时已编码（tool.requestStr），后台修改时未编码，先解码再编码，两者都不重复编码
+    private static string enc(object str)
+    {
+        return HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(str.ToString()));
+    }
+
     protected void Page_Load(object sender, EventArgs e)
     {
         admin.valiAdmin("login.aspx");
@@ -89,6 +95,7 @@ public partial class acad_mess : System.Web.UI.Page
             myComm = new SqlCommand("select min(id) from zenravel_mess where id in(select top " + topcount + " id from zenravel_mess " + ak + a2 + ")", myConn);
             myComm.Parameters.AddWithValue("@k", "%" + k + "%");
             string keyID = myComm.ExecuteScalar().ToString();//获取最小Id
+            if (keyID == "") { keyID = "0"; }//超出页数或没有记录时
             sqlselect = "select top " + c + " * from zenravel_mess " + ak + " and id<" + keyID + " " + a2;
         }
         else
@@ -132,9 +139,9 @@ public partial class acad_mess : System.Web.UI.Page
 
             string stext = tools.htmlToText(myRead["content"].ToString());
             sList = sList + "<tr" + co + "><td><input name=\"id\" type=\"checkbox\" value=\"" + myRead["id"].ToString() + "\" />"
-            + myRead["id"].ToString() + "</td><td>" + pa + "</td><td>" + top + "</td><td><a href=\"/" + myRead["id"].ToString() + ".html\" target=\"_blank\">" + myRead["sortname"].ToString() + "/" + myRead["sortname1"].ToString() + "/" + myRead["title"].ToString() + "</a><br />"
+            + myRead["id"].ToString() + "</td><td>" + pa + "</td><td>" + top + "</td><td><a href=\"/" + myRead["id"].ToString() + ".html\" target=\"_blank\">" + myRead["sortname"].ToString() + "/" + myRead["sortname1"].ToString() + "/" + enc(myRead["title"]) + "</a><br />"
 
-            + "<div style=\"font-size:12px; line-height:20px;\">" + stext + "<br />TEL:<span onclick=\"checktel('" + myRead["tel"].ToString() + "')\">" + myRead["tel"].ToString() + "</span>/PHONE:" + myRead["phone"].ToString() + "/QQ:" + myRead["qq"].ToString() + "</div>"
+            + "<div style=\"font-size:12px; line-height:20px;\">" + enc(stext) + "<br />TEL:<span onclick=\"checktel('" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(myRead["tel"].ToString()))) + "')\">" + enc(myRead["tel"]) + "</span>/PHONE:" + enc(myRead["phone"]) + "/QQ:" + enc(myRead["qq"]) + "</div>"
 
             + "</td><td class=\"datetime\">日期：" + myRead["date"].ToString() + "<br />"
             + "ＩＰ：" + myRead["ip"].ToString() + "<br />"
@@ -142,6 +149,9 @@ public partial class acad_mess : System.Web.UI.Page
             + "<td><a href=\"edit.aspx?id=" + myRead["id"].ToString() + "\" target=\"_blank\">修改</a></td>";
             sList = sList + "</tr>";
         }
+        myRead.Close();
+        myConn.Close();
+        myConn.Dispose();
 
 
     }

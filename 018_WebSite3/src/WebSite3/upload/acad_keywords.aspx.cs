@@ -97,7 +97,7 @@ public partial class acad_keywords : System.Web.UI.Page
             {
                 listate = "<div class=\"listate\"><strong class=\"color2\">&radic;</strong></div>";
             }
-            divKList.InnerHtml = divKList.InnerHtml + "<li><input type=\"checkbox\" name=\"id\" value=\"" + dr["id"].ToString() + "\" /><a href=\"/search/?w=" + dr["zenravel_keysword"].ToString() + "\" target=\"_blank\">" + tools.valiStrCount(dr["zenravel_keysword"].ToString(), 10) + "</a>[" + dr["zenravel_num"].ToString() + "]<br />" + dr["zenravel_date"].ToString() + "<br />" + dr["zenravel_ip"].ToString() + listate + "</li>";
+            divKList.InnerHtml = divKList.InnerHtml + "<li><input type=\"checkbox\" name=\"id\" value=\"" + dr["id"].ToString() + "\" /><a href=\"/search/?w=" + Server.UrlEncode(HttpUtility.HtmlDecode(dr["zenravel_keysword"].ToString())) + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(tools.valiStrCount(dr["zenravel_keysword"].ToString(), 10))) + "</a>[" + dr["zenravel_num"].ToString() + "]<br />" + dr["zenravel_date"].ToString() + "<br />" + dr["zenravel_ip"].ToString() + listate + "</li>";
             startindex++;
         }
     }

@@ -11,10 +11,11 @@ using System.Data.SqlClient;
 
 public partial class acad_action : System.Web.UI.Page
 {
-    //只保留数字和逗号
+    //只保留数字和逗号，未选中任何项时为0（不匹配任何记录）
     private static string safeIds(string ids)
     {
-        return System.Text.RegularExpressions.Regex.Replace(ids ?? "", "[^0-9,]", "");
+        string s = System.Text.RegularExpressions.Regex.Replace(ids ?? "", "[^0-9,]", "");
+        return s == "" ? "0" : s;
     }
 
     protected void Page_Load(object sender, EventArgs e)
@@ -95,8 +96,8 @@ public partial class acad_action : System.Web.UI.Page
                 //置顶
                 if (a == "2")
                 {
-                    int day = 7;
-                    int.TryParse(tools.requestForm("day"), out day);
+                    int day;
+                    if (!int.TryParse(tools.requestForm("day"), out day)) { day = 7; }
                     SqlCommand cmd = new SqlCommand("update zenravel_mess set topstate=1,topoverdate='" + DateTime.Now.AddDays(day) + "' where id in (" + id + ")", conn);
                     cmd.ExecuteNonQuery();
 
@@ -194,7 +195,9 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["qth8TopId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from zenravel_city where qth8order>" + forder + " and qth8Topid=" + bf + " order by qth8order", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_city where qth8order>@order and qth8Topid=@topid order by qth8order", conn);
+                cmd.Parameters.AddWithValue("@order", forder);
+                cmd.Parameters.AddWithValue("@topid", bf);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -237,7 +240,9 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["qth8TopId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from zenravel_city where qth8order<" + forder + " and qth8Topid=" + bf + " order by qth8order desc", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_city where qth8order<@order and qth8Topid=@topid order by qth8order desc", conn);
+                cmd.Parameters.AddWithValue("@order", forder);
+                cmd.Parameters.AddWithValue("@topid", bf);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -329,7 +334,9 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["sortId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from zenravel_sort where sortorder>" + forder + " and sortid=" + bf + " order by sortorder", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_sort where sortorder>@order and sortid=@topid order by sortorder", conn);
+                cmd.Parameters.AddWithValue("@order", forder);
+                cmd.Parameters.AddWithValue("@topid", bf);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -372,7 +379,9 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["sortId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from zenravel_sort where sortorder<" + forder + " and sortid=" + bf + " order by sortorder desc", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_sort where sortorder<@order and sortid=@topid order by sortorder desc", conn);
+                cmd.Parameters.AddWithValue("@order", forder);
+                cmd.Parameters.AddWithValue("@topid", bf);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -464,7 +473,9 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["sortId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from zenravel_bizsort where sortorder>" + forder + " and sortid=" + bf + " order by sortorder", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_bizsort where sortorder>@order and sortid=@topid order by sortorder", conn);
+                cmd.Parameters.AddWithValue("@order", forder);
+                cmd.Parameters.AddWithValue("@topid", bf);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -507,7 +518,9 @@ public partial class acad_action : System.Web.UI.Page
                     bf = rs["sortId"].ToString();
                 }
                 rs.Close();
-                cmd = new SqlCommand("select top 1 * from zenravel_bizsort where sortorder<" + forder + " and sortid=" + bf + " order by sortorder desc", conn);
+                cmd = new SqlCommand("select top 1 * from zenravel_bizsort where sortorder<@order and sortid=@topid order by sortorder desc", conn);
+                cmd.Parameters.AddWithValue("@order", forder);
+                cmd.Parameters.AddWithValue("@topid", bf);
                 rs = cmd.ExecuteReader();
                 if (rs.Read())
                 {
@@ -914,7 +927,7 @@ public partial class acad_action : System.Web.UI.Page
                 SqlDataReader rs = cmd.ExecuteReader();
                 while (rs.Read())
                 {
-                    html = html + @"<a href=""/search/index.aspx?w=" + Server.UrlEncode(rs["zenravel_keysword"].ToString()) + @""">" + rs["zenravel_keysword"].ToString() + "</a>&nbsp;";
+                    html = html + @"<a href=""/search/index.aspx?w=" + Server.UrlEncode(HttpUtility.HtmlDecode(rs["zenravel_keysword"].ToString())) + @""">" + HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(rs["zenravel_keysword"].ToString())) + "</a>&nbsp;";
                 }
                 rs.Close();
                 conn.Close();
