@@ -477,7 +477,7 @@ public partial class user_action : System.Web.UI.Page
 					string linkStr = Command.ExecuteScalar().ToString();
 					//分割链接
 					string[] linkArray = linkStr.Split('\n');
-					if (linkArray.Length >= 2 && id_int < linkArray.Length-1)
+					if (linkArray.Length >= 2 && id_int >= 0 && id_int < linkArray.Length-1)
 					{
 						linkStr = linkStr.Replace(linkArray[id_int].ToString() + "\n" + linkArray[id_int + 1].ToString() + "\n", linkArray[id_int + 1].ToString() + "\n" + linkArray[id_int].ToString() + "\n");
 					}
@@ -509,8 +509,11 @@ public partial class user_action : System.Web.UI.Page
 					string linkStr = Command.ExecuteScalar().ToString();
 					//分割链接
 					string[] linkArray = linkStr.Split('\n');
-
-					linkStr = linkStr.Replace(linkArray[id_int].ToString() + "\n", "");
+					//空项（末尾换行后的空串）不能删，否则会去掉所有换行
+					if (id_int >= 0 && id_int < linkArray.Length && linkArray[id_int] != "")
+					{
+						linkStr = linkStr.Replace(linkArray[id_int].ToString() + "\n", "");
+					}
 					Command = new SqlCommand("update zenravel_user_list set zenravel_Link=@link where id=@uid", Connection);
 					Command.Parameters.AddWithValue("@link", linkStr);
 					Command.Parameters.AddWithValue("@uid", uid);

@@ -33,6 +33,9 @@ public partial class user_actionRevert : System.Web.UI.Page
                 else
                 {
                     Response.Write("没有这条评论");
+                    dr.Close();
+                    conn.Close();
+                    conn.Dispose();
                     Response.End();
                 }
                 dr.Close();
@@ -42,10 +45,10 @@ public partial class user_actionRevert : System.Web.UI.Page
             else
             {
                 Response.Write("没有这条评论");
-                Response.End();
                 dr.Close();
                 conn.Close();
                 conn.Dispose();
+                Response.End();
             }
         }
         else

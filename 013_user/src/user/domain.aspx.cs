@@ -48,7 +48,7 @@ public partial class user_domain : System.Web.UI.Page
             domainListStr = dr["zenravel_Domain"].ToString();
             domainDate = dr["zenravel_DomainDate"].ToString();
         }
-        string[] domainLis = domainListStr.Split(',');
+        string[] domainLis = domainListStr.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         for(int i=0;i<domainLis.Length;i++){
             domainTableStr += "<tr><td><a href=\"http://" + domainLis[i] + "\" target=\"_blank\">" + domainLis[i] + "</a></td><td>" + domainDate + "</td></tr>";
         }

@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
+using System.Text.RegularExpressions;
 
 public partial class user_link : System.Web.UI.Page
 {
@@ -60,7 +61,7 @@ public partial class user_link : System.Web.UI.Page
                 {
                     linkName = eachLink[0].ToString();
                     linkUrl = eachLink[1].ToString();
-                    linkTableStr += "<tr><td>" + linkName + "</td><td><a href=\"" + linkUrl + "\" target=\"_blank\">" + linkUrl + "</a></td><td><a href=\"action.aspx?s=linkUp&id=" + i + "\" title=\"上移\"><img src=\"images/up.gif\" border=\"0\" /></a>&nbsp;<a href=\"action.aspx?s=linkDown&id=" + i + "\" title=\"下移\"><img src=\"images/down.gif\" border=\"0\" /></a></td><td><a href=\"action.aspx?s=delLink&id=" + i + "\">删除</a></td></tr>";
+                    linkTableStr += "<tr><td>" + linkName + "</td><td><a href=\"" + (Regex.IsMatch(linkUrl, "^(https?://|/|[^:]*$)", RegexOptions.IgnoreCase) ? linkUrl : "#") + "\" target=\"_blank\">" + linkUrl + "</a></td><td><a href=\"action.aspx?s=linkUp&id=" + i + "\" title=\"上移\"><img src=\"images/up.gif\" border=\"0\" /></a>&nbsp;<a href=\"action.aspx?s=linkDown&id=" + i + "\" title=\"下移\"><img src=\"images/down.gif\" border=\"0\" /></a></td><td><a href=\"action.aspx?s=delLink&id=" + i + "\">删除</a></td></tr>";
                 }
             }
         }

@@ -35,7 +35,7 @@ public partial class user_messManage : System.Web.UI.Page
         string se = web.s7;
         int p = 1;
         int.TryParse(tools.requestDate("p"), out p);
-        if (p == 0)
+        if (p < 1)
         {
             p = 1;
         }

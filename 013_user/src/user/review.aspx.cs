@@ -31,7 +31,7 @@ public partial class user_review : System.Web.UI.Page
         sWebName = web.name;
         int p = 1;
         int.TryParse(tools.requestDate("p"), out p);
-        if (p == 0)
+        if (p < 1)
         {
             p = 1;
         }

@@ -51,12 +51,12 @@ public partial class admin_inc_upFile : System.Web.UI.Page
 
                 string tn = tools.requestDate("tn");
                 string fn = tools.requestDate("fn");
-                string js = Request.QueryString["js"].ToString();
+                string js = tools.requestDate("js").Replace("()", "");//回调函数名
 
-                //图片上传成功
+                //图片上传成功（fn 可带点，如 forms.form1，逐段取）
                 uploadps.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">\n"
-                    + "top.document." + fn + "." + tn + ".value='" + filesPath + "'\n"
-                    + "parent." + js + "</script>";
+                    + "top.document[" + string.Join("][", Array.ConvertAll(fn.Split('.'), f => HttpUtility.JavaScriptStringEncode(f, true))) + "][" + HttpUtility.JavaScriptStringEncode(tn, true) + "].value=" + HttpUtility.JavaScriptStringEncode(filesPath, true) + "\n"
+                    + (js != "" ? "parent[" + HttpUtility.JavaScriptStringEncode(js, true) + "]()" : "") + "</script>";
             }
             else
             {

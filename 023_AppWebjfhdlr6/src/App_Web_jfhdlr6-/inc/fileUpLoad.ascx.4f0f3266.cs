@@ -53,7 +53,7 @@ public class inc_fileUpLoad : System.Web.UI.UserControl
                 showFileName = showFileName.Substring(1, showFileName.Length - 1);
                 showFileInputName = tools.requestDate("tn");
                 showFormName = tools.requestDate("fn");
-                uploadps.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">\ntop.document." + showFormName + "." + showFileInputName + ".value='"+showFileName+"'\ntop.document." + showFormName + ".submit()</script>";
+                uploadps.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">\ntop.document[" + HttpUtility.JavaScriptStringEncode(showFormName, true) + "][" + HttpUtility.JavaScriptStringEncode(showFileInputName, true) + "].value=" + HttpUtility.JavaScriptStringEncode(showFileName, true) + "\ntop.document[" + HttpUtility.JavaScriptStringEncode(showFormName, true) + "].submit()</script>";
             }
             else
             {
