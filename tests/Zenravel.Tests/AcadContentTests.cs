@@ -189,7 +189,7 @@ public class AcadContentTests
         Assert.Contains("请选择文件", Upload("acad/fileupload.aspx?fn=fUp&tn=path", null, new byte[0]));
 
         r = Upload("acad/inc/upFile.aspx?fn=forms.form1&tn=tbPic&js=showPic()", "b.JPG", gif);
-        Assert.Matches("top.document.forms.form1.tbPic.value='upload/[0-9/]+\\.jpg'\nparent.showPic\\(\\)", r);
+        Assert.Matches("top.document\\[\"forms\"\\]\\[\"form1\"\\]\\[\"tbPic\"\\].value=\"upload/[0-9/]+\\.jpg\"\nparent\\[\"showPic\"\\]\\(\\)</script>", r);
         Assert.Contains("上传图片的格式必须是.jpg或.gif", Upload("acad/inc/upFile.aspx?fn=f&tn=t&js=x()", "b.png", gif));
     }
 }

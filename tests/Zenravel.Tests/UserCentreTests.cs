@@ -113,6 +113,15 @@ public class UserCentreTests
         c.Send("user/action.aspx?s=delLink&id=0", "user/link.aspx", false);
         Assert.Equal("新浪,网易", Order());
         Assert.DoesNotContain("搜狐", (string)Site.Scalar("select zenravel_Link from zenravel_user_list where id=@p0", id));
+        // 不是 http(s) 或站内的地址不做链接；删除末尾空项或越界的序号不改动其余链接
+        c.Post("user/action.aspx?s=addLink", ("linkName", "空白"), ("linkUrl", "about:blank"));
+        Assert.Contains("<a href=\"#\" target=\"_blank\">about:blank</a>", c.Get("user/link.aspx"));
+        foreach (var i in new[] { "3", "9", "-1" })
+        {
+            c.Send("user/action.aspx?s=delLink&id=" + i, "user/link.aspx", false);
+            Assert.Equal(HttpStatusCode.OK, c.Last.StatusCode);
+        }
+        Assert.Equal("空白,新浪,网易", Order());
     }
 
     [Fact]

@@ -155,7 +155,7 @@ public class UserTests
         Assert.Contains("上传图片的格式必须是.jpg或.gif", c.Upload("user/actionUpLoad1.aspx?n=pic_path", "user/fabu.aspx", "imageFileUpLoad", "a.txt", Jpg, ("actionUpLoad", "up")));
 
         page = c.Upload("user/actionUpLoad.aspx?fn=websiteForm&tn=top_pic", "user/fabu.aspx", "fileUpLoad$imageFileUpLoad", "b.gif", Jpg, ("fileUpLoad$actionUpLoad", "up"));
-        m = Regex.Match(page, "top.document.websiteForm.top_pic.value='(upload/[^']+\\.gif)'");
+        m = Regex.Match(page, "top.document\\[\"websiteForm\"\\]\\[\"top_pic\"\\].value=\"(upload/[^\"]+\\.gif)\"\ntop.document\\[\"websiteForm\"\\].submit\\(\\)");
         Assert.True(m.Success, page);
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Site.SiteDir, m.Groups[1].Value)));
         // 未登录：什么都不返回
