@@ -80,7 +80,7 @@ public partial class biz_show_actionReview : System.Web.UI.Page
             Session["VallatroValidate"] = "";
             Response.Write("<script type=\"text/javascript\" language=\"javascript\">\n"
                            + "alert(\"" + alertText + "\")\n"
-                           + "window.location.replace(\"" + Request.ServerVariables["HTTP_REFERER"].ToString() + "\")\n"
+                           + "window.location.replace(\"" + System.Web.HttpUtility.JavaScriptStringEncode(Request.ServerVariables["HTTP_REFERER"] ?? "/biz/show-" + id + ".html") + "\")\n"
                            + "</script>");
         }
     }
