@@ -27,7 +27,7 @@ public class action_index : System.Web.UI.Page, System.Web.SessionState.IRequire
             string validate = tool.requestStr("validate").ToUpper();
             string title = tool.requestStr("u0d7su"); Response.Cookies["zenravel"]["title"] = Server.UrlEncode(title);
             string content = tool.requestStr("c"); Response.Cookies["zenravel"]["content"] = Server.UrlEncode(content);
-            string adminpassword = Request.Form["adminpassword"].ToString(); Response.Cookies["zenravel"]["adminpassword"] = Server.UrlEncode(adminpassword);
+            string adminpassword = Request.Form["adminpassword"] ?? ""; Response.Cookies["zenravel"]["adminpassword"] = "";
             string sort = tool.requestStr("sort"); Response.Cookies["zenravel"]["sort"] = Server.UrlEncode(sort);
             string tel = tool.requestStr("tel"); Response.Cookies["zenravel"]["tel"] = Server.UrlEncode(tel);
             string phone = tool.requestStr("phone"); Response.Cookies["zenravel"]["phone"] = Server.UrlEncode(phone);
@@ -36,7 +36,7 @@ public class action_index : System.Web.UI.Page, System.Web.SessionState.IRequire
             string pic = tool.requestStr("pic"); Response.Cookies["zenravel"]["pic"] = Server.UrlEncode(pic);
             string qq = tool.requestStr("qq"); Response.Cookies["zenravel"]["qq"] = Server.UrlEncode(qq);
             string overdate = tool.requestStr("overdate"); Response.Cookies["zenravel"]["overdate"] = Server.UrlEncode(overdate);
-            DateTime NewDate = DateTime.Now.AddDays(Convert.ToInt32(overdate));
+            int overDays = 0; int.TryParse(overdate, out overDays); DateTime NewDate = DateTime.Now.AddDays(overDays);
             string searchText = title + content + tel + phone + qq + address + address1;
             if (searchText.Length > 400) { searchText = searchText.Substring(0, 400); }
             string sort1 = ""; string[] ss = sort.Split(','); string sor_name = ""; string sor_name1 = ""; int level = 0;
@@ -56,6 +56,7 @@ public class action_index : System.Web.UI.Page, System.Web.SessionState.IRequire
             if ((adminpassword.Length > 16) || (adminpassword.Length < 6)) { state = false; stateStr = "请输入6-16位的管理密码，删除信息时会用到！"; }
             if (phone == "" && tel == "" && qq == "") { state = false; stateStr = "请至少输入一个联系方式！"; }
             if (address == "") { state = false; stateStr = "请选择地区！"; }
+            if (overDays < 1) { state = false; stateStr = "请选择有效期！"; }
             if (tel.Length > 11) { state = false; stateStr = "手机号码 － 请输入11位数字！"; }
             if (phone.Length > 20) { state = false; stateStr = "电话号码 － 请输入小于20位的数字！"; }
             if (qq.Length > 30) { state = false; stateStr = "qq号码过长！"; }
@@ -92,7 +93,8 @@ public class action_index : System.Web.UI.Page, System.Web.SessionState.IRequire
                 conn.Open();
                 myCommand1.ExecuteNonQuery(); myCommand1.Dispose();
                 tools.updateKeysword(title, "0");
-                myCommand1 = new SqlCommand("select top 1 id from zenravel_mess order by id desc", conn);
+                myCommand1 = new SqlCommand("select top 1 id from zenravel_mess where title=@title and ip=@ip and adminpassword=@adminpassword order by id desc", conn);
+                myCommand1.Parameters.AddWithValue("@title", title); myCommand1.Parameters.AddWithValue("@ip", ip); myCommand1.Parameters.AddWithValue("@adminpassword", adminpassword);
                 string id = myCommand1.ExecuteScalar().ToString();
                 myCommand1.Dispose(); conn.Close(); conn.Dispose();
                 Response.Cookies["zenravel"].Expires = DateTime.Now.AddDays(-10);
@@ -101,7 +103,7 @@ public class action_index : System.Web.UI.Page, System.Web.SessionState.IRequire
             }
             else
             {
-                Response.Redirect(Request.ServerVariables["HTTP_REFERER"].ToString());
+                Response.Redirect(Request.ServerVariables["HTTP_REFERER"] ?? "/postsort.aspx");
             }
         }
         else if (s == "postReview")
@@ -140,7 +142,7 @@ public class action_index : System.Web.UI.Page, System.Web.SessionState.IRequire
                 if (webinfo_s5 == "0") { ps = "评论成功，请等待审核。"; } else { ps = "评论成功"; }
             }
             Session["VallatroValidate"] = "";
-            Response.Write("<script type=\"text/javascript\" language=\"javascript\">\nalert(\""+ ps + "\")\nwindow.location.replace(\"" + Request.ServerVariables["HTTP_REFERER"].ToString() + "\")\n</script>");
+            Response.Write("<script type=\"text/javascript\" language=\"javascript\">\nalert(\""+ ps + "\")\nwindow.location.replace(\"" + System.Web.HttpUtility.JavaScriptStringEncode(Request.ServerVariables["HTTP_REFERER"] ?? "/" + id + ".html") + "\")\n</script>");
         }
     }
 }
