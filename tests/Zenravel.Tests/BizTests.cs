@@ -2,6 +2,7 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
@@ -133,6 +134,10 @@ public class BizTests
         Assert.Equal(0, Convert.ToInt32(Site.Scalar("select zenravel_kill from zenravel_user_list where id=@p0", id)));
         // 未提交成功的内容留在 cookie 里，回到商家页时填回文本框
         Assert.Contains("两次" + u + "</textarea>", c.Get("biz/show-" + id + ".html"));
+        // 来源地址里的引号在跳回的脚本字符串里转义
+        var req = new HttpRequestMessage(HttpMethod.Post, $"http://{Site.Addr}/biz/show-actionReview.aspx") { Content = new StringContent("id=" + id, System.Text.Encoding.ASCII, "application/x-www-form-urlencoded") };
+        req.Headers.TryAddWithoutValidation("Referer", $"http://{Site.Addr}/biz/show-{id}.html?t=\"x\"");
+        Assert.Contains($"/biz/show-{id}.html?t=\\\"x\\\"\")", Site.Gb.GetString(new HttpClient().SendAsync(req).Result.Content.ReadAsByteArrayAsync().Result));
     }
 
     [Fact]

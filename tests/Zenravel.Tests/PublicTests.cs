@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -143,6 +144,7 @@ public class PublicTests
 
         string back = Post(c, k, "", content: "保留的内容");
         Assert.Contains("请输入50字以内的标题！", back);
+        Assert.DoesNotContain("pass123", c.Cookies.GetCookies(Base)["zenravel"].Value); // 管理密码不留在 cookie 里
         Assert.Contains("保留的内容", back);
         Assert.Contains("name=\"u0d7su\"", back);
         string t = U("发");
@@ -174,6 +176,10 @@ public class PublicTests
         c.Get(id + ".html");
         Assert.Contains("评论成功", c.Post("action/index.aspx?s=postReview", ("id", sid), ("content", "不错"), ("validate", c.Captcha())));
         Assert.Equal(1, Id("select comment from zenravel_mess where id=@p0", id));
+        // 来源地址里的引号在跳回的脚本字符串里转义
+        var req = new HttpRequestMessage(HttpMethod.Post, $"http://{Site.Addr}/action/index.aspx?s=postReview") { Content = new StringContent("id=" + sid, Encoding.ASCII, "application/x-www-form-urlencoded") };
+        req.Headers.TryAddWithoutValidation("Referer", $"http://{Site.Addr}/{id}.html?t=\"x\"");
+        Assert.Contains($"/{id}.html?t=\\\"x\\\"\")", Site.Gb.GetString(new HttpClient().SendAsync(req).Result.Content.ReadAsByteArrayAsync().Result));
     }
 
     [Fact]
