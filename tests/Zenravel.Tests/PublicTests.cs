@@ -113,14 +113,6 @@ public class PublicTests
             c.Get(img);
             Assert.Equal(HttpStatusCode.OK, c.Last.StatusCode);
         }
-        // 后台修改页存入的文字未编码，列表照样编码输出
-        Site.Exec("update zenravel_mess set topstate=2,content=@p1 where id=@p0", p, "<b>顶内容</b>");
-        Site.Exec("update zenravel_mess set title=@p1,name=@p1,phone=@p1 where id=@p0", a, "<b>粗</b>");
-        foreach (string page in new[] { new Client().Get($"s{k.s}.html"), c.Get($"s{k.s}.html") })
-        {
-            Assert.Contains("&lt;b&gt;粗", page); Assert.DoesNotContain("<b>粗", page);
-        }
-        Assert.Contains("&lt;b&gt;顶内容", new Client().Get($"s{k.s}.html"));
     }
 
     [Fact]

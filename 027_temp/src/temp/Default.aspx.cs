@@ -20,11 +20,6 @@ public partial class list : System.Web.UI.Page
     public string sMSort = "", sSSort = "";
     public string m1 = "", m2 = "";
     public string sDisplayTypeSort = "";//输出显示类型菜单
-    //输出库中的文字：前台发布时已编码（tool.requestStr），后台修改时未编码，先解码再编码，两者都不重复编码
-    private static string enc(object str)
-    {
-        return HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(str.ToString()));
-    }
     //信息列表页
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -379,23 +374,23 @@ public partial class list : System.Web.UI.Page
                         int smessNum = messNum;
                         if (DataReader["name"].ToString() != "")
                         {
-                            contact_name = "<span>联系人：</span>" + enc(DataReader["name"]) + "<br />";
+                            contact_name = "<span>联系人：</span>" + DataReader["name"].ToString() + "<br />";
                         }
 
                         if (DataReader["tel"].ToString() != "")
                         {
                             contactStatus = contactStatus + 1;
-                            contact_tel = "<span>手&nbsp;&nbsp;机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(DataReader["tel"].ToString()))) + "')\">" + enc(DataReader["tel"]) + "</span><br />";
+                            contact_tel = "<span>手&nbsp;&nbsp;机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + DataReader["tel"].ToString() + "')\">" + DataReader["tel"].ToString() + "</span><br />";
                         }
                         if (DataReader["qq"].ToString() != "")
                         {
                             contactStatus = contactStatus + 1;
-                            contact_qq = "<span>&nbsp;&nbsp;Q&nbsp;Q：</span><a href=\"tencent://message/?uin=" + Server.UrlEncode(HttpUtility.HtmlDecode(DataReader["qq"].ToString())) + "&Site=" + this.sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + Server.UrlEncode(HttpUtility.HtmlDecode(DataReader["qq"].ToString())) + ":41\" /></a><br />";
+                            contact_qq = "<span>&nbsp;&nbsp;Q&nbsp;Q：</span><a href=\"tencent://message/?uin=" + DataReader["qq"].ToString() + "&Site=" + this.sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + DataReader["qq"].ToString() + ":41\" /></a><br />";
                         }
                         if (DataReader["phone"].ToString() != "")
                         {
                             contactStatus = contactStatus + 1;
-                            contact_tel_2 = "<span>电&nbsp;&nbsp;话：</span><span class=\"num\">" + enc(DataReader["phone"]) + "</span><br />";
+                            contact_tel_2 = "<span>电&nbsp;&nbsp;话：</span><span class=\"num\">" + DataReader["phone"].ToString() + "</span><br />";
                         }
                         if (contactStatus > 1)
                         {
@@ -412,11 +407,11 @@ public partial class list : System.Web.UI.Page
                         }
                         if (DataReader["title"].ToString().Length > 11)
                         {
-                            virTitle += enc(DataReader["title"].ToString().Substring(0, 11));
+                            virTitle += DataReader["title"].ToString().Substring(0, 11);
                         }
                         else
                         {
-                            virTitle += enc(DataReader["title"]);
+                            virTitle += DataReader["title"].ToString();
                         }
                         this.allMessStr = this.allMessStr + "<div class=\"messboxv10\">\n"
 
@@ -424,7 +419,7 @@ public partial class list : System.Web.UI.Page
 
                             + "<div class=\"boxPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
 
-                            + "<div class=\"boxContent\">&nbsp;&nbsp;" + enc(mess_content) + "</div>\n"
+                            + "<div class=\"boxContent\">&nbsp;&nbsp;" + mess_content + "</div>\n"
 
                             + "<div class=\"boxContact\">" + contact_name + contact_tel + contact_tel_2 + contact_qq + "</div>\n"
 
@@ -434,7 +429,7 @@ public partial class list : System.Web.UI.Page
                     }
                     else
                     {
-                        virTitle = virTitle + enc(DataReader["title"]);
+                        virTitle = virTitle + DataReader["title"].ToString();
                         if (DataReader["topstate"].ToString() == "4")
                         {
                             i = i + 4;
@@ -442,7 +437,7 @@ public partial class list : System.Web.UI.Page
                             this.allMessStr = this.allMessStr + "<div class=\"messboxv40\">\n"
                                 + "<div class=\"boxTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a></div>\n"
                                 + "<div class=\"boxPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
-                                + "<div class=\"boxContent\">" + enc(DataReader["content"]) + "</div>\n"
+                                + "<div class=\"boxContent\">" + DataReader["content"].ToString() + "</div>\n"
                                 + "<div class=\"boxDate\">" + Convert.ToDateTime(DataReader["date"].ToString()).ToString("MM月dd") + "/评论" + DataReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + DataReader["id"].ToString() + "\" target=\"_blank\">删除</a></div>"
                                 + "</div>\n";
                         }
@@ -452,7 +447,7 @@ public partial class list : System.Web.UI.Page
                             this.allMessStr = this.allMessStr + "<div class=\"messboxv20\">\n"
                                 + "<div class=\"boxTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a></div>\n"
                                 + "<div class=\"boxPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
-                                + "<div class=\"boxContent\">" + enc(DataReader["content"]) + "</div>\n"
+                                + "<div class=\"boxContent\">" + DataReader["content"].ToString() + "</div>\n"
                                 + "<div class=\"boxDate\">" + Convert.ToDateTime(DataReader["date"].ToString()).ToString("MM月dd") + "/评论" + DataReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + DataReader["id"].ToString() + "\" target=\"_blank\">删除</a></div>"
                                 + "</div>\n";
                         }
@@ -493,17 +488,17 @@ public partial class list : System.Web.UI.Page
                     string virTitle = "[" + DataReader["sortname"].ToString() + "/" + DataReader["sortname1"].ToString() + "]";
                     if (DataReader["title"].ToString().Length > 11)
                     {
-                        virTitle += enc(DataReader["title"].ToString().Substring(0, 11));
+                        virTitle += DataReader["title"].ToString().Substring(0, 11);
                     }
                     else
                     {
-                        virTitle += enc(DataReader["title"]);
+                        virTitle += DataReader["title"].ToString();
                     }
 
                     string addSrc = "<img src=\"/images/nopic.gif\" alt=\"无图\" />";
                     if (DataReader["pic"].ToString() != "")
                     {
-                        addSrc = "<img src=\"/" + DataReader["pic"].ToString() + "\" alt=\"" + enc(DataReader["title"]) + "\" />";
+                        addSrc = "<img src=\"/" + DataReader["pic"].ToString() + "\" alt=\"" + DataReader["title"].ToString() + "\" />";
                     }
                     string contact_tel = "";
                     string contact_qq = "";
@@ -513,22 +508,22 @@ public partial class list : System.Web.UI.Page
                     int smessNum = messNum;
                     if (DataReader["name"].ToString() != "")
                     {
-                        contact_name = "<span>联系人：</span>" + enc(DataReader["name"]);
+                        contact_name = "<span>联系人：</span>" + DataReader["name"].ToString();
                     }
 
                     if (DataReader["tel"].ToString() != "")
                     {
-                        contact_tel = "&nbsp;<span>/</span>&nbsp;<span>手机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(DataReader["tel"].ToString()))) + "')\">" + enc(DataReader["tel"]) + "</span>";
+                        contact_tel = "&nbsp;<span>/</span>&nbsp;<span>手机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + DataReader["tel"].ToString() + "')\">" + DataReader["tel"].ToString() + "</span>";
 
                     }
                     if (DataReader["qq"].ToString() != "")
                     {
-                        contact_qq = "&nbsp;<span>/</span>&nbsp;<a href=\"tencent://message/?uin=" + Server.UrlEncode(HttpUtility.HtmlDecode(DataReader["qq"].ToString())) + "&Site=" + this.sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + Server.UrlEncode(HttpUtility.HtmlDecode(DataReader["qq"].ToString())) + ":41\" /></a>";
+                        contact_qq = "&nbsp;<span>/</span>&nbsp;<a href=\"tencent://message/?uin=" + DataReader["qq"].ToString() + "&Site=" + this.sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + DataReader["qq"].ToString() + ":41\" /></a>";
                     }
                     if (DataReader["phone"].ToString() != "")
                     {
 
-                        contact_tel_2 = "&nbsp;<span>/</span>&nbsp;<span>电话：</span><span class=\"num\">" + enc(DataReader["phone"]) + "</span>";
+                        contact_tel_2 = "&nbsp;<span>/</span>&nbsp;<span>电话：</span><span class=\"num\">" + DataReader["phone"].ToString() + "</span>";
                     }
 
 
@@ -545,7 +540,7 @@ public partial class list : System.Web.UI.Page
                         + "<div class=\"mblvPic\">" + addSrc + "</div>"
                         + "<div class=\"mblvTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a><img src=\"/images/ding.gif\" /></div>"
                         + "<div class=\"mblvPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
-                        + "<div class=\"mblvContent\">" + enc(mess_content) + "</div>"
+                        + "<div class=\"mblvContent\">" + mess_content + "</div>"
                         + "<div class=\"mblvContact\">" + contact_name + contact_tel + contact_tel_2 + contact_qq + "</div>"
                         + "<div class=\"mblvDate\">" + Convert.ToDateTime(DataReader["date"].ToString()).ToString("MM月dd") + "/评论" + DataReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + DataReader["id"].ToString() + "\" target=\"_blank\">删除</a></div>"
                         + "</div>\n";
@@ -594,23 +589,23 @@ public partial class list : System.Web.UI.Page
                     int smessNum = messNum;
                     if (DataReader["name"].ToString() != "")
                     {
-                        contact_name = "<span>联系人：</span>" + enc(DataReader["name"]) + "<br />";
+                        contact_name = "<span>联系人：</span>" + DataReader["name"].ToString() + "<br />";
                     }
 
                     if (DataReader["tel"].ToString() != "")
                     {
                         contactStatus = contactStatus + 1;
-                        contact_tel = "<span>手&nbsp;&nbsp;机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(DataReader["tel"].ToString()))) + "')\">" + enc(DataReader["tel"]) + "</span><br />";
+                        contact_tel = "<span>手&nbsp;&nbsp;机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + DataReader["tel"].ToString() + "')\">" + DataReader["tel"].ToString() + "</span><br />";
                     }
                     if (DataReader["qq"].ToString() != "")
                     {
                         contactStatus = contactStatus + 1;
-                        contact_qq = "<span>&nbsp;&nbsp;Q&nbsp;Q：</span><a href=\"tencent://message/?uin=" + Server.UrlEncode(HttpUtility.HtmlDecode(DataReader["qq"].ToString())) + "&Site=" + this.sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + Server.UrlEncode(HttpUtility.HtmlDecode(DataReader["qq"].ToString())) + ":41\" /></a><br />";
+                        contact_qq = "<span>&nbsp;&nbsp;Q&nbsp;Q：</span><a href=\"tencent://message/?uin=" + DataReader["qq"].ToString() + "&Site=" + this.sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + DataReader["qq"].ToString() + ":41\" /></a><br />";
                     }
                     if (DataReader["phone"].ToString() != "")
                     {
                         contactStatus = contactStatus + 1;
-                        contact_tel_2 = "<span>电&nbsp;&nbsp;话：</span><span class=\"num\">" + enc(DataReader["phone"]) + "</span><br />";
+                        contact_tel_2 = "<span>电&nbsp;&nbsp;话：</span><span class=\"num\">" + DataReader["phone"].ToString() + "</span><br />";
                     }
                     if (contactStatus > 1)
                     {
@@ -627,11 +622,11 @@ public partial class list : System.Web.UI.Page
                     }
                     if (DataReader["title"].ToString().Length > 11)
                     {
-                        virTitle += enc(DataReader["title"].ToString().Substring(0, 11));
+                        virTitle += DataReader["title"].ToString().Substring(0, 11);
                     }
                     else
                     {
-                        virTitle += enc(DataReader["title"]);
+                        virTitle += DataReader["title"].ToString();
                     }
 
                     if ((virPageCount / 4) % 2 != 1)
@@ -649,7 +644,7 @@ public partial class list : System.Web.UI.Page
 
                         + "<div class=\"boxPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
 
-                        + "<div class=\"boxContent\">&nbsp;&nbsp;" + enc(mess_content) + "</div>\n"
+                        + "<div class=\"boxContent\">&nbsp;&nbsp;" + mess_content + "</div>\n"
 
                         + "<div class=\"boxContact\">" + contact_name + contact_tel + contact_tel_2 + contact_qq + "</div>\n"
 
@@ -678,17 +673,17 @@ public partial class list : System.Web.UI.Page
                     string virTitle = "[" + DataReader["sortname"].ToString() + "/" + DataReader["sortname1"].ToString() + "]";
                     if (DataReader["title"].ToString().Length > 11)
                     {
-                        virTitle += enc(DataReader["title"].ToString().Substring(0, 11));
+                        virTitle += DataReader["title"].ToString().Substring(0, 11);
                     }
                     else
                     {
-                        virTitle += enc(DataReader["title"]);
+                        virTitle += DataReader["title"].ToString();
                     }
 
                     string addSrc = "<img src=\"/images/nopic.gif\" alt=\"无图\" />";
                     if (DataReader["pic"].ToString() != "")
                     {
-                        addSrc = "<img src=\"/" + DataReader["pic"].ToString() + "\" alt=\"" + enc(DataReader["title"]) + "\" />";
+                        addSrc = "<img src=\"/" + DataReader["pic"].ToString() + "\" alt=\"" + DataReader["title"].ToString() + "\" />";
                     }
                     string contact_tel = "";
                     string contact_qq = "";
@@ -698,22 +693,22 @@ public partial class list : System.Web.UI.Page
                     int smessNum = messNum;
                     if (DataReader["name"].ToString() != "")
                     {
-                        contact_name = "<span>联系人：</span>" + enc(DataReader["name"]);
+                        contact_name = "<span>联系人：</span>" + DataReader["name"].ToString();
                     }
 
                     if (DataReader["tel"].ToString() != "")
                     {
-                        contact_tel = "&nbsp;<span>/</span>&nbsp;<span>手机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(DataReader["tel"].ToString()))) + "')\">" + enc(DataReader["tel"]) + "</span>";
+                        contact_tel = "&nbsp;<span>/</span>&nbsp;<span>手机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + DataReader["tel"].ToString() + "')\">" + DataReader["tel"].ToString() + "</span>";
 
                     }
                     if (DataReader["qq"].ToString() != "")
                     {
-                        contact_qq = "&nbsp;<span>/</span>&nbsp;<a href=\"tencent://message/?uin=" + Server.UrlEncode(HttpUtility.HtmlDecode(DataReader["qq"].ToString())) + "&Site=" + this.sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + Server.UrlEncode(HttpUtility.HtmlDecode(DataReader["qq"].ToString())) + ":41\" /></a>";
+                        contact_qq = "&nbsp;<span>/</span>&nbsp;<a href=\"tencent://message/?uin=" + DataReader["qq"].ToString() + "&Site=" + this.sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + DataReader["qq"].ToString() + ":41\" /></a>";
                     }
                     if (DataReader["phone"].ToString() != "")
                     {
 
-                        contact_tel_2 = "&nbsp;<span>/</span>&nbsp;<span>电话：</span><span class=\"num\">" + enc(DataReader["phone"]) + "</span>";
+                        contact_tel_2 = "&nbsp;<span>/</span>&nbsp;<span>电话：</span><span class=\"num\">" + DataReader["phone"].ToString() + "</span>";
                     }
 
 
@@ -734,7 +729,7 @@ public partial class list : System.Web.UI.Page
                         + "<div class=\"mblPic\">" + addSrc + "</div>"
                         + "<div class=\"mblTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a></div>"
                         + "<div class=\"mblPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
-                        + "<div class=\"mblContent\">" + enc(mess_content) + "</div>"
+                        + "<div class=\"mblContent\">" + mess_content + "</div>"
                         + "<div class=\"mblContact\">" + contact_name + contact_tel + contact_tel_2 + contact_qq + "</div>"
                         + "<div class=\"mblDate\">" + Convert.ToDateTime(DataReader["date"].ToString()).ToString("MM月dd") + "/评论" + DataReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + DataReader["id"].ToString() + "\" target=\"_blank\">删除</a></div>"
                         + "</div>\n";

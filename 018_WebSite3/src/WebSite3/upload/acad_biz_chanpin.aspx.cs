@@ -25,12 +25,6 @@ public partial class acad_mess : System.Web.UI.Page
 
     public string rsstr = "";
 
-    //输出库中的文字：前台发布时已编码（tool.requestStr），后台修改时未编码，先解码再编码，两者都不重复编码
-    private static string enc(object str)
-    {
-        return HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(str.ToString()));
-    }
-
     protected void Page_Load(object sender, EventArgs e)
     {
         admin.valiAdmin("login.aspx");
@@ -139,9 +133,9 @@ public partial class acad_mess : System.Web.UI.Page
 
             string stext = tools.htmlToText(myRead["content"].ToString());
             sList = sList + "<tr" + co + "><td><input name=\"id\" type=\"checkbox\" value=\"" + myRead["id"].ToString() + "\" />"
-            + myRead["id"].ToString() + "</td><td>" + pa + "</td><td>" + top + "</td><td><a href=\"/" + myRead["id"].ToString() + ".html\" target=\"_blank\">" + myRead["sortname"].ToString() + "/" + myRead["sortname1"].ToString() + "/" + enc(myRead["title"]) + "</a><br />"
+            + myRead["id"].ToString() + "</td><td>" + pa + "</td><td>" + top + "</td><td><a href=\"/" + myRead["id"].ToString() + ".html\" target=\"_blank\">" + myRead["sortname"].ToString() + "/" + myRead["sortname1"].ToString() + "/" + myRead["title"].ToString() + "</a><br />"
 
-            + "<div style=\"font-size:12px; line-height:20px;\">" + enc(stext) + "<br />TEL:<span onclick=\"checktel('" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(myRead["tel"].ToString()))) + "')\">" + enc(myRead["tel"]) + "</span>/PHONE:" + enc(myRead["phone"]) + "/QQ:" + enc(myRead["qq"]) + "</div>"
+            + "<div style=\"font-size:12px; line-height:20px;\">" + stext + "<br />TEL:<span onclick=\"checktel('" + myRead["tel"].ToString() + "')\">" + myRead["tel"].ToString() + "</span>/PHONE:" + myRead["phone"].ToString() + "/QQ:" + myRead["qq"].ToString() + "</div>"
 
             + "</td><td class=\"datetime\">日期：" + myRead["date"].ToString() + "<br />"
             + "ＩＰ：" + myRead["ip"].ToString() + "<br />"
