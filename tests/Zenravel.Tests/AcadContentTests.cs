@@ -182,9 +182,11 @@ public class AcadContentTests
         // 从后台菜单的“上传”链接进入
         string link = Regex.Match(c.Get("acad/index.aspx"), "href=\"/acad/(fileupload.aspx[^\"]*)\">上传").Groups[1].Value;
         string r = Upload("acad/" + link, "a.gif", gif);
-        var m = Regex.Match(r, "top.document.fUp.path.value='(upload/[0-9/]+\\.gif)'");
+        var m = Regex.Match(r, "top.document\\[\"fUp\"\\]\\[\"path\"\\].value=\"(upload/[0-9/]+\\.gif)\"");
         Assert.True(m.Success, r);
         Assert.Equal(gif, File.ReadAllBytes(Path.Combine(Site.SiteDir, m.Groups[1].Value)));
+        // 表单名、字段名作为脚本字符串写出
+        Assert.Contains("top.document[\"f Up\"][\"path\"].value=\"upload/", Upload("acad/fileupload.aspx?fn=f%20Up&tn=path", "a.gif", gif));
         Assert.Contains("上传图片的格式必须是.jpg或.gif", Upload("acad/fileupload.aspx?fn=fUp&tn=path", "a.txt", Encoding.ASCII.GetBytes("x")));
         Assert.Contains("请选择文件", Upload("acad/fileupload.aspx?fn=fUp&tn=path", null, new byte[0]));
 

@@ -56,7 +56,7 @@ public partial class acad_fileupload : System.Web.UI.Page
                     String tn = tools.requestDate("tn"),
                            fn = tools.requestDate("fn");
 
-                    uploadps.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">\ntop.document." + fn + "." + tn + ".value='" + filepath + "'</script>";
+                    uploadps.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">\ntop.document[" + HttpUtility.JavaScriptStringEncode(fn, true) + "][" + HttpUtility.JavaScriptStringEncode(tn, true) + "].value=" + HttpUtility.JavaScriptStringEncode(filepath, true) + "</script>";
                     
                 }
                 else
