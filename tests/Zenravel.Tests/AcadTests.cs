@@ -88,10 +88,10 @@ public class AcadTests
             Assert.Contains("alert(\"两次密码不同，请重新输入！\")", page);
             Assert.Equal(md5Admin, Site.Scalar("select password from zenravel_admin where username='admin'"));
 
-            page = Submit(c, "acad/password.aspx", ("tUserName", "boss7"), ("tPassWord", "s3cret"), ("tPassWord1", "s3cret"), ("bnRePassWord", "修改"));
+            page = Submit(c, "acad/password.aspx", ("tUserName", "boss7"), ("tPassWord", "s3cr&t"), ("tPassWord1", "s3cr&t"), ("bnRePassWord", "修改"));
             Assert.Contains("修改成功！请退出重新登录", page);
             Assert.Contains("登录失败", new Client().Post("acad/login.aspx", ("us", "admin"), ("ps", "admin")));
-            var b = Site.Admin("boss7", "s3cret");
+            var b = Site.Admin("boss7", "s3cr&t");
             Assert.Contains("修改成功", Submit(b, "acad/password.aspx", ("tUserName", "admin"), ("tPassWord", "admin"), ("tPassWord1", "admin"), ("bnRePassWord", "修改")));
             Site.Admin();
         }

@@ -15,7 +15,7 @@ public class acad_login : System.Web.UI.Page, System.Web.SessionState.IRequiresS
     protected void Page_Load(object sender, System.EventArgs e) {
         if ((Request.Form.Count != 0)) {
             string username = tools.requestForm("us");
-            string password = tools.md5(tools.requestForm("ps"), 16);
+            string password = tools.md5(Request.Form["ps"] ?? "", 16);
             System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ToString());
             System.Data.SqlClient.SqlCommand comm = new System.Data.SqlClient.SqlCommand("select * from zenravel_admin where [username]=@username and [password]=@password", conn);
             comm.Parameters.AddWithValue("@username", username);
