@@ -214,10 +214,11 @@ public class BizTests
         Assert.Contains("company page=company id=" + vip + " ", c.Get(link));
         Assert.Contains("company page=index style=3 id=" + vip + " ", c.Get("?u=" + vip));
         // 经域名打开时，迷你站页面仍从本机取
-        Assert.Contains("company page=index style=3 id=" + vip + " ", new Client { Host = "zenravel.invalid" }.Get("?u=" + vip));
+        var h = new Client { Host = "zenravel.invalid" };
+        Assert.Contains("company page=index style=3 id=" + vip + " ", h.Get("?u=" + vip));
         foreach (var p in new[] { "about", "contact", "mess" })
-            Assert.Contains("company page=" + p + " style=3 id=" + vip + " ", c.Get(p + ".aspx?u=" + vip));
-        Assert.Contains("company page=show style=3 id=" + vip + " mid=5", c.Get("show.aspx?u=" + vip + "&mid=5"));
+            Assert.Contains("company page=" + p + " style=3 id=" + vip + " ", h.Get(p + ".aspx?u=" + vip));
+        Assert.Contains("company page=show style=3 id=" + vip + " mid=5", h.Get("show.aspx?u=" + vip + "&mid=5"));
         foreach (var url in new[] { "?u=" + plain, "about.aspx?u=" + plain, "contact.aspx?u=" + plain, "mess.aspx?u=99999999", "show.aspx?u=99999999&mid=5" })
         {
             c.Get(url);
