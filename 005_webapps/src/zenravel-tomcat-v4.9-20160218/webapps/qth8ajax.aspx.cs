@@ -31,7 +31,7 @@ public partial class qth8ajax : System.Web.UI.Page
         while (dataRead.Read())
         {
             i++;
-            xml = xml + "<message id=\"" + i + "\"><text>" + dataRead["zenravel_keysword"].ToString() + "</text></message>";
+            xml = xml + "<message id=\"" + i + "\"><text>" + HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(dataRead["zenravel_keysword"].ToString())) + "</text></message>";
             dbc += ",@k" + i;
             keys.Add(dataRead["zenravel_keysword"].ToString());
         }
@@ -63,7 +63,7 @@ public partial class qth8ajax : System.Web.UI.Page
             while (dataRead.Read())
             {
                 i++;
-                xml = xml + "<message id=\"" + i + "\"><text>" + dataRead["zenravel_keysword"].ToString() + "</text></message>";
+                xml = xml + "<message id=\"" + i + "\"><text>" + HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(dataRead["zenravel_keysword"].ToString())) + "</text></message>";
             }
 
             dataRead.Close();
