@@ -30,7 +30,7 @@ public partial class search_index:System.Web.UI.Page
         sAd=w1.ad7;
         string sIsName=w1.s7;
 
-        w=Server.UrlDecode(tools.requestDate("w"));
+        w=tools.valiString(Server.UrlDecode(Request.QueryString["w"] ?? ""));
         s=tools.requestDate("s");
         c=tools.requestDate("c");
         if(w!="")

@@ -171,6 +171,9 @@ public class BizTests
         Assert.DoesNotContain(">" + w + "</a></li>", c.Get("search/index.aspx?w=" + Q("搜" + u.Substring(0, 5))));
         Act(admin, "acad/action.aspx?s=keywords", "acad/keywords.aspx", ("id", kid));
         Assert.Contains(">" + w + "</a></li>", c.Get("search/index.aspx?w=" + Q("搜" + u.Substring(0, 5))));
+        // 搜索框里输入的百分号编码按文字对待：页面和关键词里都是编码后的文字
+        Assert.DoesNotContain("<b>" + u, c.Get("search/index.aspx?w=" + Q("%3Cb%3E" + u)));
+        Assert.NotNull(Site.Scalar("select id from zenravel_keysword where zenravel_keysword=@p0", "&lt;b&gt;" + u));
     }
 
     [Fact]
