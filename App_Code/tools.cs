@@ -260,12 +260,12 @@ public class tools
     //转换存储文字
     public static string textToHtml(string str)
     {
-        return str.Replace(Convert.ToString(' '), "&nbsp;").Replace("\r\n", "<br />").ToString();
+        return str.Replace(" ", "&nbsp;").Replace("\r\n", "<br />").ToString();
     }
     //转换文本
     public static string htmlToText(string str)
     {
-        return Regex.Replace(str, @"<br[\s\S]*?>", "\r\n", RegexOptions.IgnoreCase).Replace("&nbsp;", Convert.ToString(' ')).ToString();
+        return Regex.Replace(str, @"<br[\s\S]*?>", "\r\n", RegexOptions.IgnoreCase).Replace("&nbsp;", " ").ToString();
     }
     //用户分类
     public static string getUserSort(string uid)
