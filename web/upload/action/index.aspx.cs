@@ -84,14 +84,14 @@ public class uploadac_index : System.Web.UI.Page
                 this.imageFileUpLoad.SaveAs(Server.MapPath(sFilePath));
                 
                 //返回数据
-                string filedSaveTime = sTime + saveFileName;
-                filedSaveTime = "" + filedSaveTime.Substring(1, filedSaveTime.Length - 1);
+                string returnFilePath = sTime + saveFileName;
+                returnFilePath = "" + returnFilePath.Substring(1, returnFilePath.Length - 1);
 
-                string  tableNameParams= tools.requestDate("tn");
-                string  filedNameParams= tools.requestDate("fn");
-                string  dirNameParams = tools.requestDate("dn");
+                string  fieldNameParams= tools.requestDate("tn");
+                string  formNameParams= tools.requestDate("fn");
+                string  callbackNameParams = tools.requestDate("dn");
 
-                this.uploadps.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">\ntop.document[" + HttpUtility.JavaScriptStringEncode(filedNameParams, true) + "][" + HttpUtility.JavaScriptStringEncode(tableNameParams, true) + "].value=" + HttpUtility.JavaScriptStringEncode(filedSaveTime, true) + "\ntop[" + HttpUtility.JavaScriptStringEncode(dirNameParams, true) + "]()</script>";
+                this.uploadps.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">\ntop.document[" + HttpUtility.JavaScriptStringEncode(formNameParams, true) + "][" + HttpUtility.JavaScriptStringEncode(fieldNameParams, true) + "].value=" + HttpUtility.JavaScriptStringEncode(returnFilePath, true) + "\ntop[" + HttpUtility.JavaScriptStringEncode(callbackNameParams, true) + "]()</script>";
             }
             else
             {
