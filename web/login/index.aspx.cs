@@ -43,7 +43,7 @@ public partial class login_index : System.Web.UI.Page
 
         if (Request.Form.Count > 0)
         {
-            bool flag = false;
+            bool loggedIn = false;
             string name = tools.requestForm("userName");
             username = name;
             string pass = "";
@@ -68,7 +68,7 @@ public partial class login_index : System.Web.UI.Page
                     cmd = new SqlCommand("update zenravel_user_list set zenravel_over_date=@overDate where id=@id", con);
                     cmd.Parameters.AddWithValue("@overDate", DateTime.Now.ToString());
                     cmd.Parameters.AddWithValue("@id", sdr["id"].ToString());
-                    flag = true;
+                    loggedIn = true;
                 }
                 else
                 {
@@ -78,7 +78,7 @@ public partial class login_index : System.Web.UI.Page
                 cmd.ExecuteNonQuery();
                 con.Close();
                 con.Dispose();
-                if (flag)
+                if (loggedIn)
                 {
                     Response.Redirect(sJump);
                     return;
