@@ -1,1 +1,1 @@
-<%@ Page Language="C#" Inherits="vallatro_action" %>
+<%@ Page Language="C#" Inherits="acad_biz_action" %>

@@ -10,7 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 
-public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+public class acad_biz_action :  System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
     
     protected global::System.Web.Profile.DefaultProfile Profile {
         get {
@@ -626,14 +626,10 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                 Da.Fill(Ds, "mainSort");
                 
                 string htmlStr = "";
-
-                string tempHtml;
                 
                 for (int i = 0; (i < Ds.Tables["mainSort"].Rows.Count); i = (i + 1)) {
 
-                    tempHtml = htmlStr;
-                    
-                    htmlStr = (tempHtml + (("<div><a href=\"/biz/?s1=" + (Ds.Tables["mainSort"].Rows[i]["id"].ToString() + ("&.html\">" + (Ds.Tables["mainSort"].Rows[i]["sortname"].ToString() + "</a></div>\r\n")))) + ""));
+                    htmlStr = (htmlStr + (("<div><a href=\"/biz/?s1=" + (Ds.Tables["mainSort"].Rows[i]["id"].ToString() + ("&.html\">" + (Ds.Tables["mainSort"].Rows[i]["sortname"].ToString() + "</a></div>\r\n")))) + ""));
 
                     Da.SelectCommand = new System.Data.SqlClient.SqlCommand("select * from zenravel_bizsort where sortid=@sortid order by sortorder desc", Conn);
                     AddParameter(Da.SelectCommand, "@sortid", NumericValue(Ds.Tables["mainSort"].Rows[i]["id"].ToString()));
@@ -707,9 +703,7 @@ public class vallatro_action :  System.Web.UI.Page, System.Web.SessionState.IReq
                     
                     string city = System.Text.RegularExpressions.Regex.Match(citys[i], "[\\S\\s]*?[,]").ToString().Replace(",", "");
                     
-                    tempHtml = cityStr;
-                    
-                    cityStr = (tempHtml + (("<option value=\"" + (city + ("\">" + (city + "</option>"))))));
+                    cityStr = (cityStr + (("<option value=\"" + (city + ("\">" + (city + "</option>"))))));
                 }
 
                 rStr = rStr.Replace("{addressList}", cityStr).Replace("{cityStr}", citySelectStr);

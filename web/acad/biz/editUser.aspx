@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="vallatro_editUser" %>
+<%@ Page Language="C#" Inherits="acad_biz_editUser" %>
 <%@ Register TagPrefix="uc" TagName="adminTop" Src="/acad/inc/adminTop.ascx" %>
 <!DOCTYPE html>
 <html>

@@ -10,7 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 
-public class vallatro_editUser : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+public class acad_biz_editUser : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
     
     public string id = "";
     

@@ -31,26 +31,26 @@ public partial class acad_biz_review : System.Web.UI.Page
         k = tools.requestDate("k");
         sPageStr = "s=" + s + "&k=" + k + "&id=" + sUid;
         string sSql="order by id desc";
-        string ssql = "where id<>-1 ";
+        string sFilter = "where id<>-1 ";
         if (k != "")
         {
-            ssql = ssql + "and reviewContent like @k ";
+            sFilter = sFilter + "and reviewContent like @k ";
         }
         if (sUid != "")
         {
-            ssql = ssql + "and reviewbizid=@uid ";
+            sFilter = sFilter + "and reviewbizid=@uid ";
         }
         switch (s)
         {
             case "0":
-                ssql += "and power=0 ";
+                sFilter += "and power=0 ";
                 break;
             case "1":
-                ssql += "and power=1 ";
+                sFilter += "and power=1 ";
                 break;
         }
         SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connstr"].ToString());
-        SqlDataAdapter da = new SqlDataAdapter("select * from zenravel_bizreview " + ssql + sSql, conn);
+        SqlDataAdapter da = new SqlDataAdapter("select * from zenravel_bizreview " + sFilter + sSql, conn);
         if (k != "")
         {
             da.SelectCommand.Parameters.AddWithValue("@k", "%" + k + "%");
@@ -81,7 +81,7 @@ public partial class acad_biz_review : System.Web.UI.Page
             if (iBegin >= iRecordCount)
                 break;
             DataRow dr = ds.Tables["keywords"].Rows[iBegin];
-            string sFeng = "", sSortname, sBizIp;
+            string sFeng = "", sSortname, sRevert;
             if (dr["reviewSort"].ToString() == "1")
             {
                 sSortname = "[评论]";
@@ -104,10 +104,10 @@ public partial class acad_biz_review : System.Web.UI.Page
                 sFeng = "<strong class=\"color2\">&radic;</strong>";
             }
             if (dr["reviewRevert"].ToString() != "")
-                sBizIp = HttpUtility.HtmlEncode(dr["reviewRevert"].ToString());
+                sRevert = HttpUtility.HtmlEncode(dr["reviewRevert"].ToString());
             else
-                sBizIp = "无";
-            sList = sList + "<tr" + sRowClass + "><td><input name=\"id\" type=\"checkbox\" value=\"" + dr["id"].ToString() + "\" />" + dr["id"].ToString() + "</td><td>" + sFeng + "</td><td><a href=\"editUser.aspx?id=" + HttpUtility.UrlEncode(dr["reviewBizId"].ToString()) + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(dr["reviewBizId"].ToString()) + "</a></td><td>" + sSortname + HttpUtility.HtmlEncode(dr["reviewContent"].ToString()) + "<br />[回复]" + sBizIp + "</td><td>" + dr["reviewDate"].ToString()
+                sRevert = "无";
+            sList = sList + "<tr" + sRowClass + "><td><input name=\"id\" type=\"checkbox\" value=\"" + dr["id"].ToString() + "\" />" + dr["id"].ToString() + "</td><td>" + sFeng + "</td><td><a href=\"editUser.aspx?id=" + HttpUtility.UrlEncode(dr["reviewBizId"].ToString()) + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(dr["reviewBizId"].ToString()) + "</a></td><td>" + sSortname + HttpUtility.HtmlEncode(dr["reviewContent"].ToString()) + "<br />[回复]" + sRevert + "</td><td>" + dr["reviewDate"].ToString()
                 + "<br />" + HttpUtility.HtmlEncode(dr["reviewIp"].ToString()) + "<br /><a href=\"action.aspx?id=" + dr["id"].ToString() + "&a=2&s=delReview\">删除此IP今天所有的评论]</a></td></tr>";
             iBegin++;
         }
