@@ -26,24 +26,24 @@ public partial class acad_biz_chanpin : System.Web.UI.Page
         admin.valiAdmin("../login.aspx");/////判断是否为管理员,否则跳转到登录页面
         a = tools.requestDate("a");
         k = tools.requestDate("k");
-        string s3 = "order by id desc";
-        string s4 = "";
+        string sSql = "order by id desc";
+        string sFilter = "";
         if (k != "")
         {
-            s4 = "where title like @k or content like @k ";
+            sFilter = "where title like @k or content like @k ";
         }
 
         switch (a)
         {
             case "0":
-                s3 = "order by id desc";
+                sSql = "order by id desc";
                 break;
             case "1":
-                s3 = "order by sort1 desc,id desc";
+                sSql = "order by sort1 desc,id desc";
                 break;
         }
         SqlConnection Conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connstr"].ToString());
-        SqlDataAdapter objAdapter = new SqlDataAdapter("select * from zenravel_commodity " + s4 + s3 + "", Conn);
+        SqlDataAdapter objAdapter = new SqlDataAdapter("select * from zenravel_commodity " + sFilter + sSql + "", Conn);
         if (k != "")
         {
             objAdapter.SelectCommand.Parameters.AddWithValue("@k", "%" + k + "%");

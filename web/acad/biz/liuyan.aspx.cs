@@ -26,11 +26,11 @@ public partial class acad_biz_liuyan : System.Web.UI.Page
         admin.valiAdmin("../login.aspx");/////判断是否为管理员,否则跳转到登录页面
         c = tools.requestDate("c");
         k = tools.requestDate("k");
-        string s3 = "order by id desc";
-        string s4 = "";
+        string sSql = "order by id desc";
+        string sFilter = "";
         if (k != "")
         {
-            s4 = "where mess like @k ";
+            sFilter = "where mess like @k ";
         }
 
         if (c != "")
@@ -42,7 +42,7 @@ public partial class acad_biz_liuyan : System.Web.UI.Page
             }
         }
         SqlConnection Conn = new SqlConnection(ConfigurationManager.ConnectionStrings["connstr"].ToString());
-        SqlDataAdapter objAdapter = new SqlDataAdapter("select * from zenravel_user_mess " + s4 + s3 + "", Conn);
+        SqlDataAdapter objAdapter = new SqlDataAdapter("select * from zenravel_user_mess " + sFilter + sSql + "", Conn);
         if (k != "")
         {
             objAdapter.SelectCommand.Parameters.AddWithValue("@k", "%" + k + "%");
