@@ -28,19 +28,16 @@ public class acad_link : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
         System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(connStr);
         System.Data.SqlClient.SqlCommand Comm = new System.Data.SqlClient.SqlCommand("select top 1 qth8Link from zenravel_webconfig", conn);
         conn.Open();
-        string linkArr = Comm.ExecuteScalar().ToString();
-        string[] aa = new string[] {
-            "</li>"
-        };
-        string[] arr = linkArr.Split(aa, System.StringSplitOptions.None);
+        string qth8Link = Comm.ExecuteScalar().ToString();
+        string[] arr = qth8Link.Split(new string[] { "</li>" }, System.StringSplitOptions.None);
 
         for (int i = 0; (i <= (arr.Length - 2)); i = (i + 1))
         {
             string link = System.Text.RegularExpressions.Regex.Match(arr[i].ToString(), "<a href=[\\s\\S]*?>").ToString().Replace("<a href=\"", "").Replace(" target=\"_blank\"", "").Replace("\">", "");
-            string hy = System.Text.RegularExpressions.Regex.Replace(arr[i].ToString(), "<a href=[\\s\\S]*?>", "").ToString().Replace("<li>", "").Replace("</a>", "");
+            string linkName = System.Text.RegularExpressions.Regex.Replace(arr[i].ToString(), "<a href=[\\s\\S]*?>", "").ToString().Replace("<li>", "").Replace("</a>", "");
             this.linkTableStr = (this.linkTableStr 
                         + ("<tr><td>" 
-                        + (hy + ("</td><td><a href=\"" 
+                        + (linkName + ("</td><td><a href=\"" 
                         + (link + ("\" target=\"_blank\">" 
                         + (link + ("</a></td><td><a href=\"action.aspx?s=linkUp&id=" 
                         + (i + ("\" title=\"上移\"><img src=\"images/up.gif\" border=\"0\" /></a>&nbsp;<a href=\"action.aspx?s=linkDown&id=" 
