@@ -190,7 +190,7 @@ public partial class acad_edit : System.Web.UI.Page
         sqlcomm.Parameters.AddWithValue("@sortname", sSortName);
         sqlcomm.Parameters.AddWithValue("@sortname1", sSort1Name);
         sqlcomm.Parameters.AddWithValue("@content", sContent);
-        sqlcomm.Parameters.AddWithValue("@address", (object)sAddress ?? "");
+        sqlcomm.Parameters.AddWithValue("@address", sAddress ?? "");
         sqlcomm.Parameters.AddWithValue("@name", sName);
         sqlcomm.Parameters.AddWithValue("@price", sPrice);
         sqlcomm.Parameters.AddWithValue("@pic", sPic);

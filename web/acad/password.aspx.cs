@@ -63,8 +63,8 @@ public partial class acad_password : System.Web.UI.Page
         String sConnstring = ConfigurationManager.ConnectionStrings["connStr"].ToString();
         SqlConnection sqlconn = new SqlConnection(sConnstring);
         SqlCommand sqlcomm = new SqlCommand("update zenravel_admin set username=@username,password=@password", sqlconn);
-        sqlcomm.Parameters.AddWithValue("@username", (object)tUserName.Value ?? "");
-        sqlcomm.Parameters.AddWithValue("@password", (object)tools.md5(tPassWord.Value, 16) ?? "");
+        sqlcomm.Parameters.AddWithValue("@username", tUserName.Value ?? "");
+        sqlcomm.Parameters.AddWithValue("@password", tools.md5(tPassWord.Value, 16) ?? "");
         sqlconn.Open();
         sqlcomm.ExecuteNonQuery();
         sqlconn.Close();
