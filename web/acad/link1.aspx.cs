@@ -2,7 +2,7 @@ public class acad_link1 : System.Web.UI.Page, System.Web.SessionState.IRequiresS
     protected acad_inc_adminTop AdminTop1;
     public string sJs = "";
     public string linkTableStr = "";
-    #region 补空间
+    #region
     protected System.Web.Profile.DefaultProfile Profile {
         get {
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));

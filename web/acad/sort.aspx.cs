@@ -2,7 +2,7 @@ public class acad_sort : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
     protected acad_inc_adminTop AdminTop1;
     public string sSortList = "";
     public string sSelect = "";
-    #region 补空间
+    #region
     protected System.Web.Profile.DefaultProfile Profile {
         get {
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
