@@ -27,9 +27,9 @@ public partial class admin_inc_upFile : System.Web.UI.Page
             }
 
             string FN = imageFileUpLoad.FileName.ToString();
-            string AE = FN.Substring(FN.Length - 3).ToLower();
+            string fileExt = FN.Substring(FN.Length - 3).ToLower();
 
-            if (AE == "jpg" || AE == "gif")
+            if (fileExt == "jpg" || fileExt == "gif")
             {
 
                 string YY = DateTime.Now.Year.ToString();
@@ -42,7 +42,7 @@ public partial class admin_inc_upFile : System.Web.UI.Page
                 }
 
                 System.Random ran = new Random();
-                string fileName = DateTime.Now.ToString("yyyyMMdd") + ran.Next(10000) + DateTime.Now.ToString("ss") + "." + AE;
+                string fileName = DateTime.Now.ToString("yyyyMMdd") + ran.Next(10000) + DateTime.Now.ToString("ss") + "." + fileExt;
 
                 imageFileUpLoad.SaveAs(Server.MapPath(filePath + fileName));
 
