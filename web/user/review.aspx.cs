@@ -56,7 +56,7 @@ public partial class user_review : System.Web.UI.Page
                 else
                 {
                     string sort;
-                    string length = dt.Rows[temp + i]["reviewContent"].ToString();
+                    string content = dt.Rows[temp + i]["reviewContent"].ToString();
                     if (System.Convert.ToInt32(dt.Rows[temp + i]["reviewSort"]) == 1)
                     {
                         sort = "评论";
@@ -75,7 +75,7 @@ public partial class user_review : System.Web.UI.Page
                         revert = dt.Rows[temp + i]["reviewRevert"].ToString();
                     }
                     reviewStr += "<div class=\"reviewBox\">\n" +
-                        "<div class=\"mess\"><strong>" + sort + "：</strong>" + length + "&nbsp;&nbsp;<span class=\"date\">(" + dt.Rows[temp + i]["reviewDate"] + ")</span></div>\n" +
+                        "<div class=\"mess\"><strong>" + sort + "：</strong>" + content + "&nbsp;&nbsp;<span class=\"date\">(" + dt.Rows[temp + i]["reviewDate"] + ")</span></div>\n" +
                         "<div class=\"revert\"><strong>回复：</strong>" + revert + "&nbsp;&nbsp;&nbsp;&nbsp;<a href=\"actionRevert.aspx?id=" + dt.Rows[temp + i]["id"] + "\">[回复]</a></div></div>";
                 }
             }
