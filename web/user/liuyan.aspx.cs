@@ -65,18 +65,18 @@ public partial class user_liuyan : System.Web.UI.Page
 
              this.pageCount=Convert.ToInt32(Math.Ceiling((double)dt.Rows.Count/(double)pageSize));
             
-            int i = (page - 1) * pageSize, i2;
-            for (i2 = 0; i2 < pageSize; i2++)
+            int start = (page - 1) * pageSize, i;
+            for (i = 0; i < pageSize; i++)
             {
-                if (i + i2 >= dt.Rows.Count)
+                if (start + i >= dt.Rows.Count)
                 {
                     break;
                 }
 
-                string Id = dt.Rows[i + i2]["id"].ToString();
-                string content = HttpUtility.HtmlEncode(dt.Rows[i + i2]["mess"].ToString());
+                string Id = dt.Rows[start + i]["id"].ToString();
+                string content = HttpUtility.HtmlEncode(dt.Rows[start + i]["mess"].ToString());
                 reviewStr = reviewStr + "<div class=\"liuyanBox\">\n" +
-                            "<div class=\"mess\">" + content + "&nbsp;&nbsp;<span class=\"date\">(" + dt.Rows[i + i2]["msdate"] + ")</span>&nbsp;&nbsp;<a href=\"action.aspx?s=delly&id=" + Id + "\">[删除]</a></div>\n" +
+                            "<div class=\"mess\">" + content + "&nbsp;&nbsp;<span class=\"date\">(" + dt.Rows[start + i]["msdate"] + ")</span>&nbsp;&nbsp;<a href=\"action.aspx?s=delly&id=" + Id + "\">[删除]</a></div>\n" +
                             "</div>";
             }
             int per, nex;
