@@ -21,35 +21,35 @@ public class inc_fileUpLoad : System.Web.UI.UserControl
   
     protected void actionUpLoad_Click(object sender, EventArgs e)
     {
-        string uid="";
+        string newName="";
         
         if(imageFileUpLoad.FileName.ToString()!=""){
-            int divw=imageFileUpLoad.FileBytes.Length;
-            if(divw>2000000){
+            int imageFileSize=imageFileUpLoad.FileBytes.Length;
+            if(imageFileSize>2000000){
                 uploadps.InnerHtml="图片要小于1M";
                 return;
             }
            
-            uid = DateTime.Now.ToString("yyyyMMdd") + Convert.ToString(new Random().Next(10000)) + DateTime.Now.ToString("ss");
-            string fileNameExtension=imageFileUpLoad.FileName.ToString();
-            string fileNameExtension2 = fileNameExtension.Substring(fileNameExtension.Length - 3).ToLower();
+            newName = DateTime.Now.ToString("yyyyMMdd") + Convert.ToString(new Random().Next(10000)) + DateTime.Now.ToString("ss");
+            string imageName=imageFileUpLoad.FileName.ToString();
+            string imageType = imageName.Substring(imageName.Length - 3).ToLower();
             
-            string uploadPath2,dirYear,dirMonth,uploadFileNames;
+            string uploadPath,dirYear,dirMonth,uploadFileName;
             string showFileName,showFileInputName,showFormName;
             
             DateTime dt = DateTime.Now;
             dirYear = dt.Year.ToString();
             dirMonth = dt.Month.ToString();
             
-            if(fileNameExtension2=="jpg" || fileNameExtension2=="gif"){
-                uploadPath2 = "/upload/" + dirYear + "/" + dirMonth + "/" + DateTime.Now.Day.ToString() + "/";
-                if(!System.IO.Directory.Exists(Server.MapPath(uploadPath2))) {
-                    System.IO.Directory.CreateDirectory(Server.MapPath(uploadPath2));
+            if(imageType=="jpg" || imageType=="gif"){
+                uploadPath = "/upload/" + dirYear + "/" + dirMonth + "/" + DateTime.Now.Day.ToString() + "/";
+                if(!System.IO.Directory.Exists(Server.MapPath(uploadPath))) {
+                    System.IO.Directory.CreateDirectory(Server.MapPath(uploadPath));
                 }
-                uploadFileNames = uid + "." + fileNameExtension2;
-                imageFileUpLoad.SaveAs(Server.MapPath(uploadPath2 + uploadFileNames));
+                uploadFileName = newName + "." + imageType;
+                imageFileUpLoad.SaveAs(Server.MapPath(uploadPath + uploadFileName));
                 
-                showFileName = uploadPath2 + uploadFileNames;
+                showFileName = uploadPath + uploadFileName;
                 showFileName = showFileName.Substring(1, showFileName.Length - 1);
                 showFileInputName = tools.requestDate("tn");
                 showFormName = tools.requestDate("fn");
