@@ -58,10 +58,10 @@ public partial class index_1 : System.Web.UI.Page
         sWebDomain = info.domain;
 
         sWebName = info.name;
-        string smm = info.s4;
-        string ss1 = info.s3;
-        string ccc = info.s5;
-        string ss4 = info.s7;
+        string messno = info.s4;
+        string messCheck = info.s3;
+        string reviewCheck = info.s5;
+        string u_url = info.s7;
 
         link.InnerHtml = info.link;
 
@@ -84,10 +84,10 @@ public partial class index_1 : System.Web.UI.Page
         mycon.Open();
 
         int iMess = 48;
-        if (!int.TryParse(smm, out iMess)) { iMess = 48; }
+        if (!int.TryParse(messno, out iMess)) { iMess = 48; }
 
         string sSql1 = "";
-        if (ccc == "0")
+        if (reviewCheck == "0")
         {
             sSql1 = " where power=1";
         }
@@ -149,7 +149,7 @@ public partial class index_1 : System.Web.UI.Page
                 url1 = "/biz/show-" + dataRead["id"].ToString() + ".html";
                 if (dataRead["zenravel_vip"].ToString() == "1")
                 {
-                    if (ss4 == "0")
+                    if (u_url == "0")
                     {
                         url1 = "/company/company_" + dataRead["id"].ToString() + ".html";
                     }
@@ -182,30 +182,30 @@ public partial class index_1 : System.Web.UI.Page
         }
 
         // 定义信息位置
-        string l = "";
-        if (ss1 == "0")
+        string sSqlWhere = "";
+        if (messCheck == "0")
         {
-            l = " where power=1  and topstate>0";
+            sSqlWhere = " where power=1  and topstate>0";
         }
         else
         {
-            l = " where topstate>0";
+            sSqlWhere = " where topstate>0";
         }
 
-        int iSortName = 0;
+        int iMessCount = 0;
 
-        using (SqlCommand com = new SqlCommand("select top " + iMess + " * from zenravel_mess" + l + " order by topstate desc, id desc", mycon))
+        using (SqlCommand com = new SqlCommand("select top " + iMess + " * from zenravel_mess" + sSqlWhere + " order by topstate desc, id desc", mycon))
         {
             SqlDataReader dataRead = com.ExecuteReader();
 
             while (dataRead.Read())
             {
-                iSortName++;
+                iMessCount++;
 
                 string sName = "[" + dataRead["sortname"].ToString() + "]";
                 string sName1 = "";
 
-                if ((((iSortName - 1) / 3) + 1) % 2 == 0)
+                if ((((iMessCount - 1) / 3) + 1) % 2 == 0)
                 {
                     sName1 = "i2mt01";
                 }
@@ -214,7 +214,7 @@ public partial class index_1 : System.Web.UI.Page
                     sName1 = "i2mt02";
                 }
 
-                if (iSortName > Convert.ToInt32(iMess) - 3)
+                if (iMessCount > iMess - 3)
                 {
                     sName1 = sName1 + " i2mt03";
                 }
@@ -259,29 +259,29 @@ public partial class index_1 : System.Web.UI.Page
         }
 
 
-        if (iMess - iSortName>0)
+        if (iMess - iMessCount>0)
         {
-            if (ss1 == "0")
+            if (messCheck == "0")
             {
-                l = " where power=1  and topstate=0";
+                sSqlWhere = " where power=1  and topstate=0";
             }
             else
             {
-                l = " where topstate=0";
+                sSqlWhere = " where topstate=0";
             }
 
-            using (SqlCommand com = new SqlCommand("select top " + (iMess - iSortName).ToString() + " * from zenravel_mess" + l + " order by id desc", mycon))
+            using (SqlCommand com = new SqlCommand("select top " + (iMess - iMessCount).ToString() + " * from zenravel_mess" + sSqlWhere + " order by id desc", mycon))
             {
                 SqlDataReader dataRead = com.ExecuteReader();
 
                 while (dataRead.Read())
                 {
-                    iSortName++;
+                    iMessCount++;
 
                     string sName = "[" + dataRead["sortname"].ToString() + "]";
                     string sName1 = "";
 
-                    if ((((iSortName - 1) / 3) + 1) % 2 == 0)
+                    if ((((iMessCount - 1) / 3) + 1) % 2 == 0)
                     {
                         sName1 = "i2mt01";
                     }
@@ -290,7 +290,7 @@ public partial class index_1 : System.Web.UI.Page
                         sName1 = "i2mt02";
                     }
 
-                    if (iSortName > Convert.ToInt32(iMess) - 3)
+                    if (iMessCount > iMess - 3)
                     {
                         sName1 = sName1 + " i2mt03";
                     }
