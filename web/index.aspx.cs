@@ -53,8 +53,8 @@ public class index : System.Web.UI.Page
         sWebDomain = md.domain;
         sWebName = md.name;
         string messno = md.s1;
-        string noreview = md.s3;
-        string p_print = md.s5;
+        string messCheck = md.s3;
+        string reviewCheck = md.s5;
         string u_url = md.s7;
 
         link.InnerHtml = md.link;
@@ -68,11 +68,11 @@ public class index : System.Web.UI.Page
             int.TryParse(Request.QueryString.ToString(), out tip);
             if (tip > 0)
             {
-                string oo = tool.tpoint(tip);
-                if (oo != "")
+                string tipText = tool.tpoint(tip);
+                if (tipText != "")
                 {
-                    oo = oo + "\\n" + sWebName + "(www." + sWebDomain + ")";
-                    sJS = "alert(\"" + oo + "\")";
+                    tipText = tipText + "\\n" + sWebName + "(www." + sWebDomain + ")";
+                    sJS = "alert(\"" + tipText + "\")";
 
                 }
             }
@@ -87,13 +87,13 @@ public class index : System.Web.UI.Page
         SqlDataReader myReader;
         string sql;
 
-        string zzz = "";
-        if (p_print == "0")//是否允许游客查看
+        string sSqlWhere = "";
+        if (reviewCheck == "0")//是否允许游客查看
         {
-            zzz = " where power=1";
+            sSqlWhere = " where power=1";
         }
         //最新一行点评
-        sql = "select top 6 * from zenravel_review where id in (select top 6 max(id) from zenravel_review" + zzz + " group by mid order by max(id) desc) order by id desc";
+        sql = "select top 6 * from zenravel_review where id in (select top 6 max(id) from zenravel_review" + sSqlWhere + " group by mid order by max(id) desc) order by id desc";
         using (myCommand = new SqlCommand(sql, myConnection))
         {
             myReader = myCommand.ExecuteReader();
@@ -103,8 +103,8 @@ public class index : System.Web.UI.Page
                 //显示
                 string xxurl = "/" + myReader["mid"].ToString() + ".html";
                 //取出关于这条信息的文字
-                string sss = tools.getMidMess(myReader["mid"].ToString());
-                iblist.InnerHtml += "<div class=\"divbox\"><div class=\"dbt01\"><a href=\"" + xxurl + "\" target=\"_blank\">" + tools.valiStrCount(sss, 13) + "</a></div>" +
+                string messTitle = tools.getMidMess(myReader["mid"].ToString());
+                iblist.InnerHtml += "<div class=\"divbox\"><div class=\"dbt01\"><a href=\"" + xxurl + "\" target=\"_blank\">" + tools.valiStrCount(messTitle, 13) + "</a></div>" +
                    "<span class=\"text\">评论：" + tools.valiStrCount(myReader["content"].ToString(), 30) + "</span></div>\n\r";
             }
             myReader.Close();
@@ -199,18 +199,18 @@ public class index : System.Web.UI.Page
             pageTotal = pageTotal / m_num + 1;
         }
 
-        zzz = "";
-        if (noreview == "0")//是否允许游客点评
+        sSqlWhere = "";
+        if (messCheck == "0")//是否允许游客点评
         {
-            zzz = " where power=1 and topstate>0";
+            sSqlWhere = " where power=1 and topstate>0";
         }
         else
         {
-            zzz = " where topstate>0";
+            sSqlWhere = " where topstate>0";
         }
         //查询置顶的
         int num = 0;
-        sql = "select top " + m_num.ToString() + " * from zenravel_mess" + zzz + " order by topstate desc, id desc";
+        sql = "select top " + m_num.ToString() + " * from zenravel_mess" + sSqlWhere + " order by topstate desc, id desc";
         using (myCommand = new SqlCommand(sql, myConnection))
         {
             myReader = myCommand.ExecuteReader();
@@ -237,9 +237,9 @@ public class index : System.Web.UI.Page
                string topStateString = "messbox";
                 if (myReader["topstate"].ToString() != "2" && myReader["topstate"].ToString() != "4")
                 {
-                    string zdtp = "";
-                    string rzxx = "";
-                    string htmlUrl = "";
+                    string contact_tel_2 = "";
+                    string contact_qq = "";
+                    string contact_tel = "";
                     string name = "<span>联系人：</span>匿名<br />";
                     contactCount = 0;
                     contentCount = contentCount1;
@@ -250,17 +250,17 @@ public class index : System.Web.UI.Page
                     if (myReader["tel"].ToString() != "")
                     {
                         contactCount++;
-                        htmlUrl = "<span>手&nbsp;&nbsp;机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + myReader["tel"].ToString() + "')\">" + myReader["tel"].ToString() + "</span><br />";
+                        contact_tel = "<span>手&nbsp;&nbsp;机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + myReader["tel"].ToString() + "')\">" + myReader["tel"].ToString() + "</span><br />";
                     }
                     if (myReader["qq"].ToString() != "")
                     {
                         contactCount++;
-                        rzxx = "<span>&nbsp;&nbsp;Q&nbsp;Q：</span><a href=\"tencent://message/?uin=" + myReader["qq"].ToString() + "&Site=" + sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + myReader["qq"].ToString() + ":41\" /></a><br />";
+                        contact_qq = "<span>&nbsp;&nbsp;Q&nbsp;Q：</span><a href=\"tencent://message/?uin=" + myReader["qq"].ToString() + "&Site=" + sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + myReader["qq"].ToString() + ":41\" /></a><br />";
                     }
                     if (myReader["phone"].ToString() != "")
                     {
                         contactCount++;
-                        zdtp = "<span>电&nbsp;&nbsp;话：</span><span class=\"num\">" + myReader["phone"].ToString() + "</span><br />";
+                        contact_tel_2 = "<span>电&nbsp;&nbsp;话：</span><span class=\"num\">" + myReader["phone"].ToString() + "</span><br />";
                     }
 
                     if (contactCount > 1)
@@ -305,7 +305,7 @@ public class index : System.Web.UI.Page
                             "<div class=\"boxTitle\"><a href=\"/" + myReader["id"].ToString() + ".html\" target=\"_blank\">" + class_name + "</a></div>\n" +
                             "<div class=\"boxPrice\"><strong>￥</strong>" + price + "</div>\n" +
                             "<div class=\"boxContent\">&nbsp;&nbsp;" + cont + "</div>\n" +
-                            "<div class=\"boxContact\">" + name + htmlUrl + zdtp + rzxx + "</div>\n" +
+                            "<div class=\"boxContact\">" + name + contact_tel + contact_tel_2 + contact_qq + "</div>\n" +
                             "<div class=\"boxDate\">" + System.Convert.ToDateTime(myReader["date"].ToString()).ToString("MM月dd") + "/评论" + myReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + myReader["id"].ToString() + "\" target=\"_blank\">删除</a></div></div>\n";
                     num += 1;
                 }
@@ -340,15 +340,15 @@ public class index : System.Web.UI.Page
         //显示不置顶的
         if (m_num - num > 0)
         {
-            if (noreview == "0")//是否允许游客点评
+            if (messCheck == "0")//是否允许游客点评
             {
-                zzz = " where power=1 and topstate=0";
+                sSqlWhere = " where power=1 and topstate=0";
             }
             else
             {
-                zzz = " where topstate=0";
+                sSqlWhere = " where topstate=0";
             }
-            sql = "select top " + Convert.ToString(m_num - num) + " * from zenravel_mess" + zzz + " order by topstate desc, id desc";
+            sql = "select top " + Convert.ToString(m_num - num) + " * from zenravel_mess" + sSqlWhere + " order by topstate desc, id desc";
             using (myCommand = new SqlCommand(sql, myConnection))
             {
                 myReader = myCommand.ExecuteReader();
@@ -372,9 +372,9 @@ public class index : System.Web.UI.Page
                         class_name = "[" + tool.idToName(myReader["sort"].ToString(), ref sortid) + "/" + tool.idToName(myReader["sort1"].ToString(), ref sortid) + "]" + "<span class=\"tu\">图</span><br />";
                     }
 
-                    string zdtp = "";
-                    string rzxx = "";
-                    string htmlUrl = "";
+                    string contact_tel_2 = "";
+                    string contact_qq = "";
+                    string contact_tel = "";
                     string name = "<span>联系人：</span>匿名<br />";
                     contactCount = 0;
                     contentCount = contentCount1;
@@ -385,17 +385,17 @@ public class index : System.Web.UI.Page
                     if (myReader["tel"].ToString() != "")
                     {
                         contactCount++;
-                        htmlUrl = "<span>手&nbsp;&nbsp;机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + myReader["tel"].ToString() + "')\">" + myReader["tel"].ToString() + "</span><br />";
+                        contact_tel = "<span>手&nbsp;&nbsp;机：</span><span class=\"num\"title=\"点击号码，查看手机号码所在地。\" onclick=\"checktel('" + myReader["tel"].ToString() + "')\">" + myReader["tel"].ToString() + "</span><br />";
                     }
                     if (myReader["qq"].ToString() != "")
                     {
                         contactCount++;
-                        rzxx = "<span>&nbsp;&nbsp;Q&nbsp;Q：</span><a href=\"tencent://message/?uin=" + myReader["qq"].ToString() + "&Site=" + sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + myReader["qq"].ToString() + ":41\" /></a><br />";
+                        contact_qq = "<span>&nbsp;&nbsp;Q&nbsp;Q：</span><a href=\"tencent://message/?uin=" + myReader["qq"].ToString() + "&Site=" + sWebName + "&Menu=yes\"><img border=\"0\" align=\"absmiddle\" alt=\"点击这里给我发消息\" src=\"http://wpa.qq.com/pa?p=2:" + myReader["qq"].ToString() + ":41\" /></a><br />";
                     }
                     if (myReader["phone"].ToString() != "")
                     {
                         contactCount++;
-                        zdtp = "<span>电&nbsp;&nbsp;话：</span><span class=\"num\">" + myReader["phone"].ToString() + "</span><br />";
+                        contact_tel_2 = "<span>电&nbsp;&nbsp;话：</span><span class=\"num\">" + myReader["phone"].ToString() + "</span><br />";
                     }
 
                     if (contactCount > 1)
@@ -435,7 +435,7 @@ public class index : System.Web.UI.Page
                            "<div class=\"boxTitle\"><a href=\"/" + myReader["id"].ToString() + ".html\" target=\"_blank\">" + class_name + "</a></div>\n" +
                            "<div class=\"boxPrice\"><strong>￥</strong>" + price + "</div>\n" +
                            "<div class=\"boxContent\">&nbsp;&nbsp;" + cont + "</div>\n" +
-                           "<div class=\"boxContact\">" + name + htmlUrl + zdtp + rzxx + "</div>\n" +
+                           "<div class=\"boxContact\">" + name + contact_tel + contact_tel_2 + contact_qq + "</div>\n" +
                            "<div class=\"boxDate\">" + System.Convert.ToDateTime(myReader["date"].ToString()).ToString("MM月dd") + "/评论" + myReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + myReader["id"].ToString() + "\" target=\"_blank\">删除</a></div></div>\n";
                     num += 1;
                 }
