@@ -225,12 +225,12 @@ public partial class list : System.Web.UI.Page
         string p_sMessUrl = "s" + s + "_a" + a + "_m" + m + "_";
 
         //分页状态初始化
-        int pneedComputer = 1;
+        int currentPage = 1;
         int pageIndex = 0;//第N页
         int indexpage = 0;
         int rindexpage = 0;
-        int.TryParse(tool.requestStr("p"), out pneedComputer);
-        if (pneedComputer <= 0) { pneedComputer = 1; }
+        int.TryParse(tool.requestStr("p"), out currentPage);
+        if (currentPage <= 0) { currentPage = 1; }
 
 
         cmd = new SqlCommand("select sum(topstate) from zenravel_mess where topstate>=1 and " + sMessSqlWhere, conn);
@@ -252,12 +252,12 @@ public partial class list : System.Web.UI.Page
         }
         rindexpage = pageSize - indexpage;
         int npageSize;
-        if (pneedComputer >= pageIndex)
+        if (currentPage >= pageIndex)
         {
-            if (pneedComputer > pageIndex)
+            if (currentPage > pageIndex)
             {
                 npageSize = pageSize;
-                npageCount = rindexpage + (pneedComputer - pageIndex - 1) * pageSize;
+                npageCount = rindexpage + (currentPage - pageIndex - 1) * pageSize;
                 rpageCount = 0;
 
             }
@@ -275,7 +275,7 @@ public partial class list : System.Web.UI.Page
             npageSize = 0;
             npageCount = 0;
             rpageCount = pageSize;
-            tStateSum = (pneedComputer - 1) * pageSize;
+            tStateSum = (currentPage - 1) * pageSize;
 
         }
 
@@ -346,16 +346,16 @@ public partial class list : System.Web.UI.Page
                 for (int i = 0; i < rpageCount; )
                 {
                     DataReader.Read();
-                    string sAddSort = "<span>面议</span>";
+                    string sPrice = "<span>面议</span>";
                     if (DataReader["price"].ToString() != "0")
                     {
                         if (Convert.ToDouble(DataReader["price"].ToString()) < 10000)
                         {
-                            sAddSort = DataReader["price"].ToString();
+                            sPrice = DataReader["price"].ToString();
                         }
                         else
                         {
-                            sAddSort = (Convert.ToDouble(DataReader["price"].ToString()) / 10000) + "<span>万</span>";
+                            sPrice = (Convert.ToDouble(DataReader["price"].ToString()) / 10000) + "<span>万</span>";
                         }
                     }
                     string virTitle = "[" + DataReader["sortname"].ToString() + "/" + DataReader["sortname1"].ToString() + "]<br />";
@@ -417,7 +417,7 @@ public partial class list : System.Web.UI.Page
 
                             + "<div class=\"boxTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a></div>\n"
 
-                            + "<div class=\"boxPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
+                            + "<div class=\"boxPrice\"><strong>￥</strong>" + sPrice + "</div>\n"
 
                             + "<div class=\"boxContent\">&nbsp;&nbsp;" + mess_content + "</div>\n"
 
@@ -436,7 +436,7 @@ public partial class list : System.Web.UI.Page
                             //bind rec
                             this.allMessStr = this.allMessStr + "<div class=\"messboxv40\">\n"
                                 + "<div class=\"boxTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a></div>\n"
-                                + "<div class=\"boxPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
+                                + "<div class=\"boxPrice\"><strong>￥</strong>" + sPrice + "</div>\n"
                                 + "<div class=\"boxContent\">" + DataReader["content"].ToString() + "</div>\n"
                                 + "<div class=\"boxDate\">" + Convert.ToDateTime(DataReader["date"].ToString()).ToString("MM月dd") + "/评论" + DataReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + DataReader["id"].ToString() + "\" target=\"_blank\">删除</a></div>"
                                 + "</div>\n";
@@ -446,7 +446,7 @@ public partial class list : System.Web.UI.Page
                             i = i + 2;
                             this.allMessStr = this.allMessStr + "<div class=\"messboxv20\">\n"
                                 + "<div class=\"boxTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a></div>\n"
-                                + "<div class=\"boxPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
+                                + "<div class=\"boxPrice\"><strong>￥</strong>" + sPrice + "</div>\n"
                                 + "<div class=\"boxContent\">" + DataReader["content"].ToString() + "</div>\n"
                                 + "<div class=\"boxDate\">" + Convert.ToDateTime(DataReader["date"].ToString()).ToString("MM月dd") + "/评论" + DataReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + DataReader["id"].ToString() + "\" target=\"_blank\">删除</a></div>"
                                 + "</div>\n";
@@ -473,16 +473,16 @@ public partial class list : System.Web.UI.Page
                         i = i + 1;
 
                     }
-                    string sAddSort = "<span>面议</span>";
+                    string sPrice = "<span>面议</span>";
                     if (DataReader["price"].ToString() != "0")
                     {
                         if (Convert.ToDouble(DataReader["price"].ToString()) < 10000)
                         {
-                            sAddSort = DataReader["price"].ToString();
+                            sPrice = DataReader["price"].ToString();
                         }
                         else
                         {
-                            sAddSort = (Convert.ToDouble(DataReader["price"].ToString()) / 10000) + "<span>万</span>";
+                            sPrice = (Convert.ToDouble(DataReader["price"].ToString()) / 10000) + "<span>万</span>";
                         }
                     }
                     string virTitle = "[" + DataReader["sortname"].ToString() + "/" + DataReader["sortname1"].ToString() + "]";
@@ -539,7 +539,7 @@ public partial class list : System.Web.UI.Page
                     this.allMessStr = this.allMessStr + "<div class=\"" + thisclass + "\">"
                         + "<div class=\"mblvPic\">" + addSrc + "</div>"
                         + "<div class=\"mblvTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a><img src=\"/images/ding.gif\" /></div>"
-                        + "<div class=\"mblvPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
+                        + "<div class=\"mblvPrice\"><strong>￥</strong>" + sPrice + "</div>\n"
                         + "<div class=\"mblvContent\">" + mess_content + "</div>"
                         + "<div class=\"mblvContact\">" + contact_name + contact_tel + contact_tel_2 + contact_qq + "</div>"
                         + "<div class=\"mblvDate\">" + Convert.ToDateTime(DataReader["date"].ToString()).ToString("MM月dd") + "/评论" + DataReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + DataReader["id"].ToString() + "\" target=\"_blank\">删除</a></div>"
@@ -561,16 +561,16 @@ public partial class list : System.Web.UI.Page
             {
                 while (DataReader.Read())
                 {
-                    string sAddSort = "<span>面议</span>";
+                    string sPrice = "<span>面议</span>";
                     if (DataReader["price"].ToString() != "0")
                     {
                         if (Convert.ToDouble(DataReader["price"].ToString()) < 10000)
                         {
-                            sAddSort = DataReader["price"].ToString();
+                            sPrice = DataReader["price"].ToString();
                         }
                         else
                         {
-                            sAddSort = (Convert.ToDouble(DataReader["price"].ToString()) / 10000) + "<span>万</span>";
+                            sPrice = (Convert.ToDouble(DataReader["price"].ToString()) / 10000) + "<span>万</span>";
                         }
                     }
                     string virTitle = "[" + DataReader["sortname"].ToString() + "/" + DataReader["sortname1"].ToString() + "]<br />";
@@ -642,7 +642,7 @@ public partial class list : System.Web.UI.Page
 
                         + "<div class=\"boxTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a></div>\n"
 
-                        + "<div class=\"boxPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
+                        + "<div class=\"boxPrice\"><strong>￥</strong>" + sPrice + "</div>\n"
 
                         + "<div class=\"boxContent\">&nbsp;&nbsp;" + mess_content + "</div>\n"
 
@@ -658,16 +658,16 @@ public partial class list : System.Web.UI.Page
             {
                 while (DataReader.Read())
                 {
-                    string sAddSort = "<span>面议</span>";
+                    string sPrice = "<span>面议</span>";
                     if (DataReader["price"].ToString() != "0")
                     {
                         if (Convert.ToDouble(DataReader["price"].ToString()) < 10000)
                         {
-                            sAddSort = DataReader["price"].ToString();
+                            sPrice = DataReader["price"].ToString();
                         }
                         else
                         {
-                            sAddSort = (Convert.ToDouble(DataReader["price"].ToString()) / 10000) + "<span>万</span>";
+                            sPrice = (Convert.ToDouble(DataReader["price"].ToString()) / 10000) + "<span>万</span>";
                         }
                     }
                     string virTitle = "[" + DataReader["sortname"].ToString() + "/" + DataReader["sortname1"].ToString() + "]";
@@ -728,7 +728,7 @@ public partial class list : System.Web.UI.Page
                     this.allMessStr = this.allMessStr + "<div class=\"" + thisclass + "\">"
                         + "<div class=\"mblPic\">" + addSrc + "</div>"
                         + "<div class=\"mblTitle\"><a href=\"/" + DataReader["id"].ToString() + ".html\" target=\"_blank\">" + virTitle + "</a></div>"
-                        + "<div class=\"mblPrice\"><strong>￥</strong>" + sAddSort + "</div>\n"
+                        + "<div class=\"mblPrice\"><strong>￥</strong>" + sPrice + "</div>\n"
                         + "<div class=\"mblContent\">" + mess_content + "</div>"
                         + "<div class=\"mblContact\">" + contact_name + contact_tel + contact_tel_2 + contact_qq + "</div>"
                         + "<div class=\"mblDate\">" + Convert.ToDateTime(DataReader["date"].ToString()).ToString("MM月dd") + "/评论" + DataReader["comment"].ToString() + "/<a href=\"/delinfo/index.aspx?id=" + DataReader["id"].ToString() + "\" target=\"_blank\">删除</a></div>"
@@ -749,7 +749,7 @@ public partial class list : System.Web.UI.Page
         if (addfpageCount > 0)
             addpageCount = addpageCount + 1;
         this.messlist.InnerHtml = this.allMessStr + "<div class=\"clear\"></div>";
-        int phalfNum = pneedComputer - 6;
+        int phalfNum = currentPage - 6;
         int phalfNum1 = 0, phalfNum2 = 0;
         if (phalfNum < 1)
         {
@@ -767,11 +767,11 @@ public partial class list : System.Web.UI.Page
         {
             phalfNum2 = phalfNum1 + 11;
         }
-        string listPage = "<div class=\"pageNum\">第" + pneedComputer + "/" + addpageCount + "页</div>"
+        string listPage = "<div class=\"pageNum\">第" + currentPage + "/" + addpageCount + "页</div>"
             + "<div class=\"pageNum\"><a href=\"/" + p_sMessUrl + "p1.html\">首页</a></div>";
         for (int phalfi = phalfNum1; phalfi <= phalfNum2; phalfi = phalfi + 1)
         {
-            if (phalfi == pneedComputer)
+            if (phalfi == currentPage)
             {
                 listPage = listPage + "<div class=\"pageNum check\"><a href=\"/" + p_sMessUrl + "p" + phalfi + ".html\">" + phalfi + "</a></div>";
             }
