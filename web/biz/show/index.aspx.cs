@@ -47,8 +47,8 @@ public class biz_show_index : System.Web.UI.Page
     {
         Response.Expires = -1;
         
-        Random objtxt = new Random();
-        sRandom = objtxt.Next().ToString();
+        Random rnd = new Random();
+        sRandom = rnd.Next().ToString();
         id = tools.requestDate("id");
         if (id != "")
         {
