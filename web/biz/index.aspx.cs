@@ -164,24 +164,24 @@ public partial class biz_index : System.Web.UI.Page
         int pageIndex = 0;
         int.TryParse(pn, out pageIndex);
         if (pageIndex < 1) { pageIndex = 1; }
-        int recperpage = ds.Tables["bizList"].Rows.Count;
+        int recordCount = ds.Tables["bizList"].Rows.Count;
         //输出简介
         string bizListStr = "";
 
-        if (recperpage < 1) { bizListStr = "暂无企业"; }
+        if (recordCount < 1) { bizListStr = "暂无企业"; }
         else
         {
-            for (int iframes = ((pageIndex - 1) * pagesize), n = 0; n < pagesize && iframes < recperpage; n++, iframes++)
+            for (int rowIndex = ((pageIndex - 1) * pagesize), n = 0; n < pagesize && rowIndex < recordCount; n++, rowIndex++)
             {
-                DataRow row = ds.Tables["bizList"].Rows[iframes];
-                string c01 = "";   //logo
+                DataRow row = ds.Tables["bizList"].Rows[rowIndex];
+                string logo = "";   //logo
                 if (row["zenravel_pic"].ToString() != "")
                 {
-                    c01 = "<img src=\"/" + row["zenravel_pic"].ToString() + "\" alt=\"" + row["zenravel_name"].ToString() + "的图标\" />";
+                    logo = "<img src=\"/" + row["zenravel_pic"].ToString() + "\" alt=\"" + row["zenravel_name"].ToString() + "的图标\" />";
                 }
                 else
                 {
-                    c01 = "<img src=\"/images/nopic.gif\" alt=\"没有上传图片\" />";
+                    logo = "<img src=\"/images/nopic.gif\" alt=\"没有上传图片\" />";
                 }
 
                 string url = "/biz/show-" + row["id"].ToString() + ".html";
@@ -209,7 +209,7 @@ public partial class biz_index : System.Web.UI.Page
                         bizContent = "商家没有填写简介";
                     }
                     string address = "<div class=\"address\">地址：" + tools.valiStrCount(row["zenravel_address_1"].ToString(), 14) + "</div>";
-                    bizListStr = bizListStr + "<div class=\"vbizList_box\"><div class=\"pic\"><a href=\"" + url + "\" target=\"_blank\">" + c01 + "</a></div>\n" +
+                    bizListStr = bizListStr + "<div class=\"vbizList_box\"><div class=\"pic\"><a href=\"" + url + "\" target=\"_blank\">" + logo + "</a></div>\n" +
                                                            "<div class=\"bizList_box_mess\"><div class=\"title\"><a href=\"" + url + "\" target=\"_blank\">" + row["zenravel_name"] + "</a></div>" +
                                                            "<div class=\"mess\">" + bizContent + "</div>" + address + "</div>\n" +
                                                            "<div class=\"bizurl\">&gt;&gt;<a href=\"" + vurl + "\" target=\"_blank\">查看/提交评论</a>" +
@@ -224,7 +224,7 @@ public partial class biz_index : System.Web.UI.Page
                     }
                     string address = "<div class=\"address\">地址：" + tools.valiStrCount(row["zenravel_address_1"].ToString(), 10) + "</div>";
 
-                    bizListStr = bizListStr + "<div class=\"bizList_box\"><div class=\"pic\"><a href=\"" + url + "\" target=\"_blank\">" + c01 + "</a></div>\n" +
+                    bizListStr = bizListStr + "<div class=\"bizList_box\"><div class=\"pic\"><a href=\"" + url + "\" target=\"_blank\">" + logo + "</a></div>\n" +
                                                            "<div class=\"bizList_box_mess\"><div class=\"title\"><a href=\"" + url + "\" target=\"_blank\">" + row["zenravel_name"] + "</a></div>" +
                                                            "<div class=\"mess\">" + bizContent + "</div>" + address + "</div>\n" +
                                                            "<div class=\"bizurl\">&gt;&gt;<a href=\"" + url + "\" target=\"_blank\">查看详细信息</a>" +
@@ -236,34 +236,34 @@ public partial class biz_index : System.Web.UI.Page
 
         //分页代码
         int pageCount = Convert.ToInt32(Math.Ceiling(ds.Tables["bizList"].Rows.Count / (double)pagesize));
-        int irst;
+        int iFirst;
         if (pageIndex - 6 < 1)
         {
-            irst = 1;
+            iFirst = 1;
         }
         else
         {
-            irst = pageIndex - 6;
+            iFirst = pageIndex - 6;
         }
         int iSumBut;
-        if (irst + 11 > pageCount)
+        if (iFirst + 11 > pageCount)
         {
             iSumBut = pageCount;
         }
         else
         {
-            iSumBut = irst + 11;
+            iSumBut = iFirst + 11;
         }
         string pageListStr = "<div class=\"pageNum\"><a href=\"/biz/index.aspx?" + pageUrl + "&pn=1&.html\">首页</a></div>";
-        for (int iframes = irst; iframes <= iSumBut; iframes++)
+        for (int pageNum = iFirst; pageNum <= iSumBut; pageNum++)
         {
-            if (iframes == pageIndex)
+            if (pageNum == pageIndex)
             {
-                pageListStr = pageListStr + "<div class=\"pageNum pageNumCheck\"><a href=\"/biz/index.aspx?" + pageUrl + "&pn=" + iframes + "&.html\">" + iframes + "</a></div>";
+                pageListStr = pageListStr + "<div class=\"pageNum pageNumCheck\"><a href=\"/biz/index.aspx?" + pageUrl + "&pn=" + pageNum + "&.html\">" + pageNum + "</a></div>";
             }
             else
             {
-                pageListStr = pageListStr + "<div class=\"pageNum\"><a href=\"/biz/index.aspx?" + pageUrl + "&pn=" + iframes + "&.html\">" + iframes + "</a></div>";
+                pageListStr = pageListStr + "<div class=\"pageNum\"><a href=\"/biz/index.aspx?" + pageUrl + "&pn=" + pageNum + "&.html\">" + pageNum + "</a></div>";
             }
         }
         pageListStr = pageListStr + "<div class=\"pageNum\"><a href=\"/biz/index.aspx?" + pageUrl + "&pn=" + pageCount + "&.html\">尾页</a></div>";
