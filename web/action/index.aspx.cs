@@ -14,7 +14,7 @@ public class action_index : System.Web.UI.Page, System.Web.SessionState.IRequire
     {
         get
         {
-            return (System.Web.HttpApplication)(this.Context.ApplicationInstance);
+            return this.Context.ApplicationInstance;
         }
     }
     protected void Page_Load(object sender, EventArgs e)
